@@ -1,0 +1,52 @@
+using UnityEngine;
+
+/// <summary>
+/// Singleton that keeps the first found instance across scene loads, destroys extra copies, and
+/// otherwise instantiates a Resources prefab named after the type.
+/// </summary>
+public abstract class ASingleton<T> : MonoBehaviour where T : MonoBehaviour
+{
+	// static reference to persist across scenes.
+	private static T _instance	= null;
+	
+	// prevent the instance from being accessed before it is initialized.
+	protected ASingleton () {}
+	
+	public static T Instance {
+		get {
+			if (_instance == null) {
+				// Search for an existing instance.
+				T[] tab = FindObjectsOfType(typeof(T)) as T[];
+				if ( tab.Length > 0 ) {
+					_instance = tab[0];
+					DontDestroyOnLoad(_instance.gameObject);
+				}
+
+				if ( tab.Length > 1 ) {
+					for (int i = 1; i < tab.Length; i ++) {
+						if( tab [ i ]!= null ) DestroyImmediate (tab [ i ].gameObject);
+					}
+				}
+			}			
+			
+			//Creation using the prefab
+			if (_instance == null) {
+				// The Resources prefab must carry the type's exact name; if there is none,
+				// Instance returns null.
+				T prefab = Resources.Load<T>(typeof(T).Name);
+				if (prefab) {
+					_instance = Instantiate<T>(prefab);
+					DontDestroyOnLoad(_instance.gameObject);
+				}
+			}			
+			return _instance;
+		}
+	}
+
+	protected virtual void Awake(){
+		// Make sure that this is the singleton instance. this could happen via scene initialization or deserialization after a call to DontDestroyOnLoad.
+		if (this != ASingleton<T>.Instance && this != null) {
+			DestroyImmediate(this.gameObject);
+		}
+	}
+}
