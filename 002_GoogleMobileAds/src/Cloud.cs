@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using UnityEngine.SocialPlatforms;
-using Valdavio;
+using System;
 
 public class Cloud : MonoBehaviourSingleton<Cloud>
 {
@@ -347,7 +347,8 @@ public class Cloud : MonoBehaviourSingleton<Cloud>
 		}
         else if (type == CLOUD_KEY.C_UPSIGHT)
         {
-            string saveData = string.Empty;
+            // Two leading fields that SaveData.MergeUpsight reads and does not use.
+            string saveData = "0;0;";
             saveData += PersistenceData.Instance.SaveData.PlayMRanked + ";";
             saveData += PersistenceData.Instance.SaveData.PlayMTournament + ";";
             saveData += PersistenceData.Instance.SaveData.RateUs + ";";

@@ -81,7 +81,7 @@ public class Hud : MonoBehaviour
 
         // During a tutorial the PvP and endless bars and both buttons are hidden.
         // ShowPvpHudTutorial can bring the PvP bar back later.
-        if (MonoBehaviourSingleton<MindBeh>.Instance.TutState != MindBeh.TUT_STATES.TS_NONE)
+        if (MonoBehaviourSingleton<MindBeh>.Instance.TutState != MindBeh.TUT_STATE.T_INVALID)
         {
             BarPvp.SetActive(false);
             BarEndless.SetActive(false);
@@ -175,7 +175,7 @@ public class Hud : MonoBehaviour
     /// </summary>
     private void OnApplicationPause(bool pause)
     {
-        if (!pause && MonoBehaviourSingleton<MindBeh>.Instance.TutState == MindBeh.TUT_STATES.TS_NONE && MonoBehaviourSingleton<MindBeh>.Instance.IsPlaying() && MonoBehaviourSingleton<MindBeh>.Instance.gameLogic.Type != GameLogic.GAME_TYPE.G_MULTI)
+        if (!pause && MonoBehaviourSingleton<MindBeh>.Instance.TutState == MindBeh.TUT_STATE.T_INVALID && MonoBehaviourSingleton<MindBeh>.Instance.IsPlaying() && MonoBehaviourSingleton<MindBeh>.Instance.gameLogic.Type != GameLogic.GAME_TYPE.G_MULTI)
             Pause.Show();
     }
 }

@@ -217,7 +217,7 @@ public class MindBeh : MonoBehaviourSingleton<MindBeh> {
             playerDataOpponent = TournamentLogic.Instance.PlayerEndless;
         }
         else
-        if ( t.Type == Tournament.T_TYPE.ENDLESS )
+        if ( t.Type == Tournament.T_TYPE.MULTI )
         {
             playerDataOpponent = TournamentLogic.Instance.PlayerMulti;
         }

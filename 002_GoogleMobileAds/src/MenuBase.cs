@@ -1,5 +1,4 @@
 using UnityEngine;
-using Gamelogic.Grids;
 
 /// <summary>
 /// Base for menus: Open shows the menu at the origin and Close parks it offscreen and disables it;

@@ -236,11 +236,11 @@ public class MenuTournament : MenuBase
             }
             else if (this.TourType == TOUR_TYPE.T_SEASON_2)
             {
-                btn.Init(TournamentLogic.Instance.Data.TourWeatherArr[i], this.TourAnchor, new Vector3(0, 64, 0), TournamentLogic.Instance.Data.TourWeatherArr[i].Id);
+                btn.Init(TournamentLogic.Instance.Data.TourWeatherArr[i], this.TourAnchor, new Vector3(0, 64, 0), i);
             }
             else if (this.TourType == TOUR_TYPE.T_SEASON_3)
             {
-                btn.Init(TournamentLogic.Instance.Data.TourUSAArr[i], this.TourAnchor, new Vector3(0, 64, 0), TournamentLogic.Instance.Data.TourUSAArr[i].Id);
+                btn.Init(TournamentLogic.Instance.Data.TourUSAArr[i], this.TourAnchor, new Vector3(0, 64, 0), i);
             }
         }
 
@@ -406,7 +406,7 @@ public class MenuTournament : MenuBase
             {
                 toGoTourBringItOn = tournament;
                 HardwareButtonService.RemoveListener(ClickBack);
-                MenuLogic.Instance.PopupQuestion2Season.Show(MenuQuestionSeason.SEASON_ID.S2);
+                MenuLogic.Instance.PopupQuestion2Season.Show(2);
                 return;
             }
         }
@@ -417,7 +417,7 @@ public class MenuTournament : MenuBase
             {
                 toGoTourBringItOn = tournament;
                 HardwareButtonService.RemoveListener(ClickBack);
-                MenuLogic.Instance.PopupQuestion2Season.Show(MenuQuestionSeason.SEASON_ID.S3);
+                MenuLogic.Instance.PopupQuestion2Season.Show(3);
                 return;
             }
         }

@@ -33,9 +33,7 @@ public class PopupSave : MonoBehaviour {
 		if (!btnTouch)
 			return;
 
-		// Close is passed as the reward callback, so the popup stays open until the ad flow calls
-		// it.
-		ASingleton<AdsManager>.Instance.ShowReward(Close);
+		ASingleton<AdsManager>.Instance.ShowReward(OnTournamentSavePopup);
 	}
 
 	public void ClickPlay() {

@@ -759,7 +759,7 @@ public class ServerMultiLogic : MonoBehaviourSingleton<ServerMultiLogic> {
 				PersistenceData.Instance.Save();
 			}
 		}
-		MonoBehaviourSingleton<MenuLogic>.Instance.Fade.FadeOut(afterGoToTournamentMulti);
+		MonoBehaviourSingleton<MenuLogic>.Instance.Fade.FadeOut(afterGoToTournamentMulti, Color.black);
 	}
 	
 	void afterGoToTournamentMulti() {
@@ -775,7 +775,7 @@ public class ServerMultiLogic : MonoBehaviourSingleton<ServerMultiLogic> {
 		RematchStarted = false;
 		waitResponse = false;
 		MonoBehaviourSingleton<MenuLogic>.Instance.GoToGamePlay();
-		MonoBehaviourSingleton<MenuLogic>.Instance.Fade.FadeIn(null);
+		MonoBehaviourSingleton<MenuLogic>.Instance.Fade.FadeIn(null, Color.black);
 		MonoBehaviourSingleton<MenuLogic>.Instance.GameLogic.StartTournamentMulti();
 		MonoBehaviourSingleton<MenuLogic>.Instance.CloseMenu();
 		this.Close();

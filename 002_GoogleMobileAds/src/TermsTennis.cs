@@ -38,6 +38,16 @@ public class TermsTennis : MonoBehaviour
 
 	private void startLogic()
 	{
+		// The terms are asked once, before the game goes on, while the player has not accepted them.
+		if (!this.verificationCompleted && !PersistenceData.Instance.SaveData.Terms)
+		{
+			this.termsToDisplay = true;
+			AndroidDialog termsDialog = AndroidDialog.Create(Localization.Get("TERMS_LABEL"), Localization.Get("TERMS_TEXT"),
+				Localization.Get("POPUP_RATEUS_BTN_YES"), Localization.Get("POPUP_RATEUS_BTN_NO"));
+			termsDialog.ActionComplete += OnTermsDialogComplete;
+			return;
+		}
+
 		this.Logo.SetActive(false);
 		this.Loading.SetActive(true);
 
@@ -48,6 +58,18 @@ public class TermsTennis : MonoBehaviour
 		Screen.orientation = ScreenOrientation.AutoRotation;
 
         this.loadScene();
+	}
+
+	private void OnTermsDialogComplete(AndroidDialogResult result)
+	{
+		this.termsToDisplay = false;
+		this.verificationCompleted = true;
+		if (result == AndroidDialogResult.YES)
+		{
+			PersistenceData.Instance.SaveData.Terms = true;
+			PersistenceData.Instance.Save();
+		}
+		this.startLogic();
 	}
 
 	private void turnOnBRINENEXLogo()

@@ -112,7 +112,7 @@ public class TournamentsData
         int result = 0;
         for (int i = 0; i < TourMachineArr.Count; i++)
         {
-            if (TourMachineArr[i].Status == Tournament.T_STATUS.TO_BE_DONE)
+            if (TourMachineArr[i].Status == (int)ETournStatus.Started)
             {
                 result = i + 1;
                 break;
@@ -131,7 +131,7 @@ public class TournamentsData
     {
         for (int i = 0; i < TourMachineArr.Count; i++)
         {
-            if (TourMachineArr[i].Status != Tournament.T_STATUS.WON)
+            if (TourMachineArr[i].Status != (int)ETournStatus.Won)
             {
                 return false;
             }
@@ -502,7 +502,7 @@ public class TournamentsData
 
         for (int i = 0; i < TourArr.Count; i++)
         {
-            if (TourArr[i].Status == Tournament.T_STATUS.WON)
+            if (TourArr[i].Status == (int)ETournStatus.Won)
             {
                 result++;
             }
@@ -510,7 +510,7 @@ public class TournamentsData
 
         for (int i = 0; i < TourWeatherArr.Count; i++)
         {
-            if (TourWeatherArr[i].Status == Tournament.T_STATUS.WON)
+            if (TourWeatherArr[i].Status == (int)ETournStatus.Won)
             {
                 result++;
             }
@@ -518,7 +518,7 @@ public class TournamentsData
 
         for (int i = 0; i < TourUSAArr.Count; i++)
         {
-            if (TourUSAArr[i].Status == Tournament.T_STATUS.WON)
+            if (TourUSAArr[i].Status == (int)ETournStatus.Won)
             {
                 result++;
             }
@@ -551,7 +551,7 @@ public class TournamentsData
         Tournament tour = null;
         for (int i = TourUSAArr.Count - 1; i >= 0; i--)
         {
-            if (TourUSAArr[i].Status == Tournament.T_STATUS.TO_BE_DONE  || TourUSAArr[i].Status == Tournament.T_STATUS.WON)
+            if (TourUSAArr[i].Status == (int)ETournStatus.Started  || TourUSAArr[i].Status == (int)ETournStatus.Won)
             {
                 tour = TourUSAArr[i];
                 break;

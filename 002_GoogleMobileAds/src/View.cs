@@ -5,7 +5,8 @@ public class View : MonoBehaviourSingleton<View>
 	public enum VIEW_TYPE
 	{
 		VIEW_3D,
-		VIEW_3D_TV
+		VIEW_3D_TV,
+		VIEW_LOADING
 	}
 
 	public VIEW_TYPE ViewType;
