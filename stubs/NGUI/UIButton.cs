@@ -1,0 +1,77 @@
+// Stand-in for NGUI's buttons (UIWidgetContainer, UIButtonColor, UIButton) and EventDelegate: keeps the state, runs onClick on OnClick().
+using System.Collections.Generic;
+using UnityEngine;
+
+public abstract class UIWidgetContainer : MonoBehaviour
+{
+}
+
+public class UIButtonColor : UIWidgetContainer
+{
+	public enum State
+	{
+		Normal,
+		Hover,
+		Pressed,
+		Disabled,
+	}
+
+	public GameObject tweenTarget;
+
+	protected State mState = State.Normal;
+
+	public State state { get { return mState; } }
+
+	public virtual void SetState (State state, bool instant)
+	{
+		mState = state;
+	}
+}
+
+public class UIButton : UIButtonColor
+{
+	public List<EventDelegate> onClick = new List<EventDelegate>();
+
+	bool mIsEnabled = true;
+
+	public virtual bool isEnabled
+	{
+		get { return enabled && mIsEnabled; }
+		set
+		{
+			if (mIsEnabled == value) return;
+			mIsEnabled = value;
+			SetState(value ? State.Normal : State.Disabled, false);
+		}
+	}
+
+	/// <summary>
+	/// The player's tap on the button (host side): runs onClick when the button is enabled.
+	/// </summary>
+	public virtual void OnClick ()
+	{
+		if (isEnabled) EventDelegate.Execute(onClick);
+	}
+}
+
+public class EventDelegate
+{
+	public delegate void Callback ();
+
+	Callback mCallback;
+
+	public EventDelegate (Callback call)
+	{
+		mCallback = call;
+	}
+
+	public static void Execute (List<EventDelegate> list)
+	{
+		if (list == null) return;
+		for (int i = 0; i < list.Count; ++i)
+		{
+			EventDelegate del = list[i];
+			if (del != null && del.mCallback != null) del.mCallback();
+		}
+	}
+}
