@@ -54,15 +54,21 @@ public class UIButton : UIButtonColor
 	}
 }
 
+[System.Serializable]
 public class EventDelegate
 {
 	public delegate void Callback ();
 
+	// Kept as the target and method name, as NGUI serializes them, so a copied button calls its copy.
+	public MonoBehaviour target;
+	public string methodName;
 	Callback mCallback;
 
 	public EventDelegate (Callback call)
 	{
 		mCallback = call;
+		target = call.Target as MonoBehaviour;
+		methodName = call.Method.Name;
 	}
 
 	public static void Execute (List<EventDelegate> list)
@@ -71,7 +77,9 @@ public class EventDelegate
 		for (int i = 0; i < list.Count; ++i)
 		{
 			EventDelegate del = list[i];
-			if (del != null && del.mCallback != null) del.mCallback();
+			if (del == null) continue;
+			if (del.target != null) del.target.GetType().GetMethod(del.methodName, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic).Invoke(del.target, null);
+			else if (del.mCallback != null) del.mCallback();
 		}
 	}
 }
