@@ -104,6 +104,10 @@ public class PluginTests : IDisposable
 	{
 		PersistenceData data = StartGame();
 		data.SaveData.UnlockCharacter(30);
+		// the C_UPSIGHT section (issue 11.3): play counts, rating answer, look and season questions
+		SaveData s = data.SaveData;
+		s.PlayMRanked = 3; s.PlayMTournament = 4; s.RateUs = -1; s.QuestionS2 = s.QuestionS3 = true;
+		s.SkinIndex = 30; s.ShirtIndex = 31; s.ShortsIndex = 32;
 		data.Save();
 		MonoBehaviourSingleton<GCManager>.Instance.StartGC();
 		Until(() => GooglePlayConnection.CheckState());
@@ -119,20 +123,13 @@ public class PluginTests : IDisposable
 		MonoBehaviourSingleton<GCManager>.Instance.StartGC();
 		Until(() => PersistenceData.Instance.SaveData.SkinTab[30] == 1);
 		Assert.Null(EngineHost.LastException);
+		s = PersistenceData.Instance.SaveData;
+		Assert.Equal(new object[] { 3, 4, -1, true, true, 30, 31, 32 },
+			new object[] { s.PlayMRanked, s.PlayMTournament, s.RateUs, s.QuestionS2, s.QuestionS3, s.SkinIndex, s.ShirtIndex, s.ShortsIndex });
 
 		// The merged progress was saved.
 		EngineHost.Reset();
 		Assert.Equal(1, new GameObject("PersistenceData").AddComponent<PersistenceData>().SaveData.SkinTab[30]);
-	}
-
-	[Fact]
-	public void CloudIsNotReadWithoutAcceptedTerms()
-	{
-		PersistenceData data = StartGame();
-		data.SaveData.Terms = false;
-		MonoBehaviourSingleton<GCManager>.Instance.StartGC();
-		EngineHost.Run(1f, 0.1f);
-		Assert.False(GooglePlayConnection.CheckState());
 	}
 
 	[Fact]

@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -67,5 +69,51 @@ public static class TestGame
 		Transform button = parent.transform.Find(path);
 		Assert.True(button != null, "no button " + path + " under " + parent.name);
 		button.GetComponent<UIButton>().OnClick();
+	}
+
+	static readonly FieldInfo pendingBalls = typeof(MindBeh).GetField("fourArry", BindingFlags.NonPublic | BindingFlags.Instance);
+
+	// The timing bar a tap given now scores on, or null. MindBeh taps the bar of its oldest pending ball when that
+	// ball comes from PlayerUp and is not yet hit; a tap scores while the bar's line is inside its rect, 100 points
+	// in the middle fifth (Timer.InputDevice). The tap is read in the next frame before the pool bars (made after
+	// MindBeh) move their line, so at the line's present place: due once the line is down to the rect's middle band.
+	public static Timer DueTimer()
+	{
+		MindBeh mind = MonoBehaviourSingleton<MindBeh>.GetInstance();
+		if (mind == null || !mind.IsPlaying() || mind.PlayerDown.InputStrike || Time.timeScale == 0f) return null;
+		List<FourData> balls = (List<FourData>)pendingBalls.GetValue(mind);
+		if (balls.Count == 0 || balls[0].Timer == null || balls[0].Ball.BallFromPlayer != mind.PlayerUp) return null;
+		Timer timer = balls[0].Timer;
+		float line = timer.TransLine.position.z, rect = timer.TransRect.position.z;
+		return line <= rect + timer.TransRect.localScale.y * 0.6f && line > rect ? timer : null;
+	}
+
+	// A match is on (between its start and its end).
+	public static bool IsPlaying()
+	{
+		MindBeh mind = MonoBehaviourSingleton<MindBeh>.GetInstance();
+		return mind != null && mind.IsPlaying();
+	}
+
+	// The player's tap on the court (below the buttons at the top) when a bar is due; true when tapped.
+	public static bool TapWhenDue()
+	{
+		if (DueTimer() == null) return false;
+		EngineHost.Tap(new Vector2(Screen.width * 0.5f, Screen.height * 0.5f));
+		return true;
+	}
+
+	// Frames of a match with a tap on each ball in time, until that many taps were made or the match is over
+	// (at most that many seconds); returns the taps made.
+	public static int PlayRally(int taps, float seconds = 120f)
+	{
+		int made = 0;
+		for (float passed = 0f; passed < seconds && made < taps; passed += Step)
+		{
+			if (!IsPlaying()) break;
+			if (TapWhenDue()) made++;
+			EngineHost.Frame(Step);
+		}
+		return made;
 	}
 }

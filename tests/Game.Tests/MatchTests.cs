@@ -1,0 +1,104 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// Whole matches (issue 8), started from the menus and played through the frame loop with the player's taps on the court.
+public class MatchTests : IDisposable
+{
+	readonly string folder = TestGame.NewDataFolder();
+
+	public void Dispose()
+	{
+		EngineHost.Reset();
+		if (Directory.Exists(folder)) Directory.Delete(folder, true);
+	}
+
+	// Warsaw from its second opponent (the first one's match is the tutorial), started as the player does.
+	static Tournament StartWarsaw(MenuLogic menu)
+	{
+		Tournament warsaw = TournamentLogic.Instance.Data.TourArr[0];
+		warsaw.CurrPlayerNum = 1;
+		TestGame.Tap(menu.MenuMain, "BtnTournaments");
+		TestGame.Tap(menu.MenuTournament, "ScrollView/Center/TourAnchor/T_Warsaw");
+		Assert.True(TestGame.RunUntil(TestGame.IsPlaying, 5f), "the match did not start");
+		return warsaw;
+	}
+
+	static bool TableOpen(MenuLogic menu)
+	{
+		return menu.GetCurrMenu() == MenuLogic.MENU_TYPE.M_TABLE && menu.MenuTable.IsActive;
+	}
+
+	[Fact]
+	public void TournamentMatchIsWonAndTheNextOpponentComes()
+	{
+		MenuLogic menu = TestGame.Boot(folder, true);
+		Tournament warsaw = StartWarsaw(menu);
+
+		int taps = TestGame.PlayRally(20, 120f);
+
+		Assert.True(TestGame.RunUntil(() => TableOpen(menu), 5f), "no table after the win");
+		Assert.InRange(taps, 4, 9);
+		Assert.True(menu.MenuTable.BtnSave.gameObject.activeSelf);
+		Assert.Equal(2, warsaw.CurrPlayerNum);
+		Assert.Equal(1, warsaw.Balance);
+		Assert.Null(EngineHost.LastException);
+	}
+
+	[Fact]
+	public void MissedBallLosesTheMatch()
+	{
+		MenuLogic menu = TestGame.Boot(folder, true);
+		Tournament warsaw = StartWarsaw(menu);
+
+		Assert.True(TestGame.RunUntil(() => TableOpen(menu), 20f), "no table after the miss");
+		Assert.True(menu.MenuTable.BtnSaveGray.activeSelf);
+		// back to the saved opponent (none saved: the first), not on to the next
+		Assert.Equal(0, warsaw.CurrPlayerNum);
+		Assert.Equal(-1, warsaw.Balance);
+		Assert.Null(EngineHost.LastException);
+	}
+
+	[Fact]
+	public void EndlessRunScoresUntilTheFirstMiss()
+	{
+		MenuLogic menu = TestGame.Boot(folder, true);
+		// three won tournaments open the endless mode
+		for (int i = 0; i < 3; i++) TournamentLogic.Instance.Data.TourArr[i].Status = 1;
+		TestGame.Tap(menu.MenuMain, "BtnTournaments");
+		Assert.True(menu.MenuTournament.BtnEndless.gameObject.activeSelf);
+		TestGame.Tap(menu.MenuTournament, "BtnEndless");
+		TestGame.Tap(menu.MenuEndless, "BtnPlay");
+		Assert.True(TestGame.RunUntil(TestGame.IsPlaying, 5f), "the run did not start");
+
+		Assert.Equal(5, TestGame.PlayRally(5, 60f));
+		Assert.True(TestGame.RunUntil(() => menu.GetCurrMenu() == MenuLogic.MENU_TYPE.M_ENDLESS && menu.MenuEndless.IsActive, 20f), "the run did not end");
+
+		int score = MonoBehaviourSingleton<MindBeh>.Instance.GetEndlessScore();
+		Assert.InRange(score, 5, 10);
+		Assert.Equal(score, PersistenceData.Instance.SaveData.EndlessScore);
+		Assert.Null(EngineHost.LastException);
+	}
+
+	[Fact]
+	public void ChallengeIsWonWhenEveryMachineBallIsReturned()
+	{
+		MenuLogic menu = TestGame.Boot(folder, true);
+		TestGame.Tap(menu.MenuMain, "BtnChallenge");
+		ChallengeData challenge = PersistenceData.Instance.SaveData.ChallengeData;
+		Assert.Equal(0, challenge.challengeId);
+		Tournament ivory = TournamentLogic.Instance.Data.TourMachineArr[0];
+		TestGame.Tap(menu.MenuChallenge, "ActiveChallenge/BtnPlay");
+		Assert.True(TestGame.RunUntil(TestGame.IsPlaying, 5f), "the challenge did not start");
+		Assert.Equal(7, menu.GameLogic.PlayerMachine.GetAllBallAmount());
+
+		Assert.Equal(7, TestGame.PlayRally(7, 60f));
+
+		Assert.True(TestGame.RunUntil(() => TableOpen(menu), 5f), "no table after the challenge");
+		Assert.Equal(0, MonoBehaviourSingleton<MindBeh>.Instance.MachineBallCnt);
+		Assert.Equal(1, ivory.CurrPlayerNum);
+		Assert.Equal(4, challenge.Balls);
+		Assert.Null(EngineHost.LastException);
+	}
+}
