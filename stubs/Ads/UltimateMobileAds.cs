@@ -57,13 +57,6 @@ public static class UM_AdManager
 	// Host side: how many interstitials were shown since the last EngineHost.Reset.
 	public static int InterstitialsShown { get; private set; }
 
-	// Host side: whether the banner with this id exists and is shown.
-	public static bool IsBannerShown(int id)
-	{
-		bool shown;
-		return banners.TryGetValue(id, out shown) && shown;
-	}
-
 	public static void Init()
 	{
 		inited = true;

@@ -11,20 +11,17 @@ public class UIButtonColor : UIWidgetContainer
 	public enum State
 	{
 		Normal,
-		Hover,
-		Pressed,
+		Pressed = 2,
 		Disabled,
 	}
 
 	public GameObject tweenTarget;
 
-	protected State mState = State.Normal;
-
-	public State state { get { return mState; } }
+	public State state { get; private set; }
 
 	public virtual void SetState (State state, bool instant)
 	{
-		mState = state;
+		this.state = state;
 	}
 }
 

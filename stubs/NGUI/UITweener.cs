@@ -40,7 +40,7 @@ public abstract class UITweener : MonoBehaviour
 	}
 
 	// Starts a forward tween on go from where it is now.
-	protected static T Begin<T> (GameObject go, float duration) where T : UITweener
+	internal static T Begin<T> (GameObject go, float duration) where T : UITweener
 	{
 		T comp = go.GetComponent<T>();
 		if (comp == null) comp = go.AddComponent<T>();
@@ -52,7 +52,7 @@ public abstract class UITweener : MonoBehaviour
 		return comp;
 	}
 
-	protected abstract void OnUpdate (float factor, bool isFinished);
+	internal abstract void OnUpdate (float factor, bool isFinished);
 }
 
 public class TweenAlpha : UITweener
@@ -60,7 +60,7 @@ public class TweenAlpha : UITweener
 	public float from = 1f;
 	public float to = 1f;
 
-	protected override void OnUpdate (float factor, bool isFinished)
+	internal override void OnUpdate (float factor, bool isFinished)
 	{
 		UIWidget widget = GetComponent<UIWidget>();
 		if (widget != null) widget.alpha = Mathf.Lerp(from, to, factor);
@@ -72,7 +72,7 @@ public class TweenScale : UITweener
 	public Vector3 from = new Vector3(1f, 1f, 1f);
 	public Vector3 to = new Vector3(1f, 1f, 1f);
 
-	protected override void OnUpdate (float factor, bool isFinished)
+	internal override void OnUpdate (float factor, bool isFinished)
 	{
 		transform.localScale = Vector3.Lerp(from, to, factor);
 	}

@@ -11,8 +11,7 @@ namespace UnityEngine.Purchasing
 
 	public enum PurchaseProcessingResult
 	{
-		Complete = 0,
-		Pending = 1
+		Complete = 0
 	}
 
 	public enum PurchaseFailureReason
@@ -28,37 +27,27 @@ namespace UnityEngine.Purchasing
 
 	public class ProductMetadata
 	{
-		public ProductMetadata(string priceString, string title, string description, string currencyCode, decimal localizedPrice)
+		internal ProductMetadata(string priceString)
 		{
 			localizedPriceString = priceString;
-			localizedTitle = title;
-			localizedDescription = description;
-			isoCurrencyCode = currencyCode;
-			this.localizedPrice = localizedPrice;
 		}
 
 		public string localizedPriceString { get; private set; }
-		public string localizedTitle { get; private set; }
-		public string localizedDescription { get; private set; }
-		public string isoCurrencyCode { get; private set; }
-		public decimal localizedPrice { get; private set; }
 	}
 
 	public class ProductDefinition
 	{
-		public ProductDefinition(string id, ProductType type)
+		internal ProductDefinition(string id)
 		{
 			this.id = id;
-			this.type = type;
 		}
 
 		public string id { get; private set; }
-		public ProductType type { get; private set; }
 	}
 
 	public class Product
 	{
-		public Product(ProductDefinition definition, ProductMetadata metadata)
+		internal Product(ProductDefinition definition, ProductMetadata metadata)
 		{
 			this.definition = definition;
 			this.metadata = metadata;
@@ -131,7 +120,7 @@ namespace UnityEngine.Purchasing
 
 		public ConfigurationBuilder AddProduct(string id, ProductType type)
 		{
-			definitions.Add(new ProductDefinition(id, type));
+			definitions.Add(new ProductDefinition(id));
 			return this;
 		}
 	}
@@ -159,8 +148,7 @@ namespace UnityEngine.Purchasing
 			Store store = new Store(listener);
 			foreach (ProductDefinition definition in builder.definitions)
 			{
-				string title = definition.id.Substring(definition.id.LastIndexOf('.') + 1);
-				store.products.Add(new Product(definition, new ProductMetadata(Price.ToString("C", CultureInfo.GetCultureInfo("en-US")), title, title, "USD", Price)));
+				store.products.Add(new Product(definition, new ProductMetadata(Price.ToString("C", CultureInfo.GetCultureInfo("en-US")))));
 			}
 			listener.OnInitialized(store, store);
 		}
@@ -182,7 +170,7 @@ namespace UnityEngine.Purchasing
 				Product product = products.WithID(productId);
 				if (product == null)
 				{
-					listener.OnPurchaseFailed(new Product(new ProductDefinition(productId, ProductType.NonConsumable), null), PurchaseFailureReason.ProductUnavailable);
+					listener.OnPurchaseFailed(new Product(new ProductDefinition(productId), null), PurchaseFailureReason.ProductUnavailable);
 				}
 				else if (!PurchasesPay)
 				{

@@ -50,7 +50,7 @@ public class AN_PoupsProxy
 public class AndroidNotificationManager : SA.Common.Pattern.Singleton<AndroidNotificationManager>
 {
 	// Setting: the id of the notification the app was started from, -1 for none (env UNITY_STANDIN_LAUNCH_NOTIFICATION feeds the default).
-	public static int LaunchNotificationId { get; set; }
+	internal static int LaunchNotificationId { get; set; }
 
 	public event Action<int> OnNotificationIdLoaded;
 
@@ -68,10 +68,7 @@ public class AndroidNotificationManager : SA.Common.Pattern.Singleton<AndroidNot
 
 	public void LocadAppLaunchNotificationId()
 	{
-		int id = LaunchNotificationId;
-		StandInDispatcher.Post(() => {
-			if (OnNotificationIdLoaded != null) OnNotificationIdLoaded(id);
-		});
+		StandInDispatcher.Post(() => OnNotificationIdLoaded, LaunchNotificationId);
 	}
 }
 

@@ -47,15 +47,15 @@ public class GP_RelayClient
 		}) { IsBackground = true }.Start();
 	}
 
-	public string PlayerId { get; private set; }
-	public string PlayerName { get; private set; }
+	internal string PlayerId { get; private set; }
+	internal string PlayerName { get; private set; }
 
 	public void FindMatch() { Write("FIND"); }
 	public void SendData(byte[] data) { Write("SEND", Convert.ToBase64String(data)); }
 	public void Leave() { Write("LEAVE"); }
 	public void Invite() { Write("INVITE"); }
-	public void Accept(string invitationId) { Write("ACCEPT", invitationId); }
-	public void Decline(string invitationId) { Write("DECLINE", invitationId); }
+	internal void Accept(string invitationId) { Write("ACCEPT", invitationId); }
+	internal void Decline(string invitationId) { Write("DECLINE", invitationId); }
 	public void Close() { tcp.Close(); }
 
 	// The next message from the relay, or null when none comes within timeoutMs.
@@ -65,8 +65,8 @@ public class GP_RelayClient
 		return inbox.TryTake(out message, timeoutMs) ? message : null;
 	}
 
-	public static string Encode(string text) { return Convert.ToBase64String(Encoding.UTF8.GetBytes(text ?? string.Empty)); }
-	public static string Decode(string text) { return Encoding.UTF8.GetString(Convert.FromBase64String(text)); }
+	private static string Encode(string text) { return Convert.ToBase64String(Encoding.UTF8.GetBytes(text ?? string.Empty)); }
+	internal static string Decode(string text) { return Encoding.UTF8.GetString(Convert.FromBase64String(text)); }
 
 	private void Write(params string[] words)
 	{
@@ -148,12 +148,7 @@ internal static class GP_RelayServer
 		}
 		lock (sync) {
 			Leave(c);
-			foreach (KeyValuePair<string, Conn[]> i in new List<KeyValuePair<string, Conn[]>>(invites)) {
-				if (i.Value[1] == c) {
-					invites.Remove(i.Key);
-					Send(i.Value[0], "DECLINED", c.Id);
-				}
-			}
+			Withdraw(c, 1, "DECLINED");
 			conns.Remove(c);
 		}
 		tcp.Close();
@@ -228,10 +223,16 @@ internal static class GP_RelayServer
 			c.Peer.Peer = null;
 			c.Peer = null;
 		}
+		Withdraw(c, 0, "REMOVED");
+	}
+
+	// Drops the invitations c sent (side 0: the invitee hears REMOVED invite) or got (side 1: the inviter hears DECLINED c).
+	private static void Withdraw(Conn c, int side, string word)
+	{
 		foreach (KeyValuePair<string, Conn[]> i in new List<KeyValuePair<string, Conn[]>>(invites)) {
-			if (i.Value[0] == c) {
+			if (i.Value[side] == c) {
 				invites.Remove(i.Key);
-				Send(i.Value[1], "REMOVED", i.Key);
+				Send(i.Value[1 - side], word, side == 0 ? i.Key : c.Id);
 			}
 		}
 	}

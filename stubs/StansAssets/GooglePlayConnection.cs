@@ -125,8 +125,6 @@ public class GooglePlayUtils : SA.Common.Pattern.Singleton<GooglePlayUtils>
 	public void GetAdvertisingId()
 	{
 		string id = new Guid(MD5.HashData(Encoding.UTF8.GetBytes(EngineHost.DeviceUniqueIdentifier))).ToString();
-		StandInDispatcher.Post(() => {
-			if (ActionAdvertisingIdLoaded != null) ActionAdvertisingIdLoaded(new GP_AdvertisingIdLoadResult(id));
-		});
+		StandInDispatcher.Post(() => ActionAdvertisingIdLoaded, new GP_AdvertisingIdLoadResult(id));
 	}
 }

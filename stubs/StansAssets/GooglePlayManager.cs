@@ -65,11 +65,6 @@ public class GooglePlayManager : SA.Common.Pattern.Singleton<GooglePlayManager>
 		store.Save();
 	}
 
-	// Host side: the achievement ids unlocked by the player the GooglePlayConnection.PlayerId setting names.
-	public static List<string> UnlockedAchievements {
-		get { return new List<string>(StandInStore.Of(StandInStore.Load().Achievements, GooglePlayConnection.PlayerId)); }
-	}
-
 	public GooglePlayerTemplate player { get { return GooglePlayConnection.Player; } }
 
 	public List<string> friendsList { get { return friends; } }
@@ -105,7 +100,7 @@ public class GooglePlayManager : SA.Common.Pattern.Singleton<GooglePlayManager>
 	public void LoadTopScores(string leaderboardId, GPBoardTimeSpan span, GPCollectionType collection, int maxResults)
 	{
 		if (!GooglePlayConnection.CheckState()) {
-			LeaderboardsLoaded(new GooglePlayResult(false, "Not signed in"));
+			StandInDispatcher.Post(() => ActionLeaderboardsLoaded, new GooglePlayResult(false, "Not signed in"));
 			return;
 		}
 		StandInStore store = StandInStore.Load();
@@ -117,7 +112,7 @@ public class GooglePlayManager : SA.Common.Pattern.Singleton<GooglePlayManager>
 			loaded.Scores.Add(new GPScore { PlayerId = entry.Key, Value = entry.Value, Rank = ++rank, Span = span, Collection = collection });
 		}
 		leaderboards[leaderboardId] = loaded;
-		LeaderboardsLoaded(new GooglePlayResult(true, "STATUS_OK"));
+		StandInDispatcher.Post(() => ActionLeaderboardsLoaded, new GooglePlayResult(true, "STATUS_OK"));
 	}
 
 	public void UnlockAchievementById(string achievementId)
@@ -138,26 +133,16 @@ public class GooglePlayManager : SA.Common.Pattern.Singleton<GooglePlayManager>
 	public void LoadFriends()
 	{
 		if (!GooglePlayConnection.CheckState()) {
-			FriendsLoaded(new GooglePlayResult(false, "Not signed in"));
+			StandInDispatcher.Post(() => ActionFriendsListLoaded, new GooglePlayResult(false, "Not signed in"));
 			return;
 		}
 		friends.Clear();
 		friends.AddRange(StandInStore.Of(StandInStore.Load().Friends, player.playerId));
-		FriendsLoaded(new GooglePlayResult(true, "STATUS_OK"));
+		StandInDispatcher.Post(() => ActionFriendsListLoaded, new GooglePlayResult(true, "STATUS_OK"));
 	}
 
 	public void ShowLeaderBoardById(string leaderboardId)
 	{
 		Debug.Log("GooglePlayManager: ShowLeaderBoardById " + leaderboardId + " (Google's leaderboard screen is not rebuilt)");
-	}
-
-	private static void LeaderboardsLoaded(GooglePlayResult result)
-	{
-		StandInDispatcher.Post(() => { if (ActionLeaderboardsLoaded != null) ActionLeaderboardsLoaded(result); });
-	}
-
-	private static void FriendsLoaded(GooglePlayResult result)
-	{
-		StandInDispatcher.Post(() => { if (ActionFriendsListLoaded != null) ActionFriendsListLoaded(result); });
 	}
 }

@@ -13,7 +13,7 @@ public enum GP_RTM_PackageType { MessageType_RELIABLE = 0 }
 
 public enum GP_InvitationType { TYPE_REAL_TIME = 0 }
 
-public enum AdroidActivityResultCodes { RESULT_OK = -1, RESULT_CANCELED = 0 }
+public enum AdroidActivityResultCodes { RESULT_CANCELED = 0 }
 
 public class GP_Participant
 {
@@ -165,17 +165,6 @@ public class GooglePlayRTM : SA.Common.Pattern.Singleton<GooglePlayRTM>
 		}
 	}
 
-	// Host side: stands in for Google's select-opponents screen: invites the other player on the relay into a new room.
-	public static void InviteOtherPlayer()
-	{
-		if (Client == null) {
-			Debug.Log("GooglePlayRTM: not signed in, nobody invited");
-			return;
-		}
-		inRoom = true;
-		client.Invite();
-	}
-
 	public void FindMatch(int minPlayers, int maxPlayers)
 	{
 		if (Client == null) {
@@ -192,7 +181,7 @@ public class GooglePlayRTM : SA.Common.Pattern.Singleton<GooglePlayRTM>
 			return;
 		}
 		client.SendData(data);
-		StandInDispatcher.Post(() => Raise(ActionReliableMessageSent, new GP_RTM_ReliableMessageSentResult(data)));
+		StandInDispatcher.Post(() => ActionReliableMessageSent, new GP_RTM_ReliableMessageSentResult(data));
 	}
 
 	public void LeaveRoom()
@@ -203,7 +192,7 @@ public class GooglePlayRTM : SA.Common.Pattern.Singleton<GooglePlayRTM>
 		client.Leave();
 		inRoom = false;
 		room = new GP_RTM_Room();
-		StandInDispatcher.Post(() => Raise(ActionLeftRoom, new GP_RTM_Result()));
+		StandInDispatcher.Post(() => ActionLeftRoom, new GP_RTM_Result());
 	}
 
 	public void AcceptInvitation(string invitationId)
@@ -239,17 +228,6 @@ public class GooglePlayRTM : SA.Common.Pattern.Singleton<GooglePlayRTM>
 				Raise(ActionRoomCreated, ok);
 				if (ActionRoomAutomatching != null) ActionRoomAutomatching();
 			}
-			break;
-		case "INVITED":
-			room.creatorId = client.PlayerId;
-			Raise(ActionInvitationBoxUIClosed, new AndroidActivityResult(AdroidActivityResultCodes.RESULT_OK));
-			Raise(ActionRoomCreated, ok);
-			Raise(ActionPeerInvitedToRoom, new[] { m[2] });
-			break;
-		case "NOONE":
-			inRoom = false;
-			Debug.Log("GooglePlayRTM: nobody else is on the relay to invite");
-			Raise(ActionInvitationBoxUIClosed, new AndroidActivityResult(AdroidActivityResultCodes.RESULT_CANCELED));
 			break;
 		case "ROOM":
 			if (!inRoom) {
@@ -331,14 +309,6 @@ public class GooglePlayInvitationManager : SA.Common.Pattern.Singleton<GooglePla
 	{
 		if (GooglePlayRTM.Client == null) {
 			Debug.Log("GooglePlayInvitationManager: not signed in, no invitations");
-		}
-	}
-
-	// Host side: stands in for the player accepting the latest invitation from Google's notification.
-	public static void AcceptFromNotification()
-	{
-		if (pending.Count > 0 && ActionInvitationAccepted != null) {
-			ActionInvitationAccepted(pending[pending.Count - 1]);
 		}
 	}
 

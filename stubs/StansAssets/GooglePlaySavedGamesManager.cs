@@ -97,9 +97,6 @@ public class GooglePlaySavedGamesManager : SA.Common.Pattern.Singleton<GooglePla
 
 	internal static void Answer(bool loaded, GP_SpanshotLoadResult result)
 	{
-		StandInDispatcher.Post(() => {
-			Action<GP_SpanshotLoadResult> handlers = loaded ? ActionGameSaveLoaded : ActionGameSaveResult;
-			if (handlers != null) handlers(result);
-		});
+		StandInDispatcher.Post(() => loaded ? ActionGameSaveLoaded : ActionGameSaveResult, result);
 	}
 }

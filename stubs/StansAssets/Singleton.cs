@@ -34,7 +34,7 @@ namespace SA.Common.Models
 {
 	public class Result
 	{
-		protected Result(bool succeeded) { IsSucceeded = succeeded; }
+		internal Result(bool succeeded) { IsSucceeded = succeeded; }
 
 		public bool IsSucceeded { get; private set; }
 	}

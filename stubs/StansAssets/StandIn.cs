@@ -34,6 +34,15 @@ internal class StandInDispatcher : MonoBehaviour
 		queue.Enqueue(action);
 	}
 
+	// Raises the handlers that handlers() gives at that time with value, as Post does.
+	internal static void Post<T>(Func<Action<T>> handlers, T value)
+	{
+		Post(() => {
+			Action<T> raise = handlers();
+			if (raise != null) raise(value);
+		});
+	}
+
 	internal static void ClearEvents(Type type)
 	{
 		foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public)) {

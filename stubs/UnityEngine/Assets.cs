@@ -12,8 +12,7 @@ namespace UnityEngine
 {
 	public enum FilterMode
 	{
-		Point = 0,
-		Bilinear = 1
+		Point = 0
 	}
 
 	public enum TextAnchor
@@ -25,7 +24,7 @@ namespace UnityEngine
 	{
 		internal int textureWidth, textureHeight;
 
-		public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
+		public FilterMode filterMode { get; set; }
 		public virtual int width { get { return textureWidth; } }
 		public virtual int height { get { return textureHeight; } }
 	}

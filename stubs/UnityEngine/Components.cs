@@ -122,7 +122,7 @@ namespace UnityEngine
 		private float toEmit;
 		private List<float> deaths = new List<float>();
 
-		public ParticleSystem() { EngineHost.particleSystems.Add(this); }
+		internal ParticleSystem() { EngineHost.particleSystems.Add(this); }
 
 		public float startRotation { get; set; }
 		public EmissionModule emission { get { return new EmissionModule { system = this }; } }
@@ -148,11 +148,8 @@ namespace UnityEngine
 
 	public sealed class Animator : Behaviour
 	{
-		// Host side: the last state played ("#hash" when played by hash).
-		public string CurrentState { get; private set; }
-
-		public void Play(int stateNameHash, int layer = -1, float normalizedTime = float.NegativeInfinity) { CurrentState = "#" + stateNameHash; }
-		public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity) { CurrentState = stateName; }
+		public void Play(int stateNameHash, int layer = -1, float normalizedTime = float.NegativeInfinity) { }
+		public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity) { }
 	}
 
 	public class AudioBehaviour : Behaviour

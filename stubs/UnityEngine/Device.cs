@@ -10,7 +10,6 @@ namespace UnityEngine
 	{
 		public static float deltaTime { get { return EngineHost.deltaTime; } }
 		public static float time { get { return EngineHost.time; } }
-		public static float unscaledTime { get { return EngineHost.unscaledTime; } }
 		public static float realtimeSinceStartup { get { return EngineHost.unscaledTime; } }
 
 		public static float timeScale {
@@ -63,7 +62,6 @@ namespace UnityEngine
 	public enum NetworkReachability
 	{
 		NotReachable = 0,
-		ReachableViaCarrierDataNetwork = 1,
 		ReachableViaLocalAreaNetwork = 2
 	}
 
@@ -120,7 +118,6 @@ namespace UnityEngine
 	{
 		Began = 0,
 		Moved = 1,
-		Stationary = 2,
 		Ended = 3,
 		Canceled = 4
 	}

@@ -40,14 +40,14 @@ namespace UnityEngine
 		internal static int targetFrameRate = -1, sleepTimeout = SleepTimeout.SystemSetting;
 		internal static bool autorotateToPortrait = true, autorotateToPortraitUpsideDown = true, autorotateToLandscapeLeft = true, autorotateToLandscapeRight = true;
 
-		public static event Action Resetting;
+		internal static event Action Resetting;
 		public static Exception LastException { get; set; }
 		public static bool QuitRequested { get; internal set; }
 		public static string PersistentDataFolder { get; set; } = Environment.GetEnvironmentVariable("UNITY_STANDIN_DATA") ?? Path.Combine(Directory.GetCurrentDirectory(), "PlayerData");
+		public static NetworkReachability InternetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
 		public static string ResourcesFolder { get; set; } = Path.Combine(AppContext.BaseDirectory, "Resources");
 		public static string[] JoystickNames { get; set; } = new string[0];
 		public static SystemLanguage SystemLanguage { get; set; } = SystemLanguage.English;
-		public static NetworkReachability InternetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
 		public static string DeviceUniqueIdentifier { get; set; } = "standin-device-0001";
 		public static int AndroidSdkInt { get; set; } = 26;
 		public static int ScreenWidth { get; set; } = 720;
@@ -56,8 +56,6 @@ namespace UnityEngine
 		public static string LastOpenedUrl { get; set; }
 
 		public static void RegisterScene(int buildIndex, Action build) { scenes[buildIndex] = build; }
-
-		public static void SeedRandom(int seed) { random = new System.Random(seed); }
 
 		public static void Tap(Vector2 screenPosition) { pendingTaps.Add(screenPosition); }
 		public static void PressKey(KeyCode key) { pendingKeys.Add(key); }

@@ -83,14 +83,12 @@ namespace UnityEngine
 
 	public struct Color
 	{
-		public float r;
-		public float g;
-		public float b;
+		internal float r;
+		internal float g;
+		internal float b;
 		public float a;
 
 		public Color(float r, float g, float b) { this.r = r; this.g = g; this.b = b; a = 1f; }
-
-		private Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
 
 		public static Color black { get { return new Color(0f, 0f, 0f); } }
 		public static Color blue { get { return new Color(0f, 0f, 1f); } }
@@ -112,8 +110,6 @@ namespace UnityEngine
 		public float height { get { return h; } }
 		public static bool operator ==(Rect lhs, Rect rhs) { return lhs.x == rhs.x && lhs.y == rhs.y && lhs.width == rhs.width && lhs.h == rhs.h; }
 		public static bool operator !=(Rect lhs, Rect rhs) { return !(lhs == rhs); }
-		public override bool Equals(object other) { return other is Rect && this == (Rect)other; }
-		public override int GetHashCode() { return x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (width.GetHashCode() >> 2) ^ (h.GetHashCode() >> 1); }
 	}
 
 	public struct Mathf

@@ -4,16 +4,8 @@ using UnityEngine;
 using Xunit;
 
 // Whole matches (issue 8), started from the menus and played through the frame loop with the player's taps on the court.
-public class MatchTests : IDisposable
+public class MatchTests : GameTest
 {
-	readonly string folder = TestGame.NewDataFolder();
-
-	public void Dispose()
-	{
-		EngineHost.Reset();
-		if (Directory.Exists(folder)) Directory.Delete(folder, true);
-	}
-
 	// Warsaw from its second opponent (the first one's match is the tutorial), started as the player does.
 	static Tournament StartWarsaw(MenuLogic menu)
 	{

@@ -5,16 +5,8 @@ using Xunit;
 
 // The menus (issue 7) as the player meets them in the game scene: moving between screens, the pause of a match,
 // the settings.
-public class MenuTests : IDisposable
+public class MenuTests : GameTest
 {
-	readonly string folder = TestGame.NewDataFolder();
-
-	public void Dispose()
-	{
-		EngineHost.Reset();
-		if (Directory.Exists(folder)) Directory.Delete(folder, true);
-	}
-
 	// A tap on a button the player can see.
 	static void Press(Component parent, string path)
 	{

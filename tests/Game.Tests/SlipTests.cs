@@ -5,16 +5,8 @@ using UnityEngine;
 using Xunit;
 
 // The slips of issue 11, through the booted game. The cloud one (11.3) is checked in PluginTests' cloud round trip.
-public class SlipTests : IDisposable
+public class SlipTests : GameTest
 {
-	readonly string folder = TestGame.NewDataFolder();
-
-	public void Dispose()
-	{
-		EngineHost.Reset();
-		if (Directory.Exists(folder)) Directory.Delete(folder, true);
-	}
-
 	// The match is on the court once MindBeh plays that tournament.
 	static bool Playing(MenuLogic menu, Tournament t)
 	{

@@ -4,16 +4,8 @@ using UnityEngine;
 using Xunit;
 
 // The start (issue 9): the splash scene gives way to the main screen of the game scene, with the save loaded.
-public class StartTests : IDisposable
+public class StartTests : GameTest
 {
-	readonly string folder = TestGame.NewDataFolder();
-
-	public void Dispose()
-	{
-		EngineHost.Reset();
-		if (Directory.Exists(folder)) Directory.Delete(folder, true);
-	}
-
 	[Fact]
 	public void SplashGivesWayToTheMainScreen()
 	{

@@ -6,16 +6,8 @@ using UnityEngine.Purchasing;
 using Xunit;
 
 // Rewarded saves, interstitials and purchases (issue 5), through the game's screens and the ads and store stand-ins.
-public class StoreAndAdsTests : IDisposable
+public class StoreAndAdsTests : GameTest
 {
-	readonly string folder = TestGame.NewDataFolder();
-
-	public void Dispose()
-	{
-		EngineHost.Reset();
-		if (Directory.Exists(folder)) Directory.Delete(folder, true);
-	}
-
 	[Fact]
 	public void RewardedSaveFromTheTableStoresTheCheckpointAfterTheAd()
 	{

@@ -4,16 +4,8 @@ using UnityEngine;
 using Xunit;
 
 // Issue 10: the terms asked on the splash gate Google Play sign-in (GCManager) and the cloud save (Cloud.WriteData).
-public class TermsTests : IDisposable
+public class TermsTests : GameTest
 {
-	readonly string folder = TestGame.NewDataFolder();
-
-	public void Dispose()
-	{
-		EngineHost.Reset();
-		if (Directory.Exists(folder)) Directory.Delete(folder, true);
-	}
-
 	// Runs two seconds of frames, writes the save to the cloud and tells whether the stand-in's cloud holds it.
 	bool SignsInAndStoresACloudSave()
 	{

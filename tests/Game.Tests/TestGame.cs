@@ -6,6 +6,18 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
+// A test on a new empty save folder; the engine is reset and the folder removed after it.
+public abstract class GameTest : IDisposable
+{
+	protected readonly string folder = TestGame.NewDataFolder();
+
+	public void Dispose()
+	{
+		EngineHost.Reset();
+		if (Directory.Exists(folder)) Directory.Delete(folder, true);
+	}
+}
+
 // Shared by the tests: a fresh start of the game, as a new process on the device, up to its main screen.
 public static class TestGame
 {

@@ -6,16 +6,8 @@ using Xunit;
 
 // Issue 6: Tournament.Status is one code, ETournStatus (-1 locked, 0 enabled, 1 won), which the tournament counters and
 // the cloud merge compare against; checked on the save data of a booted game (its tournaments read from Resources/init).
-public class TournamentStatusTests : IDisposable
+public class TournamentStatusTests : GameTest
 {
-	readonly string folder = TestGame.NewDataFolder();
-
-	public void Dispose()
-	{
-		EngineHost.Reset();
-		if (Directory.Exists(folder)) Directory.Delete(folder, true);
-	}
-
 	SaveData NewSave()
 	{
 		TestGame.Boot(folder);
