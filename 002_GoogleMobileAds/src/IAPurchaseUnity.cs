@@ -17,9 +17,6 @@ public class IAPurchaseUnity : MonoBehaviourSingleton<IAPurchaseUnity>, IStoreLi
 
 	void Awake()
 	{
-		if (productIds != null) {
-			return;
-		}
 		// One product per buyable outfit, in outfit order (8..207).
 		productIds = new string[] {
 			DeclarationsInApp.IAP_01_UNLOCK_NINJA, DeclarationsInApp.IAP_02_UNLOCK_REDNOSE, DeclarationsInApp.IAP_03_UNLOCK_BASKETSHOT, DeclarationsInApp.IAP_04_UNLOCK_ZOMBIE,

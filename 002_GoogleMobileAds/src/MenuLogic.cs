@@ -63,10 +63,8 @@ public class MenuLogic : MonoBehaviourSingleton<MenuLogic>
 		// Found while every screen is still open (the singleton looks among active objects only).
 		MonoBehaviourSingleton<PlayerPreview>.Instance.RefreshAll();
 		Hud.Show(false);
-		TipChallenge.Close(true);
-		TipMultiplayer.Close();
 		PopupRateUs.Close();
-		// Every screen starts closed; then only the main one is opened.
+		// Every screen starts closed (MenuMain's Close also closes its tips); then only the main one is opened.
 		foreach (MENU_TYPE type in System.Enum.GetValues(typeof(MENU_TYPE)))
 		{
 			MenuBase menu = getMenu(type);
@@ -149,7 +147,6 @@ public class MenuLogic : MonoBehaviourSingleton<MenuLogic>
 	/// </summary>
 	public void ClickCharacterExit()
 	{
-		HardwareButtonService.RemoveListener(ClickCharacterExit);
 		MonoBehaviourSingleton<SndManager>.Instance.PlayTap();
 		PersistenceData.Instance.Save();
 		SwitchMenu(MENU_TYPE.M_MAIN);

@@ -41,7 +41,6 @@ public class MenuPause : MonoBehaviour
 		IN_USE = true;
 		counting = false;
 		Menu.SetActive(true);
-		Count.Pause = this;
 		Count.gameObject.SetActive(false);
 
 		// An online match cannot be stopped; only the panel shows there.

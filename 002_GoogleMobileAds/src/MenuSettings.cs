@@ -40,7 +40,6 @@ public class MenuSettings : MenuBase
 
 	public void ClickExit()
 	{
-		HardwareButtonService.RemoveListener(ClickExit);
 		MonoBehaviourSingleton<SndManager>.Instance.PlayTap();
 		MenuLogic.SwitchMenu(MenuLogic.MENU_TYPE.M_MAIN);
 	}
@@ -83,7 +82,6 @@ public class MenuSettings : MenuBase
 
 	public void ClickAbout()
 	{
-		HardwareButtonService.RemoveListener(ClickExit);
 		MonoBehaviourSingleton<SndManager>.Instance.PlayTap();
 		MenuLogic.SwitchMenu(MenuLogic.MENU_TYPE.M_ABOUT);
 	}

@@ -23,7 +23,7 @@ public class Player : MonoBehaviour
 	public Vector3 intersectPoint;
 
 	// the swing delays match MindBeh.confirmOpponent's JUMP_DELAY, so contact is at the intersect point
-	private const float JUMP_DELAY = 0.0833f;
+	public const float JUMP_DELAY = 0.0833f;
 	private const float JUMP_DELAY_LOB_SMASH = 0.28f;
 	private const float SERVE_DELAY = 0.3f;
 
@@ -135,7 +135,7 @@ public class Player : MonoBehaviour
 		{
 			if ( IsUp )
 			{
-				swing(HIT.MULTI_UP, swingName(), 0f);
+				PrepareToStrike();
 				return;
 			}
 			mind.CollectStrikeData(this);

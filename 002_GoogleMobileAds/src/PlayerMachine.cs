@@ -12,8 +12,6 @@ public class PlayerMachine : MonoBehaviour
 	public float BallGap = 0.6f;
 	public float VolleyPause = 1f;
 
-	// as MindBeh.confirmOpponent: the tap is due this long before the ball reaches the racket
-	private const float JUMP_DELAY = 0.0833f;
 	// the balls of a volley reach the player in the order they were fired, at least this far apart
 	private const float ARRIVAL_GAP = 0.35f;
 
@@ -195,11 +193,11 @@ public class PlayerMachine : MonoBehaviour
 		Player player = mind.PlayerDown;
 		float len = 0f;
 		player.intersectPoint = ball.GetIntersectPoint(false, Declaration.STRIKE_MACHINE_SERVE_POINT_Y, ref len);
-		float t = len / spd - JUMP_DELAY;
+		float t = len / spd - Player.JUMP_DELAY;
 		if ( flying.Count > 0 && lastData != null && t < lastData.TTIntersect + ARRIVAL_GAP )
 		{
 			t = lastData.TTIntersect + ARRIVAL_GAP;
-			spd = len / (t + JUMP_DELAY);
+			spd = len / (t + Player.JUMP_DELAY);
 			ball.Strike(dir, spd, mind.PlayerUp, path, Player.STRIKE_TYPE.FLAT);
 		}
 

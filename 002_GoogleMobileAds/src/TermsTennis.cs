@@ -41,7 +41,6 @@ public class TermsTennis : MonoBehaviour
 		// The terms are asked once, before the game goes on, while the player has not accepted them.
 		if (!this.verificationCompleted && !PersistenceData.Instance.SaveData.Terms)
 		{
-			this.termsToDisplay = true;
 			AndroidDialog termsDialog = AndroidDialog.Create(Localization.Get("TERMS_LABEL"), Localization.Get("TERMS_TEXT"),
 				Localization.Get("POPUP_RATEUS_BTN_YES"), Localization.Get("POPUP_RATEUS_BTN_NO"));
 			termsDialog.ActionComplete += OnTermsDialogComplete;
@@ -62,7 +61,6 @@ public class TermsTennis : MonoBehaviour
 
 	private void OnTermsDialogComplete(AndroidDialogResult result)
 	{
-		this.termsToDisplay = false;
 		this.verificationCompleted = true;
 		if (result == AndroidDialogResult.YES)
 		{

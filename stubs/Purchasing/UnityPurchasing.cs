@@ -146,9 +146,10 @@ namespace UnityEngine.Purchasing
 				return;
 			}
 			Store store = new Store(listener);
+			string price = Price.ToString("C", CultureInfo.GetCultureInfo("en-US"));
 			foreach (ProductDefinition definition in builder.definitions)
 			{
-				store.products.Add(new Product(definition, new ProductMetadata(Price.ToString("C", CultureInfo.GetCultureInfo("en-US")))));
+				store.products.Add(new Product(definition, new ProductMetadata(price)));
 			}
 			listener.OnInitialized(store, store);
 		}

@@ -161,6 +161,7 @@ namespace UnityEngine
 			string[] files = Directory.GetFiles(folder, name + ".*");
 			Array.Sort(files, StringComparer.Ordinal);
 			foreach (string file in files) {
+				if (Path.GetFileNameWithoutExtension(file) != name) continue;
 				switch (Path.GetExtension(file).ToLowerInvariant()) {
 				case ".txt": case ".xml": case ".bytes": case ".json": case ".csv": case ".html": case ".htm": case ".yaml": case ".fnt":
 					loaded = new TextAsset(File.ReadAllText(file));
@@ -175,7 +176,7 @@ namespace UnityEngine
 					loaded = new AudioClip();
 					break;
 				}
-				if (loaded == null || Path.GetFileNameWithoutExtension(file) != name) { loaded = null; continue; }
+				if (loaded == null) continue;
 				loaded.name = name;
 				EngineHost.resources[path] = loaded;
 				return loaded;

@@ -175,9 +175,7 @@ namespace UnityEngine
 			building = true;
 			try { build(); } catch (Exception e) { Report(e); } finally { building = false; }
 			foreach (MonoBehaviour b in behaviours.ToArray()) Activate(b);
-			foreach (MonoBehaviour b in behaviours.ToArray()) {
-				if (!b.destroyed && b.awoken && b.gameObject.activeInHierarchy) Call(b, "OnLevelWasLoaded", buildIndex);
-			}
+			Broadcast("OnLevelWasLoaded", buildIndex);
 		}
 
 		internal static AsyncOperation LoadSceneAsync(int buildIndex)
@@ -189,7 +187,7 @@ namespace UnityEngine
 
 		private static bool Runs(MonoBehaviour b) { return !b.destroyed && b.awoken && b.isEnabled && b.gameObject.activeInHierarchy; }
 
-		private static void Broadcast(string method, bool argument)
+		private static void Broadcast(string method, object argument)
 		{
 			foreach (MonoBehaviour b in behaviours.ToArray()) if (!b.destroyed && b.awoken && b.gameObject.activeInHierarchy) Call(b, method, argument);
 		}

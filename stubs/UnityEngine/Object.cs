@@ -114,11 +114,7 @@ namespace UnityEngine
 			return c;
 		}
 
-		public T GetComponent<T>()
-		{
-			foreach (Component c in components) if (c is T) return (T)(object)c;
-			return default(T);
-		}
+		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
 
 		internal Component GetComponent(Type type)
 		{
