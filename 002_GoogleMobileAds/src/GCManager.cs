@@ -77,6 +77,8 @@ public class GCManager : MonoBehaviourSingleton<GCManager>
     void OnPlayerConnected()
     {
         Debug.Log("GooglePlayConnection: OnPlayerConnected");
+        // ServerMultiLogic sends it as this player's name in an online match.
+        MyName = GooglePlayManager.Instance.player.name;
         MonoBehaviourSingleton<Cloud>.Instance.InitAndroidCoud();
     }
 

@@ -15,8 +15,8 @@ public class MenuAbout : MenuBase {
     public override void Open()
     {
         base.Open();
-        // The hardware back button acts as exit while open; ClickExit removes the listener so
-        // reopening does not register it twice.
+        // The hardware back button acts as exit while open; ClickExit and ClickCredits remove the
+        // listener so it does not outlive the screen.
         HardwareButtonService.AddListener(ClickExit);
     }
 
@@ -29,6 +29,7 @@ public class MenuAbout : MenuBase {
 
     public void ClickCredits()
     {
+        HardwareButtonService.RemoveListener(ClickExit);
         MonoBehaviourSingleton<SndManager>.Instance.PlayTap();
         MenuLogic.SwitchMenu(MenuLogic.MENU_TYPE.M_CREDITS);
     }

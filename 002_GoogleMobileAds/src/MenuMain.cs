@@ -2,8 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// Main screen: its buttons lead to the other screens and the shop. It asks for a rating once per
-/// start until the player answers, shows the challenge and multiplayer tips once they unlock, and
-/// keeps the challenge badge current.
+/// start until the player answers, shows the challenge and multiplayer tips once they unlock (when
+/// PopupWon or PopupCharacter closes), and keeps the challenge badge current.
 /// </summary>
 public class MenuMain : MenuBase
 {
@@ -25,9 +25,6 @@ public class MenuMain : MenuBase
 			MenuLogic.PopupRateUs.transform.localPosition = Vector3.zero;
 			MenuLogic.PopupRateUs.Show();
 		}
-
-		TipMultiplayerLogic();
-		TipChallengeLogic();
 	}
 
 	public override void Close()

@@ -32,7 +32,8 @@ public class MenuPause : MonoBehaviour
 	public void Show()
 	{
 		MindBeh mind = MonoBehaviourSingleton<MindBeh>.Instance;
-		if (IN_USE || !mind.IsPlaying())
+		// No pause during a tutorial step, as in Hud.OnApplicationPause.
+		if (IN_USE || !mind.IsPlaying() || mind.TutState != MindBeh.TUT_STATE.T_INVALID)
 			return;
 
 		transform.localPosition = Vector3.zero;

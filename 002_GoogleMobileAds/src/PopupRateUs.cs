@@ -31,6 +31,8 @@ public class PopupRateUs : MonoBehaviourSingleton<PopupRateUs> {
 		PersistenceData.Instance.SaveData.RateUs = 1;
 		PersistenceData.Instance.Save();
 
+        HardwareButtonService.RemoveListener(ClickLater);
+
 		MonoBehaviourSingleton<SndManager>.Instance.PlayTap();
 		transform.localPosition = Declaration.TRASH;
 		gameObject.SetActive(false);
@@ -61,6 +63,8 @@ public class PopupRateUs : MonoBehaviourSingleton<PopupRateUs> {
 	public void ClickNo() {
 		PersistenceData.Instance.SaveData.RateUs = -1;
 		PersistenceData.Instance.Save();
+
+        HardwareButtonService.RemoveListener(ClickLater);
 
 		MonoBehaviourSingleton<SndManager>.Instance.PlayTap();
 		transform.localPosition = Declaration.TRASH;

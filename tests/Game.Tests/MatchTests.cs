@@ -93,4 +93,31 @@ public class MatchTests : GameTest
 		Assert.Equal(4, challenge.Balls);
 		Assert.Null(EngineHost.LastException);
 	}
+
+	[Fact]
+	public void ThePrizeOfTheCupThatOpensTheChallengesShowsAloneAndTheChallengeTipFollows()
+	{
+		MenuLogic menu = TestGame.Boot(folder, true);
+		TournamentsData data = TournamentLogic.Instance.Data;
+		for (int i = 0; i < 3; i++) data.TourArr[i].Status = 1;
+		// Dubai from its last opponent: its cup unlocks the fifth tournament, which opens the challenges
+		Tournament dubai = data.TourArr[3];
+		dubai.Status = 0;
+		dubai.CurrPlayerNum = dubai.PlayerArr.Count - 1;
+		// the tournaments screen was seen before (its first visit with two open would show season 3)
+		PersistenceData.Instance.SaveData.First_S3 = true;
+		TestGame.Tap(menu.MenuMain, "BtnTournaments");
+		TestGame.Tap(menu.MenuTournament.TourAnchor, "T_Dubai");
+		Assert.True(TestGame.RunUntil(TestGame.IsPlaying, 5f), "the match did not start");
+		TestGame.PlayRally(20, 120f);
+		Assert.True(TestGame.RunUntil(() => menu.PopupWon.gameObject.activeSelf, 5f), "no cup");
+
+		TestGame.Tap(menu.PopupWon, "BtnPlay");
+
+		Assert.True(menu.PopupCharacter.gameObject.activeSelf);
+		Assert.False(menu.TipChallenge.gameObject.activeSelf, "the challenge tip is over the prize");
+		TestGame.Tap(menu.PopupCharacter, "BtnPlay");
+		Assert.True(menu.TipChallenge.gameObject.activeSelf, "no challenge tip after the prize");
+		Assert.Null(EngineHost.LastException);
+	}
 }

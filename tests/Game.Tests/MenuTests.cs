@@ -41,6 +41,13 @@ public class MenuTests : GameTest
 		for (float passed = 0f; passed < seconds; passed += TestGame.Step) EngineHost.Frame(TestGame.Step);
 	}
 
+	// The back button: HardwareButtonService runs the newest listener in the next frame.
+	static void Back()
+	{
+		EngineHost.PressKey(KeyCode.Escape);
+		EngineHost.Frame(TestGame.Step);
+	}
+
 	[Fact]
 	public void AMainScreenButtonOpensItsScreenAndExitReturns()
 	{
@@ -156,5 +163,56 @@ public class MenuTests : GameTest
 		Press(menu.MenuSettings, "BtnMusic");
 		Assert.True(PersistenceData.Instance.SaveData.Music);
 		Assert.True(theme.isPlaying);
+	}
+
+	// The main screen's back button opens the quit popup once the rating popup is answered and once the player
+	// came back from the credits; the screens left behind keep no listener of theirs on the stack.
+	[Fact]
+	public void BackOnTheMainScreenOpensTheQuitPopupAfterTheRatingAndTheCredits()
+	{
+		MenuLogic menu = null;
+		Transform quit = null;
+		foreach (var answer in new[] { new { button = "BtnYes", rateUs = 1 }, new { button = "BtnNo", rateUs = -1 } })
+		{
+			// a start with the rating not yet answered shows the rating popup
+			menu = TestGame.Boot(folder);
+			Press(menu.PopupRateUs, answer.button);
+			quit = menu.PopupRateUs.transform.parent.Find("PopupQuit");
+
+			Back();
+
+			Assert.True(quit.gameObject.activeSelf, "no quit popup after " + answer.button);
+			Assert.Equal(answer.rateUs, PersistenceData.Instance.SaveData.RateUs);
+			Press(quit, "BtnNo");
+			PersistenceData.Instance.SaveData.RateUs = 0;
+			PersistenceData.Instance.Save();
+		}
+
+		Press(menu.MenuMain, "BtnSettings");
+		Press(menu.MenuSettings, "BtnAbout");
+		Press(menu.MenuAbout, "BtnCredits");
+		Press(menu.MenuCreadits, "BtnExit");
+		Press(menu.MenuSettings, "BtnExit");
+
+		Back();
+
+		AssertOpen(menu, MenuLogic.MENU_TYPE.M_MAIN, menu.MenuMain, menu.MenuSettings);
+		Assert.True(quit.gameObject.activeSelf, "no quit popup after the credits");
+	}
+
+	[Fact]
+	public void BackInTheTutorialOpensNoPause()
+	{
+		MenuLogic menu = TestGame.Boot(folder);
+		Press(menu.MenuMain, "BtnTournaments");
+		Press(menu.MenuTournament.TourAnchor, "T_Warsaw");
+		MindBeh mind = MonoBehaviourSingleton<MindBeh>.Instance;
+		// the first step: the ball stops and the hint waits for a tap
+		Assert.True(TestGame.RunUntil(() => mind.TutState == MindBeh.TUT_STATE.T_USER_1_TOUCH, 10f), "the tutorial did not stop");
+
+		Back();
+
+		Assert.False(MenuPause.IN_USE || menu.Hud.Pause.gameObject.activeSelf);
+		Assert.True(mind.IsPlaying());
 	}
 }

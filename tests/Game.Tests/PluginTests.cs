@@ -122,7 +122,7 @@ public class PluginTests : GameTest
 		Assert.True(TestGame.RunUntil(() => gc.FriendScore.Count == 2, 3f), "the leaderboard was not loaded again");
 		Assert.Equal(new[] { "Local Player", "Friend One" }, gc.FriendScore.ConvertAll(p => p.name));
 		// EngineHost.LastException is not checked: with a friend, each sign-in's ServerMultiLogic.OnFriendListLoaded
-		// throws on its never assigned Friends (a fault of the first commit, GAPS.md CS0649)
+		// throws on its Friends, an array that nothing assigns
 	}
 
 	[Fact]
@@ -139,7 +139,8 @@ public class PluginTests : GameTest
 		Assert.Equal("opponent-1", GooglePlayRTM.Instance.currentRoom.creatorId);
 		Assert.Equal("Opponent", Multi.OpponentInfo.Name);
 		string[] setup = Setup(other);
-		Assert.Equal(new[] { "P", "0" }, new[] { setup[0], setup[7] });
+		// not invited, and this player's signed-in name
+		Assert.Equal(new[] { "P", "0", "Local Player" }, new[] { setup[0], setup[7], setup[9] });
 		Assert.Equal("6", setup[4]);
 
 		// the other side answers with its look, name and flag: the match begins
