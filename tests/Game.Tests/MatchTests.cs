@@ -6,15 +6,16 @@ using Xunit;
 // Whole matches (issue 8), started from the menus and played through the frame loop with the player's taps on the court.
 public class MatchTests : GameTest
 {
-	// Warsaw from its second opponent (the first one's match is the tutorial), started as the player does.
-	static Tournament StartWarsaw(MenuLogic menu)
+	// The first season's tournament at that index from that opponent, started as the player does. Warsaw is
+	// started from its second opponent: the first one's match is the tutorial.
+	static Tournament StartTournament(MenuLogic menu, int index, int opponent)
 	{
-		Tournament warsaw = TournamentLogic.Instance.Data.TourArr[0];
-		warsaw.CurrPlayerNum = 1;
+		Tournament t = TournamentLogic.Instance.Data.TourArr[index];
+		t.CurrPlayerNum = opponent;
 		TestGame.Tap(menu.MenuMain, "BtnTournaments");
-		TestGame.Tap(menu.MenuTournament, "ScrollView/Center/TourAnchor/T_Warsaw");
+		TestGame.Tap(menu.MenuTournament, "ScrollView/Center/TourAnchor/T_" + t.Name);
 		Assert.True(TestGame.RunUntil(TestGame.IsPlaying, 5f), "the match did not start");
-		return warsaw;
+		return t;
 	}
 
 	static bool TableOpen(MenuLogic menu)
@@ -26,7 +27,7 @@ public class MatchTests : GameTest
 	public void TournamentMatchIsWonAndTheNextOpponentComes()
 	{
 		MenuLogic menu = TestGame.Boot(folder, true);
-		Tournament warsaw = StartWarsaw(menu);
+		Tournament warsaw = StartTournament(menu, 0, 1);
 
 		int taps = TestGame.PlayRally(20, 120f);
 
@@ -42,7 +43,7 @@ public class MatchTests : GameTest
 	public void MissedBallLosesTheMatch()
 	{
 		MenuLogic menu = TestGame.Boot(folder, true);
-		Tournament warsaw = StartWarsaw(menu);
+		Tournament warsaw = StartTournament(menu, 0, 1);
 
 		Assert.True(TestGame.RunUntil(() => TableOpen(menu), 20f), "no table after the miss");
 		Assert.True(menu.MenuTable.BtnSaveGray.activeSelf);
@@ -100,15 +101,11 @@ public class MatchTests : GameTest
 		MenuLogic menu = TestGame.Boot(folder, true);
 		TournamentsData data = TournamentLogic.Instance.Data;
 		for (int i = 0; i < 3; i++) data.TourArr[i].Status = 1;
-		// Dubai from its last opponent: its cup unlocks the fifth tournament, which opens the challenges
-		Tournament dubai = data.TourArr[3];
-		dubai.Status = 0;
-		dubai.CurrPlayerNum = dubai.PlayerArr.Count - 1;
+		data.TourArr[3].Status = 0;
 		// the tournaments screen was seen before (its first visit with two open would show season 3)
 		PersistenceData.Instance.SaveData.First_S3 = true;
-		TestGame.Tap(menu.MenuMain, "BtnTournaments");
-		TestGame.Tap(menu.MenuTournament.TourAnchor, "T_Dubai");
-		Assert.True(TestGame.RunUntil(TestGame.IsPlaying, 5f), "the match did not start");
+		// Dubai from its last opponent: its cup unlocks the fifth tournament, which opens the challenges
+		StartTournament(menu, 3, data.TourArr[3].PlayerArr.Count - 1);
 		TestGame.PlayRally(20, 120f);
 		Assert.True(TestGame.RunUntil(() => menu.PopupWon.gameObject.activeSelf, 5f), "no cup");
 
