@@ -120,6 +120,8 @@ public class AdsManager : ASingleton<AdsManager>
                 return true;
             }
         }
+        // Nothing was shown, so a later interstitial result must not count as this reward.
+        type = ADS_TYPE.INTERSTITIAL;
         return false;
     }
 

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System.Xml;
+using System.Globalization;
 
 /// <summary>
 /// Runs in edit mode so toggling load in the inspector parses the asset without entering play mode.
@@ -161,19 +162,19 @@ public class AnimXmlLoader : MonoBehaviour
                 {
                     // Positions and pivot positions are converted from pixels to units; rotation,
                     // scale, skew and alpha are kept as read.
-                    float.TryParse(xmlParam.Value, out parameters.position.x);
+                    float.TryParse(xmlParam.Value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out parameters.position.x);
                     parameters.position.x = parameters.position.x / pixToUnit;
                 }
                 else if (xmlParam.Name == "posY")
                 {
-                    float.TryParse(xmlParam.Value, out parameters.position.y);
+                    float.TryParse(xmlParam.Value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out parameters.position.y);
                     parameters.position.y = parameters.position.y / pixToUnit;
                 }
 
 
                 else if (xmlParam.Name == "rotation")
                 {
-                    float.TryParse(xmlParam.Value, out parameters.rotation);
+                    float.TryParse(xmlParam.Value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out parameters.rotation);
                 }
                 else if (xmlParam.Name == "globalKeyframe")
                 {
@@ -185,45 +186,45 @@ public class AnimXmlLoader : MonoBehaviour
                 }
                 else if (xmlParam.Name == "scaleX")
                 {
-                    float.TryParse(xmlParam.Value, out parameters.scaleX);
+                    float.TryParse(xmlParam.Value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out parameters.scaleX);
                 }
                 else if (xmlParam.Name == "scaleY")
                 {
-                    float.TryParse(xmlParam.Value, out parameters.scaleY);
+                    float.TryParse(xmlParam.Value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out parameters.scaleY);
                 }
                 else if (xmlParam.Name == "skewX")
                 {
-                    float.TryParse(xmlParam.Value, out parameters.skewX);
+                    float.TryParse(xmlParam.Value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out parameters.skewX);
                 }
                 else if (xmlParam.Name == "skewY")
                 {
-                    float.TryParse(xmlParam.Value, out parameters.skewY);
+                    float.TryParse(xmlParam.Value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out parameters.skewY);
                 }
                 else if (xmlParam.Name == "alpha")
                 {
-                    float.TryParse(xmlParam.Value, out parameters.alpha);
+                    float.TryParse(xmlParam.Value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out parameters.alpha);
                 }
 
                 else if (xmlParam.Name == "rotSkew")
                 {
-                    float.TryParse(xmlParam.Value, out parameters.rotSkew);
+                    float.TryParse(xmlParam.Value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out parameters.rotSkew);
                 }
                 else if (xmlParam.Name == "pivotXn")
                 {
-                    float.TryParse(xmlParam.Value, out parameters.pivotXn);
+                    float.TryParse(xmlParam.Value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out parameters.pivotXn);
                 }                
                 else if (xmlParam.Name == "pivotYn")
                 {
-                    float.TryParse(xmlParam.Value, out parameters.pivotYn);
+                    float.TryParse(xmlParam.Value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out parameters.pivotYn);
                 }
                 else if (xmlParam.Name == "pivotXpos")
                 {
-                    float.TryParse(xmlParam.Value, out parameters.pivotPosX);
+                    float.TryParse(xmlParam.Value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out parameters.pivotPosX);
                     parameters.pivotPosX = parameters.pivotPosX / pixToUnit;
                 }
                 else if (xmlParam.Name == "pivotYpos")
                 {
-                    float.TryParse(xmlParam.Value, out parameters.pivotPosY);
+                    float.TryParse(xmlParam.Value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out parameters.pivotPosY);
                     parameters.pivotPosY = parameters.pivotPosY / pixToUnit;
                 }
 
@@ -234,12 +235,12 @@ public class AnimXmlLoader : MonoBehaviour
 
                 else if (xmlParam.Name == "pivotX")
                 {
-                    float.TryParse(xmlParam.Value, out parameters.pivotX);
+                    float.TryParse(xmlParam.Value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out parameters.pivotX);
                     parameters.pivotX = parameters.pivotX / pixToUnit;
                 }
                 else if (xmlParam.Name == "pivotY")
                 {
-                    float.TryParse(xmlParam.Value, out parameters.pivotY);
+                    float.TryParse(xmlParam.Value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out parameters.pivotY);
                     parameters.pivotY = parameters.pivotY / pixToUnit;
                 }
             }

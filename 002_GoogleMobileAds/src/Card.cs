@@ -37,9 +37,13 @@ public class Card : MonoBehaviour
     /// </summary>
     public void Refresh(int index, bool forceColor = false)
     {
-        SprShorts.sprite2D = MonoBehaviourSingleton<PlayerPreview>.Instance.Tab_Shorts[index];
-        SprTShirt.sprite2D = MonoBehaviourSingleton<PlayerPreview>.Instance.Tab_TShirt[index];
-        SprHead.sprite2D = MonoBehaviourSingleton<PlayerPreview>.Instance.Tab_Head[index];
+        // Index -1 has no entry in the sprite tables: the card keeps its sprites and shows unlocked.
+        if (index != -1)
+        {
+            SprShorts.sprite2D = MonoBehaviourSingleton<PlayerPreview>.Instance.Tab_Shorts[index];
+            SprTShirt.sprite2D = MonoBehaviourSingleton<PlayerPreview>.Instance.Tab_TShirt[index];
+            SprHead.sprite2D = MonoBehaviourSingleton<PlayerPreview>.Instance.Tab_Head[index];
+        }
         SprShorts.MakePixelPerfect();
         SprTShirt.MakePixelPerfect();
         SprHead.MakePixelPerfect();

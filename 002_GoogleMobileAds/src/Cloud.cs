@@ -280,6 +280,7 @@ public class Cloud : MonoBehaviourSingleton<Cloud>
 		long progressValue = 1;
 
 		GooglePlaySavedGamesManager.ActionGameSaveResult += ActionGameSaveResult;
+		inAndroidSave = true;
 		GooglePlaySavedGamesManager.Instance.CreateNewSnapshot(ANDROID_SAVE_NAME, desc, Screenshot, data, progressValue);
 	}
 

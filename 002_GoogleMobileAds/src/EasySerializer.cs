@@ -61,9 +61,16 @@ public class EasySerializer
 		
 		BinaryFormatter binaryFormatter = new BinaryFormatter();
 		binaryFormatter.Binder = new VersionDeserializationBinder();
-		// Throws on a corrupt or incompatible file. In that case the stream stays open.
-		object saveData = binaryFormatter.Deserialize(openFileStream);
-		openFileStream.Close();
+		// Throws on a corrupt or incompatible file; the stream is closed either way.
+		object saveData;
+		try
+		{
+			saveData = binaryFormatter.Deserialize(openFileStream);
+		}
+		finally
+		{
+			openFileStream.Close();
+		}
 
 		return saveData;
 	}

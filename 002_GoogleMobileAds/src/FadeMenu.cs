@@ -92,7 +92,8 @@ public class FadeMenu : MonoBehaviour
             {
                 action();
             }
-            if(this.widget.alpha <= 0f)
+            // Skipped when the action started a new fade, which needs the sprite shown.
+            if(!this.anim && this.widget.alpha <= 0f)
             {
                 this.Sprite2D.enabled = false;
             }

@@ -20,6 +20,7 @@ public class FpsCounter : MonoBehaviour
 		Vector3 vScrTopLeft = Camera.main.ScreenToWorldPoint(new Vector3(0, Screen.height, 0f));
 		Vector3 newPosTxt = this.transform.position;
 		newPosTxt.x = vScrTopLeft.x;
+		this.transform.position = newPosTxt;
 	}
 
 	void Update()

@@ -986,7 +986,7 @@ public class Helper
         {
             return 34;
         }
-        if (code.Equals("KP"))
+        if (code.Equals("KR"))
         {
             return 35;
         }

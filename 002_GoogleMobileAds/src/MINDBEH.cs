@@ -1176,6 +1176,7 @@ public class MindBeh : MonoBehaviourSingleton<MindBeh> {
         }
         tournament.RefreshBalance(true);
 
+        wonCup = false;
         // pause is unavailable in friendly match so win is illegal
         if(gameLogic.Type != GameLogic.GAME_TYPE.G_MULTI
             || ServerMultiLogic.Instance.MatchInvite != ServerMultiLogic.MATCH_TYPE.MM_INVITE)
@@ -1325,8 +1326,9 @@ public class MindBeh : MonoBehaviourSingleton<MindBeh> {
                 PlayerMachine.Clear();
                 EndGameLose();
                 // The list is cleared right after EndGameLose, and the loop breaks, so no later
-                // entry is updated against a finished match.
+                // entry is updated against a finished match and no earlier one is recycled.
                 fourArry.Clear();
+                toDestIndex = -1;
                 if(gameLogic.Type == GameLogic.GAME_TYPE.G_MULTI)
                 {
                     serverMulti.SendPlayerLose();

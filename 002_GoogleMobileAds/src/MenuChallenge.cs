@@ -531,10 +531,10 @@ public class MenuChallenge : MenuBase
 
 	void OnRefillSkip()
 	{
-        MonoBehaviourSingleton<Cloud>.Instance.WriteData(Cloud.CLOUD_KEY.C_CHALLENGE);
-
         PersistenceData.Instance.SaveData.ChallengeData.SkipRefillBall();
 		PersistenceData.Instance.Save();
+
+        MonoBehaviourSingleton<Cloud>.Instance.WriteData(Cloud.CLOUD_KEY.C_CHALLENGE);
 
 		refresh();
 	}

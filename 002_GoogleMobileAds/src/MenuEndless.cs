@@ -376,7 +376,7 @@ public class MenuEndless : MenuBase
 
 			// This is the number of seconds left in a Monday-based week. Example: on Wednesday
 			// (days 2), with 36000 s elapsed in the day, 604800 - (36000 + 172800) = 396000.
-			fbOpenEnd = (7 * 24 * 3600) - ((System.DateTime.UtcNow - System.DateTime.Today).TotalSeconds + 24*3600*days);
+			fbOpenEnd = (7 * 24 * 3600) - ((System.DateTime.Now - System.DateTime.Today).TotalSeconds + 24*3600*days);
 	}
 
 	public double GetTimeToFacebook()

@@ -313,9 +313,9 @@ public class MenuTable : MenuBase
     }
     MonoBehaviourSingleton<SndManager>.Instance.PlayTap();
 
-    // A MACHINE challenge asks before leaving, while other tournaments return straight to the
-    // tournament menu. People are reset either way.
-    if (tournament.Type == Tournament.T_TYPE.MACHINE) {
+    // A MACHINE challenge asks before leaving, while other tournaments (or none yet) return
+    // straight to the tournament menu. People are reset either way.
+    if (tournament != null && tournament.Type == Tournament.T_TYPE.MACHINE) {
       MonoBehaviourSingleton<MenuLogic>.Instance.PopupQuestion.Show();
     }
     else {
@@ -350,6 +350,8 @@ public class MenuTable : MenuBase
 
   public void ClickPlay()
   {
+    // Nothing to play before a tournament is set; the back button stays.
+    if (tournament == null) { return; }
     HardwareButtonService.RemoveListener(ClickBack);
 
     if (AudioListener.pause) {

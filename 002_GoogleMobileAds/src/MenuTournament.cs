@@ -361,6 +361,7 @@ public class MenuTournament : MenuBase
 
     public void ClickEndless()
     {
+        HardwareButtonService.RemoveListener(ClickBack);
         SndManager.Instance.PlayTap();
         this.MenuLogic.SwitchMenu(MenuLogic.MENU_TYPE.M_ENDLESS);
     }

@@ -32,10 +32,10 @@ public class OpponentData : MonoBehaviour
         this.SprSaved.gameObject.SetActive(saved);
         this.SprSelected.gameObject.SetActive(selected);
 
-        // Needs a name containing a space: the second split part becomes the surname and is
-        // missing for one-word names.
-        TxtName.text = this.dataPlayer.Name.Split(new Char[] { ' ' })[0];
-        TxtSurName.text = this.dataPlayer.Name.Split(new Char[] { ' ' })[1];
+        // The second split part becomes the surname; a one-word name has an empty surname.
+        string[] names = this.dataPlayer.Name.Split(new Char[] { ' ' });
+        TxtName.text = names[0];
+        TxtSurName.text = names.Length > 1 ? names[1] : string.Empty;
 
         Index = index;
 
@@ -79,7 +79,7 @@ public class OpponentData : MonoBehaviour
     public void InitBlank()
     {
         this.SprBlank.enabled = true;
-        this.SprSelected.enabled = false;
+        this.SprSelected.gameObject.SetActive(false);
     }
 
     public void InitSave(bool enable)

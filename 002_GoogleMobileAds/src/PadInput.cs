@@ -31,7 +31,8 @@ public class PadInput : MonoBehaviour
 
 	IEnumerator CheckForControllers() {
 		while (true) {
-			var controllers = Input.GetJoystickNames();
+			// An unplugged pad leaves an empty name in the list, so only non-empty names count.
+			var controllers = System.Array.FindAll(Input.GetJoystickNames(), joystick => !string.IsNullOrEmpty(joystick));
 			// Logs only on a change: any name in the joystick list counts as connected, and an
 			// empty list as disconnected.
 			if (!connected && controllers.Length > 0) {

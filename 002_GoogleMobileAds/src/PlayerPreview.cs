@@ -79,7 +79,7 @@ public class PlayerPreview : MonoBehaviourSingleton<PlayerPreview>
 
     /// <summary>
     /// Steps through the unlocked look ids with wraparound; when the current id is not unlocked,
-    /// left moves to index -2 and throws, while right starts at 0.
+    /// left starts at the last one, while right starts at 0.
     /// </summary>
     public void Skin(bool left)
     {
@@ -97,7 +97,7 @@ public class PlayerPreview : MonoBehaviourSingleton<PlayerPreview>
 
         if (left)
         {
-    		if(activeIndex == 0)
+    		if(activeIndex <= 0)
     		{
     			activeIndex = unlocks.Count - 1;
     		}
@@ -141,7 +141,7 @@ public class PlayerPreview : MonoBehaviourSingleton<PlayerPreview>
 
         if (left)
         {
-    		if(activeIndex == 0)
+    		if(activeIndex <= 0)
     		{
     			activeIndex = unlocks.Count - 1;
     		}
@@ -185,7 +185,7 @@ public class PlayerPreview : MonoBehaviourSingleton<PlayerPreview>
 
         if (left)
         {
-    		if(activeIndex == 0)
+    		if(activeIndex <= 0)
     		{
     			activeIndex = unlocks.Count - 1;
     		}

@@ -36,11 +36,9 @@ public class PopupFBDisclaimer : MonoBehaviourSingleton<PopupFBDisclaimer>
         this.transform.localPosition = Declaration.TRASH;
     }
 
-    /// <summary>
-    /// Hides the popup without removing the ClickExit listener.
-    /// </summary>
     public void ClickLogin()
     {
+        HardwareButtonService.RemoveListener(ClickExit);
         this.gameObject.SetActive(false);
         this.transform.localPosition = Declaration.TRASH;
     }

@@ -78,6 +78,7 @@ public class PopupPromo : MonoBehaviour {
         if (locked == -1) {
 			gameObject.SetActive(false);
 			transform.localPosition = Declaration.TRASH;
+			return;
 		} else {
 			showCharacter(locked);
         }

@@ -370,10 +370,9 @@ public class SaveData : ISerializable
             target = 6;
         }
 
-        // Mixes UtcNow with local Today, so the result shifts by the device's UTC offset. Example
-        // on Wednesday 10:00 in UTC: 36000 + 2*86400 = 208800 seconds back, giving Monday
-        // 00:00:03.
-        float fRest = (float)(DateTime.UtcNow - DateTime.Today).TotalSeconds + target * (24 * 60 * 60);
+        // Local time throughout. Example on Wednesday 10:00: 36000 + 2*86400 = 208800 seconds back,
+        // giving Monday 00:00:03.
+        float fRest = (float)(DateTime.Now - DateTime.Today).TotalSeconds + target * (24 * 60 * 60);
         // The 3 seconds keep the boundary slightly after midnight.
         return DateTime.Now.AddSeconds(-fRest + 3);
     }
@@ -650,9 +649,8 @@ public class SaveData : ISerializable
             int TableView = Convert.ToInt32(parts[0]);
             int BarbecueView = Convert.ToInt32(parts[1]);
 
-            // A check of at least 2 still reads index 4, so a shorter string throws and ends up in
-            // the catch.
-            if (parts.Length >= 2)
+            // Indexes 2 to 4 are read only when the string holds them.
+            if (parts.Length >= 5)
             {
                 PlayMRanked = Convert.ToInt32(parts[2]);
                 PlayMTournament = Convert.ToInt32(parts[3]);
@@ -687,8 +685,8 @@ public class SaveData : ISerializable
             {
                 iCloudFresh = true;
             }
-            // Reads index 7, so exactly 7 parts throws after the look has already been applied.
-            if (parts.Length >= 7)
+            // Reads up to index 7, so the look is applied only when all eight parts are there.
+            if (parts.Length >= 8)
             {
                 int CurrAllChar = GetAllCharacters();
 

@@ -802,6 +802,10 @@ public static class SceneGame
 		searching.SprBall = Sprite2D("SprBall", searching.transform);
 		server.ScrWaitInvitation = Label("ScrWaitInvitation", server.transform).gameObject;
 		server.CancelButton = Btn("BtnCancel", server.transform, server.ClickCancel);
+		// the plugin's widgets of the first three Google Play friends
+		server.Friends = new SA_FriendUI[3];
+		for (int i = 0; i < server.Friends.Length; i++)
+			server.Friends[i] = Add<SA_FriendUI>("Friend" + i, server.transform);
 
 		// TipRanking and TipNewSeason are found by their Instance, so they wait awake out of sight;
 		// MenuMain tests whether the other two are shown, so those sleep

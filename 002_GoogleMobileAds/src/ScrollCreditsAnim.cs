@@ -8,7 +8,7 @@ public class ScrollCreditsAnim : MonoBehaviour
 	public UIWrapContent wrap;
 	public UIDragScrollView dragScroll;
 	
-	public Vector3 speedVec = new Vector3 (0, -1f, 0);
+	public Vector3 speedVec = new Vector3 (0, 1f, 0);
 	private Vector3 speed = Vector3.zero;
 
 	private bool isDown = false;

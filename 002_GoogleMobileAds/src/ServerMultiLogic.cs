@@ -51,7 +51,7 @@ public class ServerMultiLogic : MonoBehaviourSingleton<ServerMultiLogic> {
 	[NonSerialized] public string InviteId;
 	string InviteId2;
 
-	SA_FriendUI[] Friends;
+	public SA_FriendUI[] Friends;
 	
 	string LastMessageSent;
 	string LastProcessedMessage;
@@ -811,7 +811,7 @@ public class ServerMultiLogic : MonoBehaviourSingleton<ServerMultiLogic> {
 	
 	public ScoreRecord GetScore(string id) {
 		if (ScoreTabel.Contains(id)) {
-			return (ScoreRecord)ScoreTabel[OpponentId];
+			return (ScoreRecord)ScoreTabel[id];
 		} else {
 			return null;
 		}
@@ -1084,9 +1084,9 @@ public class ServerMultiLogic : MonoBehaviourSingleton<ServerMultiLogic> {
     
 	void OnDisconnectedFromRoom() {
 		Debug.Log("RTM Android: OnDisconnectedFromRoom: state = "  + State.ToString());
-		// Losing the room mid-match counts as a win. After the match end, or during a rematch, it
-		// only marks the opponent as not ready.
-		if (State != M_STATE.M_END && State != M_STATE.M_REMATCH) {
+		// Losing the room mid-match counts as a win. In any other state (no match running) it only
+		// marks the opponent as not ready.
+		if (State == M_STATE.M_PLAYING || State == M_STATE.M_WAIT_SERVE) {
 			MonoBehaviourSingleton<MindBeh>.Instance.EndGameWon();
 		} else {
 			MonoBehaviourSingleton<MenuLogic>.Instance.MenuTableMultiplayer.OpponentReady(false);

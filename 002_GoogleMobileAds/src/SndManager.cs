@@ -151,13 +151,13 @@ public class SndManager : MonoBehaviourSingleton<SndManager> {
 		}
 		//tournament var
 		List<int> tab = new List<int>(10);
-		// Skipping the last played index stops the same line playing twice in a row. With a single
-		// usable clip the list ends up empty and Random.Range(0, 0) returns 0, which then indexes
-		// the empty list.
+		// Skipping the last played index stops the same line playing twice in a row, unless it is
+		// the only usable clip.
 		for (int i = 0; i < VoiceEnding.Length - reducedArray; i++) {
 			if(V_Last_Ending == i) continue;
 			tab.Add(i); 
 		}
+		if (tab.Count == 0) tab.Add(V_Last_Ending);
 		V_Last_Ending = tab[Random.Range(0, tab.Count)];
 		playSfx(VoiceEnding[V_Last_Ending], V_S_Ending);
 	}
@@ -185,6 +185,7 @@ public class SndManager : MonoBehaviourSingleton<SndManager> {
 			tab.Add(i);
 		}
 
+		if (tab.Count == 0) tab.Add(V_Last_Opening);
 		V_Last_Opening = tab[Random.Range(0, tab.Count)];
 		playSfx(VoiceOpening[V_Last_Opening], V_S_Opening);
 	}
@@ -206,6 +207,7 @@ public class SndManager : MonoBehaviourSingleton<SndManager> {
 			if(V_Last_Neutral == i) continue;
 			tab.Add(i);
 		}
+		if (tab.Count == 0) tab.Add(V_Last_Neutral);
 		V_Last_Neutral = tab[Random.Range(0, tab.Count)];
 		playSfx(VoicenNeutral[V_Last_Neutral], V_S_Neutral);
 	}
@@ -227,6 +229,7 @@ public class SndManager : MonoBehaviourSingleton<SndManager> {
 			if(V_Last_Positive == i) continue;
 			tab.Add(i);
 		}
+		if (tab.Count == 0) tab.Add(V_Last_Positive);
 		V_Last_Positive = tab[Random.Range(0, tab.Count)];
 		playSfx(VoicePositive[V_Last_Positive], V_S_Positive);
 	}
@@ -248,6 +251,7 @@ public class SndManager : MonoBehaviourSingleton<SndManager> {
 			if(V_Last_Negative == i) continue;
 			tab.Add(i);
 		}
+		if (tab.Count == 0) tab.Add(V_Last_Negative);
 		V_Last_Negative = tab[Random.Range(0, tab.Count)];
 		playSfx(VoiceNegative[V_Last_Negative], V_S_Negative);
 	}
@@ -263,6 +267,7 @@ public class SndManager : MonoBehaviourSingleton<SndManager> {
 			if(V_Last_Tournament == i) continue;
 			tab.Add(i);
 		}
+		if (tab.Count == 0) tab.Add(V_Last_Tournament);
 		V_Last_Tournament = tab[Random.Range(0, tab.Count)];
 		playSfx(VoiceTournament[V_Last_Tournament], V_S_Tournament);
 	}

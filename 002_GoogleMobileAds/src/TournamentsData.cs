@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using System.Xml;
+using System.Globalization;
 using System.IO;
 using Random = UnityEngine.Random;
 
@@ -633,8 +634,8 @@ public class TournamentsData
             // example "3|5" gives (3, 5).
             string[] ball = loc2.Attributes["ball"].InnerText.Split('|');
 
-            float scale = (float)Convert.ToDouble(loc2.Attributes["scale"].InnerText);
-            float score = (float)Convert.ToDouble(loc2.Attributes["score"].InnerText);
+            float scale = (float)Convert.ToDouble(loc2.Attributes["scale"].InnerText, CultureInfo.InvariantCulture);
+            float score = (float)Convert.ToDouble(loc2.Attributes["score"].InnerText, CultureInfo.InvariantCulture);
 
             PlayerData pd = MonoBehaviourSingleton<TournamentLogic>.Instance.Players[id];
             pd.Name = loc2.Attributes["name"].InnerText;
@@ -647,7 +648,7 @@ public class TournamentsData
             pd.LookSkin = Convert.ToInt32(look[0]);
             pd.LookTShirt = Convert.ToInt32(look[1]);
             pd.LookShorts = Convert.ToInt32(look[2]);
-            pd.BallSpeed = new Vector2((float)Convert.ToDouble(ball[0]), (float)Convert.ToDouble(ball[1]));
+            pd.BallSpeed = new Vector2((float)Convert.ToDouble(ball[0], CultureInfo.InvariantCulture), (float)Convert.ToDouble(ball[1], CultureInfo.InvariantCulture));
         }
         float ballSpd, spdUp, spdLimit;
 
@@ -706,10 +707,10 @@ public class TournamentsData
 
         // Endless mode sets ball speed, speed-up step, speed cap and scale from attributes on
         // section 2 itself, not from its child elements.
-        ballSpd = (float)Convert.ToDouble(locC.Attributes["ballspd"].InnerText);
-        spdUp = (float)Convert.ToDouble(locC.Attributes["spdup"].InnerText);
-        spdLimit = (float)Convert.ToDouble(locC.Attributes["spdlimit"].InnerText);
-        float scaleT = (float)Convert.ToDouble(locC.Attributes["scale"].InnerText);
+        ballSpd = (float)Convert.ToDouble(locC.Attributes["ballspd"].InnerText, CultureInfo.InvariantCulture);
+        spdUp = (float)Convert.ToDouble(locC.Attributes["spdup"].InnerText, CultureInfo.InvariantCulture);
+        spdLimit = (float)Convert.ToDouble(locC.Attributes["spdlimit"].InnerText, CultureInfo.InvariantCulture);
+        float scaleT = (float)Convert.ToDouble(locC.Attributes["scale"].InnerText, CultureInfo.InvariantCulture);
 
         // The one "ballspd" value fills both components, so the endless ball speed is (ballSpd,
         // ballSpd).
@@ -729,11 +730,11 @@ public class TournamentsData
             // rule as player ids.
             MachineData md = MonoBehaviourSingleton<TournamentLogic>.Instance.Machines[id];
             md.Shots = loc2.Attributes["shots"].InnerText;
-            md.RangeA = new Vector2((float)Convert.ToDouble(rangeA[0]), (float)Convert.ToDouble(rangeA[1]));
-            md.RangeB = new Vector2((float)Convert.ToDouble(rangeB[0]), (float)Convert.ToDouble(rangeB[1]));
+            md.RangeA = new Vector2((float)Convert.ToDouble(rangeA[0], CultureInfo.InvariantCulture), (float)Convert.ToDouble(rangeA[1], CultureInfo.InvariantCulture));
+            md.RangeB = new Vector2((float)Convert.ToDouble(rangeB[0], CultureInfo.InvariantCulture), (float)Convert.ToDouble(rangeB[1], CultureInfo.InvariantCulture));
 
-            md.Scale = (float)Convert.ToDouble(loc2.Attributes["scale"].InnerText);
-            md.BallSpeed = new Vector2((float)Convert.ToDouble(ball[0]), (float)Convert.ToDouble(ball[1]));
+            md.Scale = (float)Convert.ToDouble(loc2.Attributes["scale"].InnerText, CultureInfo.InvariantCulture);
+            md.BallSpeed = new Vector2((float)Convert.ToDouble(ball[0], CultureInfo.InvariantCulture), (float)Convert.ToDouble(ball[1], CultureInfo.InvariantCulture));
         }
 
         foreach (XmlNode loc2 in locE.ChildNodes)
@@ -754,10 +755,10 @@ public class TournamentsData
 
         // Multi reuses the ballSpd, spdUp, spdLimit and scaleT locals and reads the same four
         // attributes from section 7.
-        ballSpd = (float)Convert.ToDouble(locH.Attributes["ballspd"].InnerText);
-        spdUp = (float)Convert.ToDouble(locH.Attributes["spdup"].InnerText);
-        spdLimit = (float)Convert.ToDouble(locH.Attributes["spdlimit"].InnerText);
-        scaleT = (float)Convert.ToDouble(locH.Attributes["scale"].InnerText);
+        ballSpd = (float)Convert.ToDouble(locH.Attributes["ballspd"].InnerText, CultureInfo.InvariantCulture);
+        spdUp = (float)Convert.ToDouble(locH.Attributes["spdup"].InnerText, CultureInfo.InvariantCulture);
+        spdLimit = (float)Convert.ToDouble(locH.Attributes["spdlimit"].InnerText, CultureInfo.InvariantCulture);
+        scaleT = (float)Convert.ToDouble(locH.Attributes["scale"].InnerText, CultureInfo.InvariantCulture);
 
         MonoBehaviourSingleton<TournamentLogic>.Instance.PlayerMulti.BallSpeed = new Vector2(ballSpd, ballSpd);
         MonoBehaviourSingleton<TournamentLogic>.Instance.PlayerMulti.RectScale = scaleT;

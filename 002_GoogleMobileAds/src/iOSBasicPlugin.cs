@@ -41,7 +41,7 @@ public class iOSBasicPlugin {
 			return "CN";
 		}
 		if( PersistenceData.Instance.SaveData.LanguageIndex == 8 ){
-			return "KP";
+			return "KR";
 		}
 		if( PersistenceData.Instance.SaveData.LanguageIndex == 9 ){
 			return "JP";

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -165,10 +166,11 @@ public class MenuTests : GameTest
 		Assert.True(theme.isPlaying);
 	}
 
-	// The main screen's back button opens the quit popup once the rating popup is answered and once the player
-	// came back from the credits; the screens left behind keep no listener of theirs on the stack.
+	// The main screen's back button opens the quit popup once the rating popup is answered, once the player
+	// came back from the credits and once from the endless mode; the screens left behind keep no listener of theirs
+	// on the stack.
 	[Fact]
-	public void BackOnTheMainScreenOpensTheQuitPopupAfterTheRatingAndTheCredits()
+	public void BackOnTheMainScreenOpensTheQuitPopupAfterTheRatingTheCreditsAndTheEndlessMode()
 	{
 		MenuLogic menu = null;
 		Transform quit = null;
@@ -193,11 +195,77 @@ public class MenuTests : GameTest
 		Press(menu.MenuAbout, "BtnCredits");
 		Press(menu.MenuCreadits, "BtnExit");
 		Press(menu.MenuSettings, "BtnExit");
+		BackOpensTheQuitPopup(menu, quit, menu.MenuSettings, "the credits");
 
+		// three won tournaments open the endless mode
+		for (int i = 0; i < 3; i++) TournamentLogic.Instance.Data.TourArr[i].Status = 1;
+		Press(menu.MenuMain, "BtnTournaments");
+		Press(menu.MenuTournament, "BtnEndless");
+		Press(menu.MenuEndless, "BtnExit");
+		BackOpensTheQuitPopup(menu, quit, menu.MenuTournament, "the endless mode");
+	}
+
+	// The back button on the main screen, come back from that screen: the quit popup opens (and is closed again).
+	static void BackOpensTheQuitPopup(MenuLogic menu, Transform quit, MenuBase left, string after)
+	{
 		Back();
 
-		AssertOpen(menu, MenuLogic.MENU_TYPE.M_MAIN, menu.MenuMain, menu.MenuSettings);
-		Assert.True(quit.gameObject.activeSelf, "no quit popup after the credits");
+		AssertOpen(menu, MenuLogic.MENU_TYPE.M_MAIN, menu.MenuMain, left);
+		Assert.True(quit.gameObject.activeSelf, "no quit popup after " + after);
+		Press(quit, "BtnNo");
+	}
+
+	[Fact]
+	public void TheTableOpenedWithoutATournamentPlaysNothingAndLeavesByTheBackButton()
+	{
+		MenuLogic menu = TestGame.Boot(folder);
+		menu.SwitchMenu(MenuLogic.MENU_TYPE.M_TABLE);
+
+		Press(menu.MenuTable, "BtnPlay");
+		Back();
+
+		AssertOpen(menu, MenuLogic.MENU_TYPE.M_TOURNAMENT, menu.MenuTournament, menu.MenuTable);
+		Assert.Null(EngineHost.LastException);
+	}
+
+	// A table's rows come from one pool: a row blank on a shorter table shows the selection when it is the
+	// opponent's row of the next; a one-word name has no surname.
+	[Fact]
+	public void TableRowsShowAOneWordNameAndTheSelectionOnARowThatWasBlank()
+	{
+		MenuLogic menu = TestGame.Boot(folder);
+		TournamentsData data = TournamentLogic.Instance.Data;
+		menu.LunchTableWon(data.TourMachineArr[0]);
+		Tournament warsaw = data.T_Warsaw;
+		TournamentLogic.Instance.Players[warsaw.PlayerArr[0]].Name = "Zed";
+		warsaw.CurrPlayerNum = 3;
+
+		menu.LunchTableWon(warsaw);
+
+		OpponentData first = menu.MenuTable.TourAnchor.Find("p_0").GetComponent<OpponentData>();
+		Assert.Equal(new[] { "Zed", "" }, new[] { first.TxtName.text, first.TxtSurName.text });
+		UI2DSprite selected = menu.MenuTable.TourAnchor.Find("p_3").GetComponent<OpponentData>().SprSelected;
+		Assert.True(selected.enabled && selected.gameObject.activeInHierarchy, "the opponent's row is not selected");
+		Assert.Null(EngineHost.LastException);
+	}
+
+	// An outfit not unlocked (a save from before a reset of the unlocks): a step left goes to the last unlocked one.
+	[Fact]
+	public void AStepLeftFromAnOutfitNotUnlockedGoesToTheLastUnlocked()
+	{
+		MenuLogic menu = TestGame.Boot(folder);
+		SaveData save = PersistenceData.Instance.SaveData;
+		List<int> unlocked = save.GetUnlockLooks();
+		save.SkinIndex = save.ShirtIndex = save.ShortsIndex = Array.IndexOf(save.SkinTab, 0);
+		Press(menu.MenuMain, "BtnCharacter");
+
+		Press(menu.MenuCharacter, "BtnSkinLeft");
+		Press(menu.MenuCharacter, "BtnTShirtLeft");
+		Press(menu.MenuCharacter, "BtnShortsLeft");
+
+		int last = unlocked[unlocked.Count - 1];
+		Assert.Equal(new[] { last, last, last }, new[] { save.SkinIndex, save.ShirtIndex, save.ShortsIndex });
+		Assert.Null(EngineHost.LastException);
 	}
 
 	[Fact]

@@ -121,8 +121,7 @@ public class PluginTests : GameTest
 		TestGame.Tap(menu.MenuEndless, "BtnGC");
 		Assert.True(TestGame.RunUntil(() => gc.FriendScore.Count == 2, 3f), "the leaderboard was not loaded again");
 		Assert.Equal(new[] { "Local Player", "Friend One" }, gc.FriendScore.ConvertAll(p => p.name));
-		// EngineHost.LastException is not checked: with a friend, each sign-in's ServerMultiLogic.OnFriendListLoaded
-		// throws on its Friends, an array that nothing assigns
+		Assert.Null(EngineHost.LastException);
 	}
 
 	[Fact]
@@ -173,6 +172,12 @@ public class PluginTests : GameTest
 		// the setup tells the inviter that this is an invited match
 		string[] setup = Setup(other);
 		Assert.Equal(new[] { "P", "1" }, new[] { setup[0], setup[7] });
+
+		// the inviter leaves before the match begins: nothing is won
+		other.Leave();
+		Assert.True(RunUntilRelayed(() => GooglePlayRTM.Instance.currentRoom.participants.Count == 0, 3f), "the room was not left");
+		Assert.False(TestGame.IsPlaying());
+		Assert.Equal(0, PersistenceData.Instance.SaveData.TournamentsData.T_Multi.CurrPlayerNum);
 		Assert.Null(EngineHost.LastException);
 	}
 

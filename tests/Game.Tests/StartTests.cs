@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -25,6 +26,26 @@ public class StartTests : GameTest
 		Assert.Equal(23, data.TourMachineArr.Count);
 		Assert.Equal(5, data.T_Warsaw.PlayerArr.Count);
 		Assert.Contains(" ", TournamentLogic.Instance.Players[data.T_Warsaw.GetPlayerId()].Name);
+	}
+
+	[Fact]
+	public void TheInitDataReadsTheSameOnADeviceWithCommaDecimals()
+	{
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		try
+		{
+			TestGame.Boot(folder);
+		}
+		finally
+		{
+			CultureInfo.CurrentCulture = culture;
+		}
+
+		PlayerData adam = TournamentLogic.Instance.Players[0];
+		Assert.Equal(2.6f, adam.RectScale);
+		Assert.Equal(new Vector2(6f, 7f), adam.BallSpeed);
+		Assert.Null(EngineHost.LastException);
 	}
 
 	[Fact]

@@ -36,6 +36,24 @@ public class StoreAndAdsTests : GameTest
 	}
 
 	[Fact]
+	public void ARewardedAdThatCouldNotShowIsNotGrantedByTheNextUnityInterstitial()
+	{
+		// offline since the start: Unity Ads has no rewarded ad
+		TestGame.Boot(folder, acceptTerms: true, online: false);
+		AdsManager ads = ASingleton<AdsManager>.Instance;
+		bool rewarded = false;
+		Assert.False(ads.ShowReward(() => rewarded = true));
+
+		// back online, Unity Ads starts and its interstitial plays to the end
+		EngineHost.InternetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+		ads.unityAds.IsReady();
+		Assert.True(ads.unityAds.IsReady());
+		ads.unityAds.Show(false, string.Empty);
+
+		Assert.False(rewarded);
+	}
+
+	[Fact]
 	public void InterstitialIsShownUnlessAdsAreRemoved()
 	{
 		TestGame.Boot(folder, acceptTerms: true);

@@ -36,11 +36,12 @@ public static class TestGame
 
 	// EngineHost.Reset with the save kept in dataFolder (a new empty one when null), then the start: scene 0 is
 	// loaded and frames run until the main screen of scene 1 is up. The player answers the terms dialog of a first
-	// start with acceptTerms.
-	public static MenuLogic Boot(string dataFolder = null, bool acceptTerms = false)
+	// start with acceptTerms; the device has no internet from the start unless online.
+	public static MenuLogic Boot(string dataFolder = null, bool acceptTerms = false, bool online = true)
 	{
 		EngineHost.Reset();
 		EngineHost.PersistentDataFolder = dataFolder ?? NewDataFolder();
+		if (!online) EngineHost.InternetReachability = NetworkReachability.NotReachable;
 		GameScenes.Register();
 		DialogsAnswered = 0;
 		SceneManager.LoadScene(0);
