@@ -8,7 +8,7 @@ public class MatchTests : GameTest
 {
 	// The first season's tournament at that index from that opponent, started as the player does. Warsaw is
 	// started from its second opponent: the first one's match is the tutorial.
-	static Tournament StartTournament(MenuLogic menu, int index, int opponent)
+	internal static Tournament StartTournament(MenuLogic menu, int index, int opponent)
 	{
 		Tournament t = TournamentLogic.Instance.Data.TourArr[index];
 		t.CurrPlayerNum = opponent;

@@ -181,6 +181,36 @@ public class PluginTests : GameTest
 		Assert.Null(EngineHost.LastException);
 	}
 
+	// A friendly match counts no cup, though the match before it won one.
+	[Fact]
+	public void AFriendlyMatchWonAfterACupShowsNoCup()
+	{
+		GP_RelayClient other;
+		MenuLogic menu = BootOnRelay(out other);
+		TournamentsData data = TournamentLogic.Instance.Data;
+		for (int i = 0; i < 3; i++) data.TourArr[i].Status = 1;
+		data.TourArr[3].Status = 0;
+		PersistenceData.Instance.SaveData.First_S3 = true;
+		MatchTests.StartTournament(menu, 3, data.TourArr[3].PlayerArr.Count - 1);
+		TestGame.PlayRally(20, 120f);
+		Assert.True(TestGame.RunUntil(() => menu.PopupWon.gameObject.activeSelf, 5f), "no cup");
+		TestGame.Tap(menu.PopupWon, "BtnPlay");
+		TestGame.Tap(menu.PopupCharacter, "BtnPlay");
+
+		other.Invite();
+		Assert.True(RunUntilRelayed(() => AndroidDialog.Current != null, 2f), "no invitation shown");
+		AndroidDialog.Current.Answer(AndroidDialogResult.YES);
+		Assert.True(RunUntilRelayed(() => Multi.State == ServerMultiLogic.M_STATE.M_PREPARE_MATCH, 3f), "not in the room");
+		other.SendData(Encoding.UTF8.GetBytes("C;41;42;43;0;Opponent;5;41"));
+		Assert.True(RunUntilRelayed(TestGame.IsPlaying, 5f), "the match did not start");
+		other.Leave();
+
+		Assert.True(RunUntilRelayed(() => menu.MenuTableMultiplayer.IsActive, 5f), "the match did not end");
+		Assert.False(menu.PopupWon.gameObject.activeSelf);
+		Assert.Equal(0, PersistenceData.Instance.SaveData.WinMultiTour);
+		Assert.Null(EngineHost.LastException);
+	}
+
 	[Fact]
 	public void InvitationDeclinedInTheDialogIsToldToTheInviter()
 	{
