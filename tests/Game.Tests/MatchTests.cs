@@ -8,7 +8,7 @@ public class MatchTests : GameTest
 {
 	// The first season's tournament at that index from that opponent, started as the player does. Warsaw is
 	// started from its second opponent: the first one's match is the tutorial.
-	internal static Tournament StartTournament(MenuLogic menu, int index, int opponent)
+	static Tournament StartTournament(MenuLogic menu, int index, int opponent)
 	{
 		Tournament t = TournamentLogic.Instance.Data.TourArr[index];
 		t.CurrPlayerNum = opponent;
@@ -21,6 +21,20 @@ public class MatchTests : GameTest
 	static bool TableOpen(MenuLogic menu)
 	{
 		return menu.GetCurrMenu() == MenuLogic.MENU_TYPE.M_TABLE && menu.MenuTable.IsActive;
+	}
+
+	// The Dubai cup won from its last opponent, up to its prize popup; its cup unlocks the fifth tournament, which
+	// opens the challenges.
+	internal static void WinTheDubaiCup(MenuLogic menu)
+	{
+		TournamentsData data = TournamentLogic.Instance.Data;
+		for (int i = 0; i < 3; i++) data.TourArr[i].Status = 1;
+		data.TourArr[3].Status = 0;
+		// the tournaments screen was seen before (its first visit with two open would show season 3)
+		PersistenceData.Instance.SaveData.First_S3 = true;
+		StartTournament(menu, 3, data.TourArr[3].PlayerArr.Count - 1);
+		TestGame.PlayRally(20, 120f);
+		Assert.True(TestGame.RunUntil(() => menu.PopupWon.gameObject.activeSelf, 5f), "no cup");
 	}
 
 	[Fact]
@@ -99,15 +113,7 @@ public class MatchTests : GameTest
 	public void ThePrizeOfTheCupThatOpensTheChallengesShowsAloneAndTheChallengeTipFollows()
 	{
 		MenuLogic menu = TestGame.Boot(folder, true);
-		TournamentsData data = TournamentLogic.Instance.Data;
-		for (int i = 0; i < 3; i++) data.TourArr[i].Status = 1;
-		data.TourArr[3].Status = 0;
-		// the tournaments screen was seen before (its first visit with two open would show season 3)
-		PersistenceData.Instance.SaveData.First_S3 = true;
-		// Dubai from its last opponent: its cup unlocks the fifth tournament, which opens the challenges
-		StartTournament(menu, 3, data.TourArr[3].PlayerArr.Count - 1);
-		TestGame.PlayRally(20, 120f);
-		Assert.True(TestGame.RunUntil(() => menu.PopupWon.gameObject.activeSelf, 5f), "no cup");
+		WinTheDubaiCup(menu);
 
 		TestGame.Tap(menu.PopupWon, "BtnPlay");
 

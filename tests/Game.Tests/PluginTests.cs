@@ -187,13 +187,7 @@ public class PluginTests : GameTest
 	{
 		GP_RelayClient other;
 		MenuLogic menu = BootOnRelay(out other);
-		TournamentsData data = TournamentLogic.Instance.Data;
-		for (int i = 0; i < 3; i++) data.TourArr[i].Status = 1;
-		data.TourArr[3].Status = 0;
-		PersistenceData.Instance.SaveData.First_S3 = true;
-		MatchTests.StartTournament(menu, 3, data.TourArr[3].PlayerArr.Count - 1);
-		TestGame.PlayRally(20, 120f);
-		Assert.True(TestGame.RunUntil(() => menu.PopupWon.gameObject.activeSelf, 5f), "no cup");
+		MatchTests.WinTheDubaiCup(menu);
 		TestGame.Tap(menu.PopupWon, "BtnPlay");
 		TestGame.Tap(menu.PopupCharacter, "BtnPlay");
 
