@@ -207,14 +207,14 @@ public class Cloud : MonoBehaviourSingleton<Cloud>
 		GP_Snapshot local = result.Snapshot;
 		GP_Snapshot remote = result.ConflictingSnapshot;
 
-		GP_Snapshot resilved = local;
+		GP_Snapshot resolved = local;
 		// The newer copy wins; when the timestamps are equal, the local copy is kept.
 		if (local.meta.LastModifiedTimestamp < remote.meta.LastModifiedTimestamp)
 		{
-			resilved = remote;
+			resolved = remote;
 		}
 
-		result.Resolve(resilved);
+		result.Resolve(resolved);
 	}
 
 

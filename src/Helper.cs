@@ -30,811 +30,811 @@ public class Helper
     public static string GetHeroNameById(int heroId)
     {
         // Stays empty unless one of the branches below matches.
-        string addLine = string.Empty;
+        string heroName = string.Empty;
 
         if (heroId == 8)
         {
-            addLine = "Ninja Shadow";
+            heroName = "Ninja Shadow";
         }
         else if (heroId == 9)
         {
-            addLine = "Red Nose";
+            heroName = "Red Nose";
         }
         else if (heroId == 10)
         {
-            addLine = "Basket Shot";
+            heroName = "Basket Shot";
         }
         else if (heroId == 11)
         {
-            addLine = "Zombie Boy";
+            heroName = "Zombie Boy";
         }
         else if (heroId == 12)
         {
-            addLine = "Cowboy Gun";
+            heroName = "Cowboy Gun";
         }
         else if (heroId == 13)
         {
-            addLine = "Sir Tie";
+            heroName = "Sir Tie";
         }
         else if (heroId == 14)
         {
-            addLine = "Ball Kicker";
+            heroName = "Ball Kicker";
         }
         else if (heroId == 15)
         {
-            addLine = "Blinky Blink";
+            heroName = "Blinky Blink";
         }
         else if (heroId == 16)
         {
-            addLine = "Amusing Mike";
+            heroName = "Amusing Mike";
         }
         else if (heroId == 17)
         {
-            addLine = "Sea Rover";
+            heroName = "Sea Rover";
         }
         else if (heroId == 18)
         {
-            addLine = "Silver Steel";
+            heroName = "Silver Steel";
         }
         else if (heroId == 19)
         {
-            addLine = "Al Ien";
+            heroName = "Al Ien";
         }
         else if (heroId == 20)
         {
-            addLine = "Frankie Stein";
+            heroName = "Frankie Stein";
         }
         else if (heroId == 21)
         {
-            addLine = "Tele Grapher";
+            heroName = "Tele Grapher";
         }
         else if (heroId == 22)
         {
-            addLine = "Terry McFly";
+            heroName = "Terry McFly";
         }
         else if (heroId == 23)
         {
-            addLine = "Axe Warrior";
+            heroName = "Axe Warrior";
         }
         else if (heroId == 24)
         {
-            addLine = "Joe Tacco";
+            heroName = "Joe Tacco";
         }
         else if (heroId == 25)
         {
-            addLine = "Blue Rocket";
+            heroName = "Blue Rocket";
         }
         else if (heroId == 26)
         {
-            addLine = "Pumpkin Hollow";
+            heroName = "Pumpkin Hollow";
         }
         else if (heroId == 27)
         {
-            addLine = "Day Tripper";
+            heroName = "Day Tripper";
         }
         else if (heroId == 28)
         {
-            addLine = "Angelo Sky";
+            heroName = "Angelo Sky";
         }
         else if (heroId == 29)
         {
-            addLine = "Major Tom";
+            heroName = "Major Tom";
         }
         else if (heroId == 30)
         {
-            addLine = "Teddy Plush";
+            heroName = "Teddy Plush";
         }
         else if (heroId == 31)
         {
-            addLine = "Damian Temp";
+            heroName = "Damian Temp";
         }
         else if (heroId == 32)
         {
-            addLine = "Eye Hole";
+            heroName = "Eye Hole";
         }
         else if (heroId == 33)
         {
-            addLine = "Brave Arrow";
+            heroName = "Brave Arrow";
         }
         else if (heroId == 34)
         {
-            addLine = "Dark Reaper";
+            heroName = "Dark Reaper";
         }
         else if (heroId == 35)
         {
-            addLine = "Magic Hat";
+            heroName = "Magic Hat";
         }
         else if (heroId == 36)
         {
-            addLine = "Jar Head";
+            heroName = "Jar Head";
         }
         else if (heroId == 37)
         {
-            addLine = "Mystery Man";
+            heroName = "Mystery Man";
         }
         else if (heroId == 38)
         {
-            addLine = "James Guard";
+            heroName = "James Guard";
         }
         else if (heroId == 39)
         {
-            addLine = "Bull Dog";
+            heroName = "Bull Dog";
         }
         else if (heroId == 40)
         {
-            addLine = "Sniper Goal";
+            heroName = "Sniper Goal";
         }
         else if (heroId == 41)
         {
-            addLine = "Clever Joker";
+            heroName = "Clever Joker";
         }
         else if (heroId == 42)
         {
-            addLine = "Betty Bacon";
+            heroName = "Betty Bacon";
         }
         else if (heroId == 43)
         {
-            addLine = "Blake Hooligan";
+            heroName = "Blake Hooligan";
         }
         else if (heroId == 44)
         {
-            addLine = "Bright Clue";
+            heroName = "Bright Clue";
         }
         else if (heroId == 45)
         {
-            addLine = "English Tea";
+            heroName = "English Tea";
         }
         else if (heroId == 46)
         {
-            addLine = "Cop Shop";
+            heroName = "Cop Shop";
         }
         else if (heroId == 47)
         {
-            addLine = "Benny Planter";
+            heroName = "Benny Planter";
         }
         else if (heroId == 48)
         {
-            addLine = "Blue Jacket";
+            heroName = "Blue Jacket";
         }
         else if (heroId == 49)
         {
-            addLine = "Elly Crown";
+            heroName = "Elly Crown";
         }
         else if (heroId == 50)
         {
-            addLine = "Katy Black";
+            heroName = "Katy Black";
         }
         else if (heroId == 51)
         {
-            addLine = "Hai Chang";
+            heroName = "Hai Chang";
         }
         else if (heroId == 52)
         {
-            addLine = "Cleo Jevel";
+            heroName = "Cleo Jevel";
         }
         else if (heroId == 53)
         {
-            addLine = "Jingle Dust";
+            heroName = "Jingle Dust";
         }
         else if (heroId == 54)
         {
-            addLine = "Miyagi San";
+            heroName = "Miyagi San";
         }
         else if (heroId == 55)
         {
-            addLine = "Lisa Care";
+            heroName = "Lisa Care";
         }
         else if (heroId == 56)
         {
-            addLine = "Fast Lock";
+            heroName = "Fast Lock";
         }
         else if (heroId == 57)
         {
-            addLine = "Vicky Blade";
+            heroName = "Vicky Blade";
         }
         else if (heroId == 58)
         {
-            addLine = "Paloma Anders";
+            heroName = "Paloma Anders";
         }
         else if (heroId == 59)
         {
-            addLine = "Truck Driver";
+            heroName = "Truck Driver";
         }
         else if (heroId == 60)
         {
-            addLine = "Proud Eagle";
+            heroName = "Proud Eagle";
         }
         else if (heroId == 61)
         {
-            addLine = "Flower Kid";
+            heroName = "Flower Kid";
         }
         else if (heroId == 62)
         {
-            addLine = "Donald Farmer";
+            heroName = "Donald Farmer";
         }
         else if (heroId == 63)
         {
-            addLine = "Saloon Dancer";
+            heroName = "Saloon Dancer";
         }
         else if (heroId == 64)
         {
-            addLine = "Dean Pilot";
+            heroName = "Dean Pilot";
         }
         else if (heroId == 65)
         {
-            addLine = "Grill Burger";
+            heroName = "Grill Burger";
         }
         else if (heroId == 66)
         {
-            addLine = "Dragon Chin";
+            heroName = "Dragon Chin";
         }
         else if (heroId == 67)
         {
-            addLine = "George Forester";
+            heroName = "George Forester";
         }
         else if (heroId == 68)
         {
-            addLine = "Agent Roger";
+            heroName = "Agent Roger";
         }
         else if (heroId == 69)
         {
-            addLine = "Lady Liberty";
+            heroName = "Lady Liberty";
         }
         else if (heroId == 70)
         {
-            addLine = "President Coin";
+            heroName = "President Coin";
         }
         else if (heroId == 71)
         {
-            addLine = "Rob Cope";
+            heroName = "Rob Cope";
         }
         else if (heroId == 72)
         {
-            addLine = "Mary Lin";
+            heroName = "Mary Lin";
         }
         else if (heroId == 73)
         {
-            addLine = "John Invincible";
+            heroName = "John Invincible";
         }
         else if (heroId == 74)
         {
-            addLine = "Fantastic Jenny";
+            heroName = "Fantastic Jenny";
         }
         else if (heroId == 75)
         {
-            addLine = "Moto Harry";
+            heroName = "Moto Harry";
         }
         else if (heroId == 76)
         {
-            addLine = "Rock Roll";
+            heroName = "Rock Roll";
         }
         else if (heroId == 77)
         {
-            addLine = "Kenny Strike";
+            heroName = "Kenny Strike";
         }
         else if (heroId == 78)
         {
-            addLine = "Amrit Wilson";
+            heroName = "Amrit Wilson";
         }
         else if (heroId == 79)
         {
-            addLine = "Guthor Conquerer";
+            heroName = "Guthor Conquerer";
         }
         else if (heroId == 80)
         {
-            addLine = "Elfen Myth";
+            heroName = "Elfen Myth";
         }
         else if (heroId == 81)
         {
-            addLine = "Melvin Spell";
+            heroName = "Melvin Spell";
         }
         else if (heroId == 82)
         {
-            addLine = "Anny Ginger";
+            heroName = "Anny Ginger";
         }
         else if (heroId == 83)
         {
-            addLine = "Albert McSquare";
+            heroName = "Albert McSquare";
         }
         else if (heroId == 84)
         {
-            addLine = "Water Flow";
+            heroName = "Water Flow";
         }
         else if (heroId == 85)
         {
-            addLine = "Fire Mistress";
+            heroName = "Fire Mistress";
         }
         else if (heroId == 86)
         {
-            addLine = "Wild Nature";
+            heroName = "Wild Nature";
         }
         else if (heroId == 87)
         {
-            addLine = "Electric Caster";
+            heroName = "Electric Caster";
         }
         else if (heroId == 88)
         {
-            addLine = "Emperor";
+            heroName = "Emperor";
         }
         else if (heroId == 89)
         {
-            addLine = "Grandma";
+            heroName = "Grandma";
         }
         else if (heroId == 90)
         {
-            addLine = "Kimono";
+            heroName = "Kimono";
         }
         else if (heroId == 91)
         {
-            addLine = "Kungfu";
+            heroName = "Kungfu";
         }
         else if (heroId == 92)
         {
-            addLine = "Latex";
+            heroName = "Latex";
         }
         else if (heroId == 93)
         {
-            addLine = "Oldman";
+            heroName = "Oldman";
         }
         else if (heroId == 94)
         {
-            addLine = "Panda";
+            heroName = "Panda";
         }
         else if (heroId == 95)
         {
-            addLine = "Suit";
+            heroName = "Suit";
         }
         else if (heroId == 96)
         {
-            addLine = "Umbrella";
+            heroName = "Umbrella";
         }
         else if (heroId == 97)
         {
-            addLine = "Warrior";
+            heroName = "Warrior";
         }
         else if (heroId == 98)
         {
-            addLine = "Blob";
+            heroName = "Blob";
         }
         else if (heroId == 99)
         {
-            addLine = "Cyclops";
+            heroName = "Cyclops";
         }
         else if (heroId == 100)
         {
-            addLine = "Dracula";
+            heroName = "Dracula";
         }
         else if (heroId == 101)
         {
-            addLine = "Evil Queen";
+            heroName = "Evil Queen";
         }
         else if (heroId == 102)
         {
-            addLine = "Franken Bride";
+            heroName = "Franken Bride";
         }
         else if (heroId == 103)
         {
-            addLine = "Ghost";
+            heroName = "Ghost";
         }
         else if (heroId == 104)
         {
-            addLine = "Gnome";
+            heroName = "Gnome";
         }
         else if (heroId == 105)
         {
-            addLine = "Ghotic";
+            heroName = "Ghotic";
         }
         else if (heroId == 106)
         {
-            addLine = "Invisible";
+            heroName = "Invisible";
         }
         else if (heroId == 107)
         {
-            addLine = "Medusa";
+            heroName = "Medusa";
         }
         else if (heroId == 108)
         {
-            addLine = "Minotaur";
+            heroName = "Minotaur";
         }
         else if (heroId == 109)
         {
-            addLine = "Mummy";
+            heroName = "Mummy";
         }
         else if (heroId == 110)
         {
-            addLine = "Reptillan";
+            heroName = "Reptillan";
         }
         else if (heroId == 111)
         {
-            addLine = "Ring Girl";
+            heroName = "Ring Girl";
         }
         else if (heroId == 112)
         {
-            addLine = "Skeleton";
+            heroName = "Skeleton";
         }
         else if (heroId == 113)
         {
-            addLine = "Slender Man";
+            heroName = "Slender Man";
         }
         else if (heroId == 114)
         {
-            addLine = "Spider";
+            heroName = "Spider";
         }
         else if (heroId == 115)
         {
-            addLine = "Vampire";
+            heroName = "Vampire";
         }
         else if (heroId == 116)
         {
-            addLine = "Wolf";
+            heroName = "Wolf";
         }
         else if (heroId == 117)
         {
-            addLine = "Witch";
+            heroName = "Witch";
         }
         else if (heroId == 118)
         {
-            addLine = "Yeti";
+            heroName = "Yeti";
         }
         else if (heroId == 119)
         {
-            addLine = "Zombie";
+            heroName = "Zombie";
         }
         else if (heroId == 120)
         {
-            addLine = "Artist";
+            heroName = "Artist";
         }
         else if (heroId == 121)
         {
-            addLine = "Builder";
+            heroName = "Builder";
         }
         else if (heroId == 122)
         {
-            addLine = "Businnes Woman";
+            heroName = "Businnes Woman";
         }
         else if (heroId == 123)
         {
-            addLine = "Chimney Sweep";
+            heroName = "Chimney Sweep";
         }
         else if (heroId == 124)
         {
-            addLine = "Fire Man";
+            heroName = "Fire Man";
         }
         else if (heroId == 125)
         {
-            addLine = "Handy Man";
+            heroName = "Handy Man";
         }
         else if (heroId == 126)
         {
-            addLine = "Judge";
+            heroName = "Judge";
         }
         else if (heroId == 127)
         {
-            addLine = "Lumber Jack";
+            heroName = "Lumber Jack";
         }
         else if (heroId == 128)
         {
-            addLine = "Maid";
+            heroName = "Maid";
         }
         else if (heroId == 129)
         {
-            addLine = "Mime";
+            heroName = "Mime";
         }
         else if (heroId == 130)
         {
-            addLine = "Miner";
+            heroName = "Miner";
         }
         else if (heroId == 131)
         {
-            addLine = "Nerd";
+            heroName = "Nerd";
         }
         else if (heroId == 132)
         {
-            addLine = "Pizza Boy";
+            heroName = "Pizza Boy";
         }
         else if (heroId == 133)
         {
-            addLine = "Pilot";
+            heroName = "Pilot";
         }
         else if (heroId == 134)
         {
-            addLine = "Diver";
+            heroName = "Diver";
         }
         else if (heroId == 135)
         {
-            addLine = "Singer";
+            heroName = "Singer";
         }
         else if (heroId == 136)
         {
-            addLine = "Soldier";
+            heroName = "Soldier";
         }
         else if (heroId == 137)
         {
-            addLine = "Flight Atend";
+            heroName = "Flight Atend";
         }
         else if (heroId == 138)
         {
-            addLine = "Surgeon";
+            heroName = "Surgeon";
         }
         else if (heroId == 139)
         {
-            addLine = "US Cop";
+            heroName = "US Cop";
         }
         else if (heroId == 140)
         {
-            addLine = "Alpinist";
+            heroName = "Alpinist";
         }
         else if (heroId == 141)
         {
-            addLine = "Archeologist";
+            heroName = "Archeologist";
         }
         else if (heroId == 142)
         {
-            addLine = "Baby";
+            heroName = "Baby";
         }
         else if (heroId == 143)
         {
-            addLine = "Bettle Juice";
+            heroName = "Bettle Juice";
         }
         else if (heroId == 144)
         {
-            addLine = "Charlie";
+            heroName = "Charlie";
         }
         else if (heroId == 145)
         {
-            addLine = "Cowgirl";
+            heroName = "Cowgirl";
         }
         else if (heroId == 146)
         {
-            addLine = "Cthulhu";
+            heroName = "Cthulhu";
         }
         else if (heroId == 147)
         {
-            addLine = "Fisherman";
+            heroName = "Fisherman";
         }
         else if (heroId == 148)
         {
-            addLine = "Frogman";
+            heroName = "Frogman";
         }
         else if (heroId == 149)
         {
-            addLine = "Future Soldier";
+            heroName = "Future Soldier";
         }
         else if (heroId == 150)
         {
-            addLine = "Gladiator";
+            heroName = "Gladiator";
         }
         else if (heroId == 151)
         {
-            addLine = "Green Mile";
+            heroName = "Green Mile";
         }
         else if (heroId == 152)
         {
-            addLine = "Harpy";
+            heroName = "Harpy";
         }
         else if (heroId == 153)
         {
-            addLine = "Headless";
+            heroName = "Headless";
         }
         else if (heroId == 154)
         {
-            addLine = "Horse";
+            heroName = "Horse";
         }
         else if (heroId == 155)
         {
-            addLine = "House Wife";
+            heroName = "House Wife";
         }
         else if (heroId == 156)
         {
-            addLine = "Jane";
+            heroName = "Jane";
         }
         else if (heroId == 157)
         {
-            addLine = "Jin";
+            heroName = "Jin";
         }
         else if (heroId == 158)
         {
-            addLine = "Kabuki";
+            heroName = "Kabuki";
         }
         else if (heroId == 159)
         {
-            addLine = "Kayan";
+            heroName = "Kayan";
         }
         else if (heroId == 160)
         {
-            addLine = "Magic";
+            heroName = "Magic";
         }
         else if (heroId == 161)
         {
-            addLine = "Mariachi";
+            heroName = "Mariachi";
         }
         else if (heroId == 162)
         {
-            addLine = "Mask";
+            heroName = "Mask";
         }
         else if (heroId == 163)
         {
-            addLine = "Mech";
+            heroName = "Mech";
         }
         else if (heroId == 164)
         {
-            addLine = "Muchalucha";
+            heroName = "Muchalucha";
         }
         else if (heroId == 165)
         {
-            addLine = "Napoleon";
+            heroName = "Napoleon";
         }
         else if (heroId == 166)
         {
-            addLine = "Orc";
+            heroName = "Orc";
         }
         else if (heroId == 167)
         {
-            addLine = "Pirate Girl";
+            heroName = "Pirate Girl";
         }
         else if (heroId == 168)
         {
-            addLine = "Portier";
+            heroName = "Portier";
         }
         else if (heroId == 169)
         {
-            addLine = "Prince";
+            heroName = "Prince";
         }
         else if (heroId == 170)
         {
-            addLine = "RA";
+            heroName = "RA";
         }
         else if (heroId == 171)
         {
-            addLine = "Scot";
+            heroName = "Scot";
         }
         else if (heroId == 172)
         {
-            addLine = "Senator";
+            heroName = "Senator";
         }
         else if (heroId == 173)
         {
-            addLine = "Shaman";
+            heroName = "Shaman";
         }
         else if (heroId == 174)
         {
-            addLine = "Slavic";
+            heroName = "Slavic";
         }
         else if (heroId == 175)
         {
-            addLine = "Snake";
+            heroName = "Snake";
         }
         else if (heroId == 176)
         {
-            addLine = "Torreador";
+            heroName = "Torreador";
         }
         else if (heroId == 177)
         {
-            addLine = "Vegaman";
+            heroName = "Vegaman";
         }
         else if (heroId == 178)
         {
-            addLine = "Alladin";
+            heroName = "Alladin";
         }
         else if (heroId == 179)
         {
-            addLine = "Alexander";
+            heroName = "Alexander";
         }
         else if (heroId == 180)
         {
-            addLine = "Barbie";
+            heroName = "Barbie";
         }
         else if (heroId == 181)
         {
-            addLine = "Bee";
+            heroName = "Bee";
         }
         else if (heroId == 182)
         {
-            addLine = "Bride";
+            heroName = "Bride";
         }
         else if (heroId == 183)
         {
-            addLine = "Caveman";
+            heroName = "Caveman";
         }
         else if (heroId == 184)
         {
-            addLine = "Eskimo";
+            heroName = "Eskimo";
         }
         else if (heroId == 185)
         {
-            addLine = "Fakir";
+            heroName = "Fakir";
         }
         else if (heroId == 186)
         {
-            addLine = "Fencer";
+            heroName = "Fencer";
         }
         else if (heroId == 187)
         {
-            addLine = "Geisha";
+            heroName = "Geisha";
         }
         else if (heroId == 188)
         {
-            addLine = "Ginger Bread";
+            heroName = "Ginger Bread";
         }
         else if (heroId == 189)
         {
-            addLine = "Hawaii";
+            heroName = "Hawaii";
         }
         else if (heroId == 190)
         {
-            addLine = "Hotdog";
+            heroName = "Hotdog";
         }
         else if (heroId == 191)
         {
-            addLine = "King";
+            heroName = "King";
         }
         else if (heroId == 192)
         {
-            addLine = "Mr T.";
+            heroName = "Mr T.";
         }
         else if (heroId == 193)
         {
-            addLine = "Funk girl";
+            heroName = "Funk girl";
         }
         else if (heroId == 194)
         {
-            addLine = "Rasta";
+            heroName = "Rasta";
         }
         else if (heroId == 195)
         {
-            addLine = "Robin Hood";
+            heroName = "Robin Hood";
         }
         else if (heroId == 196)
         {
-            addLine = "Shakespeare";
+            heroName = "Shakespeare";
         }
         else if (heroId == 197)
         {
-            addLine = "Skater";
+            heroName = "Skater";
         }
         else if (heroId == 198)
         {
-            addLine = "Android";
+            heroName = "Android";
         }
         else if (heroId == 199)
         {
-            addLine = "Dr Jekyll";
+            heroName = "Dr Jekyll";
         }
         else if (heroId == 200)
         {
-            addLine = "Golden Man";
+            heroName = "Golden Man";
         }
         else if (heroId == 201)
         {
-            addLine = "Joanne";
+            heroName = "Joanne";
         }
         else if (heroId == 202)
         {
-            addLine = "Lara";
+            heroName = "Lara";
         }
         else if (heroId == 203)
         {
-            addLine = "Rapunzel";
+            heroName = "Rapunzel";
         }
         else if (heroId == 204)
         {
-            addLine = "Sailor";
+            heroName = "Sailor";
         }
         else if (heroId == 205)
         {
-            addLine = "Tavern Lady";
+            heroName = "Tavern Lady";
         }
         else if (heroId == 206)
         {
-            addLine = "Wallman";
+            heroName = "Wallman";
         }
         else if (heroId == 207)
         {
-            addLine = "Zorro";
+            heroName = "Zorro";
         }
         // Each branch tests one exact number, so the order of the branches does not change the
         // result. A new hero needs a new branch with its number.
-        return addLine;
+        return heroName;
     }
 
     /// <summary>

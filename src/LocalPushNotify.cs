@@ -116,12 +116,12 @@ public class LocalPushNotify : MonoBehaviourSingleton<LocalPushNotify>
         this.ScheduleAndroid(this.title, Localization.Get("PUSH_DAYS_5"), 432000, tagDay);
         this.ScheduleAndroid(this.title, Localization.Get("PUSH_DAYS_7"), 604800, tagDay);
         PersistenceData.Instance.Save();
-        int cunt = 0;
+        int dayPushCount = 0;
         for (int i = 0; i < PersistenceData.Instance.SaveData.PushData.RegisteredPushes.Count; i++)
         {
             if(PersistenceData.Instance.SaveData.PushData.RegisteredPushes[i].ID.Equals(this.tagDay))
             {
-                cunt++;
+                dayPushCount++;
             }
         }
     }

@@ -328,53 +328,53 @@ public class SaveData : ISerializable
             return false;
         }
 
-        bool facebook = false;
+        bool canWin = false;
         if (FBTopScore && FBTopScoreDate <= GetMondayDate() && !IsUnlocked(21))
         {
-            facebook = true;
+            canWin = true;
         }
-        return facebook;
+        return canWin;
     }
     /// <summary>
     /// Days back to Monday: Monday 0 through Sunday 6.
     /// </summary>
     public DateTime GetMondayDate()
     {
-        int target = 0;
+        int daysSinceMonday = 0;
         if (DateTime.Now.DayOfWeek == DayOfWeek.Monday)
         {
-            target = 0;
+            daysSinceMonday = 0;
         }
         else if (DateTime.Now.DayOfWeek == DayOfWeek.Tuesday)
         {
-            target = 1;
+            daysSinceMonday = 1;
         }
         else if (DateTime.Now.DayOfWeek == DayOfWeek.Wednesday)
         {
-            target = 2;
+            daysSinceMonday = 2;
         }
         else if (DateTime.Now.DayOfWeek == DayOfWeek.Thursday)
         {
-            target = 3;
+            daysSinceMonday = 3;
         }
         else if (DateTime.Now.DayOfWeek == DayOfWeek.Friday)
         {
-            target = 4;
+            daysSinceMonday = 4;
         }
         else if (DateTime.Now.DayOfWeek == DayOfWeek.Saturday)
         {
-            target = 5;
+            daysSinceMonday = 5;
         }
         else if (DateTime.Now.DayOfWeek == DayOfWeek.Sunday)
         {
-            target = 6;
+            daysSinceMonday = 6;
         }
 
         // Local time throughout. Example on Wednesday 10:00: 36000 + 2*86400 = 208800 seconds back,
         // giving Monday 00:00:03.
-        float fRest = (float)(DateTime.Now - DateTime.Today).TotalSeconds + target * (24 * 60 * 60);
+        float secondsSinceMonday = (float)(DateTime.Now - DateTime.Today).TotalSeconds + daysSinceMonday * (24 * 60 * 60);
         // The 3 seconds keep the boundary slightly after midnight.
-        return DateTime.Now.AddSeconds(-fRest + 3);
+        return DateTime.Now.AddSeconds(-secondsSinceMonday + 3);
     }
     #endregion
 
@@ -424,16 +424,16 @@ public class SaveData : ISerializable
         {
             return;
         }
-        string[] array = data.Split(',');
+        string[] statuses = data.Split(',');
 
         #region setup data
         int index = 0;
         int indexSmall = 0;
         // index and indexSmall always move together, so they always hold the same value.
-        for (; index < array.Length; ++index, ++indexSmall)
+        for (; index < statuses.Length; ++index, ++indexSmall)
         {
             int status;
-            if (int.TryParse(array[index], out status) && status != -1)
+            if (int.TryParse(statuses[index], out status) && status != -1)
             {
                 // TierLeague
                 if (index <= 11)
@@ -522,14 +522,14 @@ public class SaveData : ISerializable
             }
         }
 
-        int Temp = 0;
-        if (Temp < AllFLTournamentAvailable) Temp = AllFLTournamentAvailable;
-        if (Temp < AllWeatherTournamentAvailable) Temp = AllWeatherTournamentAvailable;
-        if (Temp < AllUSATournamentAvailable) Temp = AllUSATournamentAvailable;
+        int bestSeriesAvailable = 0;
+        if (bestSeriesAvailable < AllFLTournamentAvailable) bestSeriesAvailable = AllFLTournamentAvailable;
+        if (bestSeriesAvailable < AllWeatherTournamentAvailable) bestSeriesAvailable = AllWeatherTournamentAvailable;
+        if (bestSeriesAvailable < AllUSATournamentAvailable) bestSeriesAvailable = AllUSATournamentAvailable;
 
         // The challenge and multiplayer tips depend on the best single series, and the ranking tip
         // depends on the total of all three.
-        if (Temp >= Declaration.CHALLENGE_TOUR_LIMIT)
+        if (bestSeriesAvailable >= Declaration.CHALLENGE_TOUR_LIMIT)
         {
             TipChallenge = true;
             TipMultiplayer = true;
@@ -556,35 +556,35 @@ public class SaveData : ISerializable
         }
 
         // Position of the first locally started challenge; without one, nothing is merged.
-        int oldestComplete = -1;
+        int localChallengeIndex = -1;
         for (int i = 0; i < TournamentsData.TourMachineArr.Count; i++)
         {
             if (TournamentsData.TourMachineArr[i].Status == (int)ETournStatus.Started)
             {
-                oldestComplete = i;
+                localChallengeIndex = i;
                 break;
             }
         }
 
-        if (oldestComplete == -1)//Ta wersja jest za stara
+        if (localChallengeIndex == -1)//Ta wersja jest za stara
         {
             return;
         }
 
         string[] parts = data.Split('^');
-        string[] empty = parts[0].Split(';');
-        int EndTimeMillis = Convert.ToInt32(empty[0]);
-        int CDTimeMillis = Convert.ToInt32(empty[1]);
-        int RefillBallStempMillis = Convert.ToInt32(empty[2]);
-        int Balls = Convert.ToInt32(empty[4]);
+        string[] timerFields = parts[0].Split(';');
+        int EndTimeSeconds = Convert.ToInt32(timerFields[0]);
+        int CDTimeSeconds = Convert.ToInt32(timerFields[1]);
+        int RefillBallStempSeconds = Convert.ToInt32(timerFields[2]);
+        int Balls = Convert.ToInt32(timerFields[4]);
 
         int ChallengeId = -1;
-        string[] array = parts[1].Split(',');
+        string[] statuses = parts[1].Split(',');
         // The first non-won status from the cloud becomes the active challenge.
-        for (int i = 0; i < array.Length && i < TournamentsData.TourMachineArr.Count; i++)
+        for (int i = 0; i < statuses.Length && i < TournamentsData.TourMachineArr.Count; i++)
         {
             int status;
-            if (int.TryParse(array[i], out status) && status != -1)
+            if (int.TryParse(statuses[i], out status) && status != -1)
             {
                 TournamentsData.TourMachineArr[i].Status = status;
 
@@ -604,17 +604,17 @@ public class SaveData : ISerializable
 
         // The same active challenge only restores the ball count; a later one takes over all
         // timers, which are relative seconds added to now.
-        if (ChallengeId == oldestComplete) 
+        if (ChallengeId == localChallengeIndex) 
         {
             ChallengeData.Balls = Balls;
             ChallengeData.First = true;
         }
-        else if (ChallengeId > oldestComplete)
+        else if (ChallengeId > localChallengeIndex)
         {
             ChallengeData.challengeId = ChallengeId;
-            ChallengeData.timeToFinished = DateTime.Now.AddSeconds(EndTimeMillis);
-            ChallengeData.timeToNext = DateTime.Now.AddSeconds(CDTimeMillis);
-            ChallengeData.refillBallStemp = DateTime.Now.AddSeconds(RefillBallStempMillis);
+            ChallengeData.timeToFinished = DateTime.Now.AddSeconds(EndTimeSeconds);
+            ChallengeData.timeToNext = DateTime.Now.AddSeconds(CDTimeSeconds);
+            ChallengeData.refillBallStemp = DateTime.Now.AddSeconds(RefillBallStempSeconds);
             ChallengeData.Balls = Balls;
             ChallengeData.First = true;
             if (ChallengeData.timeToFinished <= ChallengeData.timeToNext)

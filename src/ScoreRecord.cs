@@ -8,9 +8,9 @@ public class ScoreRecord
     public int Me;
     public int Opponent;
 
-    public ScoreRecord(int m, int o)
+    public ScoreRecord(int me, int opponent)
     {
-        this.Me = m;
-        this.Opponent = o;
+        this.Me = me;
+        this.Opponent = opponent;
     }
 }

@@ -20,14 +20,14 @@ public class StrikeData
 	{
 		// Six fields joined by '|', vector components by '$', floats to two decimals, e.g.
 		// "1.00$0.50$-3.20|...|2|11.50|True".
-		string d = string.Empty;
-		d += this.getVector(this.BallPosition) + "|";
-		d += this.getVector(this.EndCourt) + "|";
-		d += this.getVector(this.Dir) + "|";
-		d += ((int)this.StrikeType) + "|";
-		d += this.BallSpeed.ToString("0.00") + "|";
-		d += this.IsPerfect.ToString();
-		return d;
+		string data = string.Empty;
+		data += this.getVector(this.BallPosition) + "|";
+		data += this.getVector(this.EndCourt) + "|";
+		data += this.getVector(this.Dir) + "|";
+		data += ((int)this.StrikeType) + "|";
+		data += this.BallSpeed.ToString("0.00") + "|";
+		data += this.IsPerfect.ToString();
+		return data;
 	}
 
 	private string getVector(Vector3 v)

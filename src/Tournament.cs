@@ -153,9 +153,9 @@ public class Tournament
 
     public void ChangeMachines()
     {
-        for (int id = 0; id != this.PlayerArr.Count; ++id)
+        for (int i = 0; i != this.PlayerArr.Count; ++i)
         {
-            MonoBehaviourSingleton<TournamentLogic>.Instance.Machines[this.PlayerArr[id]].ChangeShots();
+            MonoBehaviourSingleton<TournamentLogic>.Instance.Machines[this.PlayerArr[i]].ChangeShots();
         }
     }
 

@@ -227,7 +227,7 @@ public class TournamentsData
     /// Clears and refills all four lists in a fixed order, so their indices are stable.
     /// GetFinishedChallengeAmount and GetHighestTournamentMatch depend on these positions.
     /// </summary>
-    private void makeArry()
+    private void buildTournamentLists()
     {
         if (TourArr == null)
         {
@@ -344,9 +344,9 @@ public class TournamentsData
     private void prepareTournament(Tournament tour)
     {
         tour.PlayerArr.Clear();
-        // If the name is not found, getArry returns null and the loop below throws when it reads
-        // arry.Count.
-        List<int> arry = getArry(tour.Name);
+        // If the name is not found, getPlayerIds returns null and the loop below throws when it reads
+        // playerIds.Count.
+        List<int> playerIds = getPlayerIds(tour.Name);
 
         // If the name is not found, getPrizeId returns 0, not -1, so a missing entry ends up with
         // prize id 0.
@@ -360,14 +360,14 @@ public class TournamentsData
             tour.IdPrize = -1;
         }
 
-        for (int i = 0; i < arry.Count; i++)
+        for (int i = 0; i < playerIds.Count; i++)
         {
-            tour.PlayerArr.Add(arry[i]);
+            tour.PlayerArr.Add(playerIds[i]);
         }
     }
 
     /// <summary>
-    /// parseData has to run first, because prepareTournament reads pArr. makeArry then rebuilds the
+    /// parseData has to run first, because prepareTournament reads pArr. buildTournamentLists then rebuilds the
     /// ordered lists that the progress queries walk.
     /// </summary>
     public void Init() 
@@ -378,7 +378,7 @@ public class TournamentsData
         }
 
         parseData();
-        makeArry();
+        buildTournamentLists();
 
         //PVPChallenge
         prepareTournament(T_Warsaw);
@@ -528,7 +528,7 @@ public class TournamentsData
         return result;
     }
 
-    private List<int> getArry(string name)
+    private List<int> getPlayerIds(string name)
     {
         for (int i = 0; i < pArr.Count; i++)
         {
@@ -609,42 +609,42 @@ public class TournamentsData
             xml.LoadXml(sr.ReadToEnd());
         }
 
-        XmlNodeList lang = xml.GetElementsByTagName("tennis");
+        XmlNodeList tennisNodes = xml.GetElementsByTagName("tennis");
 
         // The root "tennis" element's children are read by position, not by name: 0 players, 1
         // tournaments, 2 endless, 3 machines, 4 machine challenges, 5 and 6 more tournament lists,
         // 7 multi. Reordering or inserting an element in the XML shifts every section.
-        XmlNode loc = lang[0];
-        XmlNodeList loc1 = loc.ChildNodes;
-        XmlNode locA = loc1[0];
-        XmlNode locB = loc1[1];
-        XmlNode locC = loc1[2];
-        XmlNode locD = loc1[3];
-        XmlNode locE = loc1[4];
-        XmlNode locF = loc1[5];
-        XmlNode locG = loc1[6];
-        XmlNode locH = loc1[7];
+        XmlNode tennisNode = tennisNodes[0];
+        XmlNodeList sections = tennisNode.ChildNodes;
+        XmlNode playersNode = sections[0];
+        XmlNode tournamentsNode = sections[1];
+        XmlNode endlessNode = sections[2];
+        XmlNode machinesNode = sections[3];
+        XmlNode challengesNode = sections[4];
+        XmlNode weatherNode = sections[5];
+        XmlNode usaNode = sections[6];
+        XmlNode multiNode = sections[7];
 
-        foreach (XmlNode loc2 in locA.ChildNodes)
+        foreach (XmlNode entryNode in playersNode.ChildNodes)
         {
             // The id indexes straight into TournamentLogic.Players, so it has to fall inside that
             // collection's range, or the lookup fails.
-            int id = Convert.ToInt32(loc2.Attributes["id"].InnerText);
+            int id = Convert.ToInt32(entryNode.Attributes["id"].InnerText);
             // "ball" holds two '|'-separated numbers that become the x and y of BallSpeed; for
             // example "3|5" gives (3, 5).
-            string[] ball = loc2.Attributes["ball"].InnerText.Split('|');
+            string[] ball = entryNode.Attributes["ball"].InnerText.Split('|');
 
-            float scale = (float)Convert.ToDouble(loc2.Attributes["scale"].InnerText, CultureInfo.InvariantCulture);
-            float score = (float)Convert.ToDouble(loc2.Attributes["score"].InnerText, CultureInfo.InvariantCulture);
+            float scale = (float)Convert.ToDouble(entryNode.Attributes["scale"].InnerText, CultureInfo.InvariantCulture);
+            float score = (float)Convert.ToDouble(entryNode.Attributes["score"].InnerText, CultureInfo.InvariantCulture);
 
             PlayerData pd = MonoBehaviourSingleton<TournamentLogic>.Instance.Players[id];
-            pd.Name = loc2.Attributes["name"].InnerText;
+            pd.Name = entryNode.Attributes["name"].InnerText;
             pd.RectScale = scale;
             pd.Score = score;
 
             // "look" needs at least three '|'-separated integers, in the order skin, T-shirt,
             // shorts.
-            string[] look = loc2.Attributes["look"].InnerText.Split('|');
+            string[] look = entryNode.Attributes["look"].InnerText.Split('|');
             pd.LookSkin = Convert.ToInt32(look[0]);
             pd.LookTShirt = Convert.ToInt32(look[1]);
             pd.LookShorts = Convert.ToInt32(look[2]);
@@ -652,17 +652,17 @@ public class TournamentsData
         }
         float ballSpd, spdUp, spdLimit;
 
-        // Sections 1, 5, 6 and 4 all append to pArr under their "name" attribute. getArry and
+        // Sections 1, 5, 6 and 4 all append to pArr under their "name" attribute. getPlayerIds and
         // getPrizeId return the first entry whose name matches, so a name repeated across sections
-        // resolves to whichever section is parsed first: B, then F, then G, then E.
-        foreach (XmlNode loc2 in locB.ChildNodes)
+        // resolves to whichever section is parsed first: 1, then 5, then 6, then 4.
+        foreach (XmlNode entryNode in tournamentsNode.ChildNodes)
         {
             // "players" is a comma-separated list of opponent ids, kept in order; for example
             // "3,7,1" gives the list [3, 7, 1].
-            string[] idString = loc2.Attributes["players"].InnerText.Split(',');
+            string[] idString = entryNode.Attributes["players"].InnerText.Split(',');
             PlayerFromInit pfi = new PlayerFromInit();
-            pfi.Name = loc2.Attributes["name"].InnerText;
-            pfi.Prize = Convert.ToInt32(loc2.Attributes["prize"].InnerText);
+            pfi.Name = entryNode.Attributes["name"].InnerText;
+            pfi.Prize = Convert.ToInt32(entryNode.Attributes["prize"].InnerText);
 
             for (int i = 0; i < idString.Length; i++)
             {
@@ -673,12 +673,12 @@ public class TournamentsData
             pArr.Add(pfi);
         }
 
-        foreach (XmlNode loc2 in locF.ChildNodes)
+        foreach (XmlNode entryNode in weatherNode.ChildNodes)
         {
-            string[] idString = loc2.Attributes["players"].InnerText.Split(',');
+            string[] idString = entryNode.Attributes["players"].InnerText.Split(',');
             PlayerFromInit pfi = new PlayerFromInit();
-            pfi.Name = loc2.Attributes["name"].InnerText;
-            pfi.Prize = Convert.ToInt32(loc2.Attributes["prize"].InnerText);
+            pfi.Name = entryNode.Attributes["name"].InnerText;
+            pfi.Prize = Convert.ToInt32(entryNode.Attributes["prize"].InnerText);
 
             for (int i = 0; i < idString.Length; i++)
             {
@@ -689,12 +689,12 @@ public class TournamentsData
             pArr.Add(pfi);
         }
 
-        foreach (XmlNode loc2 in locG.ChildNodes)
+        foreach (XmlNode entryNode in usaNode.ChildNodes)
         {
-            string[] idString = loc2.Attributes["players"].InnerText.Split(',');
+            string[] idString = entryNode.Attributes["players"].InnerText.Split(',');
             PlayerFromInit pfi = new PlayerFromInit();
-            pfi.Name = loc2.Attributes["name"].InnerText;
-            pfi.Prize = Convert.ToInt32(loc2.Attributes["prize"].InnerText);
+            pfi.Name = entryNode.Attributes["name"].InnerText;
+            pfi.Prize = Convert.ToInt32(entryNode.Attributes["prize"].InnerText);
 
             for (int i = 0; i < idString.Length; i++)
             {
@@ -707,10 +707,10 @@ public class TournamentsData
 
         // Endless mode sets ball speed, speed-up step, speed cap and scale from attributes on
         // section 2 itself, not from its child elements.
-        ballSpd = (float)Convert.ToDouble(locC.Attributes["ballspd"].InnerText, CultureInfo.InvariantCulture);
-        spdUp = (float)Convert.ToDouble(locC.Attributes["spdup"].InnerText, CultureInfo.InvariantCulture);
-        spdLimit = (float)Convert.ToDouble(locC.Attributes["spdlimit"].InnerText, CultureInfo.InvariantCulture);
-        float scaleT = (float)Convert.ToDouble(locC.Attributes["scale"].InnerText, CultureInfo.InvariantCulture);
+        ballSpd = (float)Convert.ToDouble(endlessNode.Attributes["ballspd"].InnerText, CultureInfo.InvariantCulture);
+        spdUp = (float)Convert.ToDouble(endlessNode.Attributes["spdup"].InnerText, CultureInfo.InvariantCulture);
+        spdLimit = (float)Convert.ToDouble(endlessNode.Attributes["spdlimit"].InnerText, CultureInfo.InvariantCulture);
+        float scaleT = (float)Convert.ToDouble(endlessNode.Attributes["scale"].InnerText, CultureInfo.InvariantCulture);
 
         // The one "ballspd" value fills both components, so the endless ball speed is (ballSpd,
         // ballSpd).
@@ -719,30 +719,30 @@ public class TournamentsData
         T_Endless.SpdUp = spdUp;
         T_Endless.SpdLimit = spdLimit;
 
-        foreach (XmlNode loc2 in locD.ChildNodes)
+        foreach (XmlNode entryNode in machinesNode.ChildNodes)
         {
-            int id = Convert.ToInt32(loc2.Attributes["id"].InnerText);
-            string[] ball = loc2.Attributes["ball"].InnerText.Split('|');
-            string[] rangeA = loc2.Attributes["rangeA"].InnerText.Split('|');
-            string[] rangeB = loc2.Attributes["rangeB"].InnerText.Split('|');
+            int id = Convert.ToInt32(entryNode.Attributes["id"].InnerText);
+            string[] ball = entryNode.Attributes["ball"].InnerText.Split('|');
+            string[] rangeA = entryNode.Attributes["rangeA"].InnerText.Split('|');
+            string[] rangeB = entryNode.Attributes["rangeB"].InnerText.Split('|');
 
             // The machine id indexes straight into TournamentLogic.Machines, with the same range
             // rule as player ids.
             MachineData md = MonoBehaviourSingleton<TournamentLogic>.Instance.Machines[id];
-            md.Shots = loc2.Attributes["shots"].InnerText;
+            md.Shots = entryNode.Attributes["shots"].InnerText;
             md.RangeA = new Vector2((float)Convert.ToDouble(rangeA[0], CultureInfo.InvariantCulture), (float)Convert.ToDouble(rangeA[1], CultureInfo.InvariantCulture));
             md.RangeB = new Vector2((float)Convert.ToDouble(rangeB[0], CultureInfo.InvariantCulture), (float)Convert.ToDouble(rangeB[1], CultureInfo.InvariantCulture));
 
-            md.Scale = (float)Convert.ToDouble(loc2.Attributes["scale"].InnerText, CultureInfo.InvariantCulture);
+            md.Scale = (float)Convert.ToDouble(entryNode.Attributes["scale"].InnerText, CultureInfo.InvariantCulture);
             md.BallSpeed = new Vector2((float)Convert.ToDouble(ball[0], CultureInfo.InvariantCulture), (float)Convert.ToDouble(ball[1], CultureInfo.InvariantCulture));
         }
 
-        foreach (XmlNode loc2 in locE.ChildNodes)
+        foreach (XmlNode entryNode in challengesNode.ChildNodes)
         {
-            string[] idString = loc2.Attributes["players"].InnerText.Split(',');
+            string[] idString = entryNode.Attributes["players"].InnerText.Split(',');
             PlayerFromInit pfi = new PlayerFromInit();
-            pfi.Name = loc2.Attributes["name"].InnerText;
-            pfi.Prize = Convert.ToInt32(loc2.Attributes["prize"].InnerText);
+            pfi.Name = entryNode.Attributes["name"].InnerText;
+            pfi.Prize = Convert.ToInt32(entryNode.Attributes["prize"].InnerText);
 
             for (int i = 0; i < idString.Length; i++)
             {
@@ -755,10 +755,10 @@ public class TournamentsData
 
         // Multi reuses the ballSpd, spdUp, spdLimit and scaleT locals and reads the same four
         // attributes from section 7.
-        ballSpd = (float)Convert.ToDouble(locH.Attributes["ballspd"].InnerText, CultureInfo.InvariantCulture);
-        spdUp = (float)Convert.ToDouble(locH.Attributes["spdup"].InnerText, CultureInfo.InvariantCulture);
-        spdLimit = (float)Convert.ToDouble(locH.Attributes["spdlimit"].InnerText, CultureInfo.InvariantCulture);
-        scaleT = (float)Convert.ToDouble(locH.Attributes["scale"].InnerText, CultureInfo.InvariantCulture);
+        ballSpd = (float)Convert.ToDouble(multiNode.Attributes["ballspd"].InnerText, CultureInfo.InvariantCulture);
+        spdUp = (float)Convert.ToDouble(multiNode.Attributes["spdup"].InnerText, CultureInfo.InvariantCulture);
+        spdLimit = (float)Convert.ToDouble(multiNode.Attributes["spdlimit"].InnerText, CultureInfo.InvariantCulture);
+        scaleT = (float)Convert.ToDouble(multiNode.Attributes["scale"].InnerText, CultureInfo.InvariantCulture);
 
         MonoBehaviourSingleton<TournamentLogic>.Instance.PlayerMulti.BallSpeed = new Vector2(ballSpd, ballSpd);
         MonoBehaviourSingleton<TournamentLogic>.Instance.PlayerMulti.RectScale = scaleT;
@@ -834,18 +834,18 @@ public class TournamentsData
     /// </summary>
     public void ResetByLoseMultiplayer()
     {
-        int spn = T_Multi.SavePlayerNum;
-        if (spn >= 0)
+        int firstIndex = T_Multi.SavePlayerNum;
+        if (firstIndex >= 0)
         {
-            spn += 1;
+            firstIndex += 1;
         }
 
-        if (spn < 0)
+        if (firstIndex < 0)
         {
-            spn = 0;
+            firstIndex = 0;
         }
 
-        for (int i = spn; i < MultiOpponents.Length; i++)
+        for (int i = firstIndex; i < MultiOpponents.Length; i++)
         {
             if (MultiOpponents[i] != null)
             {
