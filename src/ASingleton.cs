@@ -16,15 +16,15 @@ public abstract class ASingleton<T> : MonoBehaviour where T : MonoBehaviour
 		get {
 			if (_instance == null) {
 				// Search for an existing instance.
-				T[] tab = FindObjectsOfType(typeof(T)) as T[];
-				if ( tab.Length > 0 ) {
-					_instance = tab[0];
+				T[] instances = FindObjectsOfType(typeof(T)) as T[];
+				if ( instances.Length > 0 ) {
+					_instance = instances[0];
 					DontDestroyOnLoad(_instance.gameObject);
 				}
 
-				if ( tab.Length > 1 ) {
-					for (int i = 1; i < tab.Length; i ++) {
-						if( tab [ i ]!= null ) DestroyImmediate (tab [ i ].gameObject);
+				if ( instances.Length > 1 ) {
+					for (int i = 1; i < instances.Length; i ++) {
+						if( instances [ i ]!= null ) DestroyImmediate (instances [ i ].gameObject);
 					}
 				}
 			}			

@@ -79,8 +79,8 @@ public class AdsManager : ASingleton<AdsManager>
     {
         for (int i = 0; i < AdOrder.Length; i++)
         {
-            string result = AdOrder[i].ToString();
-            if (result.Equals("U") && unityAds.IsReady())
+            string network = AdOrder[i].ToString();
+            if (network.Equals("U") && unityAds.IsReady())
             {
                 return true;
             }
@@ -113,8 +113,8 @@ public class AdsManager : ASingleton<AdsManager>
         type = ADS_TYPE.REWARD;
         for (int i = 0; i < AdOrder.Length; i++)
         {
-            string result = AdOrder[i].ToString();
-            if (result.Equals("U") && unityAds.IsReady())
+            string network = AdOrder[i].ToString();
+            if (network.Equals("U") && unityAds.IsReady())
             {
                 unityAds.Show(true, string.Empty);
                 return true;
@@ -144,15 +144,15 @@ public class AdsManager : ASingleton<AdsManager>
 
         for (int i = 0; i < AdOrder.Length; i++)
         {
-            string result = AdOrder[i].ToString();
-            if (result.Equals("G") && googleAds.IsReady())
+            string network = AdOrder[i].ToString();
+            if (network.Equals("G") && googleAds.IsReady())
             {
                 googleAds.Show();
                 // Stamped when the ad is requested, not when it closes.
                 LastForceAds = DateTime.Now;
                 return;
             }
-            else if (result.Equals("U") && unityAds.IsReady())
+            else if (network.Equals("U") && unityAds.IsReady())
             {
                 unityAds.Show(false, string.Empty);
                 LastForceAds = DateTime.Now;

@@ -137,18 +137,18 @@ public class GCManager : MonoBehaviourSingleton<GCManager>
     bool addPhotoTexture(string id, Texture2D photo)
     {
         // Pivot at Vector2.zero puts the sprite origin at the bottom left corner of the photo.
-        Sprite val = Sprite.Create(photo, new Rect(Vector2.zero, new Vector2(photo.width, photo.height)), Vector2.zero);
-        if (val != null)
+        Sprite sprite = Sprite.Create(photo, new Rect(Vector2.zero, new Vector2(photo.width, photo.height)), Vector2.zero);
+        if (sprite != null)
         {
             // A second photo for the same id replaces the first, so each id keeps one sprite.
             if (!PlayerPhoto.ContainsKey(id))
             {
-                PlayerPhoto.Add(id, val);
+                PlayerPhoto.Add(id, sprite);
                 return true;
             }
             else
             {
-                PlayerPhoto[id] = val;
+                PlayerPhoto[id] = sprite;
                 return true;
             }
         }

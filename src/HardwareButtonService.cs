@@ -23,8 +23,8 @@ public class HardwareButtonService : MonoBehaviourSingleton<HardwareButtonServic
     {
         // A delegate already in the list is not added again, so it keeps its original position in
         // the stack.
-        int count = OnBackButtonClickedListeners.FindIndex(p => p == onBackButtonCallback);
-        if (count == -1)
+        int index = OnBackButtonClickedListeners.FindIndex(p => p == onBackButtonCallback);
+        if (index == -1)
         {
             OnBackButtonClickedListeners.Add(onBackButtonCallback);
         }

@@ -22,8 +22,8 @@ public class Hud : MonoBehaviour
     public BarBlink Bar;
     public Material mat;
 
-    private bool logic;
-    private float cnt;
+    private bool flashing;
+    private float flashValue;
     /// <summary>
     /// Half the range of the flash sweep. The flash drives Parametr from +0.8 down to -0.8.
     /// </summary>
@@ -148,23 +148,23 @@ public class Hud : MonoBehaviour
     /// </summary>
     private void startFlash()
     {
-        logic = true;
-        cnt = offsetX;
+        flashing = true;
+        flashValue = offsetX;
     }
 
     void Update()
     {
-        if (logic)
+        if (flashing)
         {
             // At 3 units per second over a span of 1.6, a full sweep takes about 0.53 seconds.
-            cnt -= Time.deltaTime * 3;
-            Bar.Parametr = cnt;
+            flashValue -= Time.deltaTime * 3;
+            Bar.Parametr = flashValue;
             // Once the counter passes -0.8 it resets to +0.8 and the flash stops. Parametr keeps
             // the last value written, which is slightly below -0.8.
-            if (cnt < -offsetX)
+            if (flashValue < -offsetX)
             {
-                cnt = offsetX;
-                logic = false;
+                flashValue = offsetX;
+                flashing = false;
             }
         }
     }

@@ -128,18 +128,18 @@ public class MenuChallenge : MenuBase
             PersistenceData.Instance.SaveData.ChallengeData.challengeId = getNextChallengeId();
             PersistenceData.Instance.SaveData.ChallengeData.challengePrizeId = getNextPrizeId();
 
-            bool isNextChallengeId = true;
+            bool idsValid = true;
             if (PersistenceData.Instance.SaveData.ChallengeData.challengeId == -1)
             {
                 Debug.LogError("MenuChallenge Wrong challengeId");
-                isNextChallengeId = false;
+                idsValid = false;
             }
             if (PersistenceData.Instance.SaveData.ChallengeData.challengePrizeId == -1)
             {
                 Debug.LogError("MenuChallenge Wrong challengePrizeId");
-                isNextChallengeId = false;
+                idsValid = false;
             }
-            if (!isNextChallengeId)
+            if (!idsValid)
             {
                 PersistenceData.Instance.SaveData.ChallengeData.IsChallenge = false;
             }

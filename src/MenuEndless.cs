@@ -259,12 +259,12 @@ public class MenuEndless : MenuBase
 		// Rows are read from the end of the sorted array, so rank 1 is the highest score and the
 		// player wins ties. In the example above, the display is player 500 at rank 1, the other
 		// 500 at rank 2, and 300 at rank 3.
-		int posbuf = playersSortedByScore.Length - 1;
+		int sortedIndex = playersSortedByScore.Length - 1;
 		for (int i = 0; i < playersSortedByScore.Length; i ++)
 		{
 			PlayerEndless pe = playersArry[i];
-			pe.Init(playersSortedByScore[posbuf].Id, i+1, playersSortedByScore[posbuf].Name, (int)playersSortedByScore[posbuf].Score, playersSortedByScore[posbuf].IsPlayer, playersSortedByScore[posbuf].Type == PlayerInfo.TYPE.T_GC);
-			posbuf--;
+			pe.Init(playersSortedByScore[sortedIndex].Id, i+1, playersSortedByScore[sortedIndex].Name, (int)playersSortedByScore[sortedIndex].Score, playersSortedByScore[sortedIndex].IsPlayer, playersSortedByScore[sortedIndex].Type == PlayerInfo.TYPE.T_GC);
+			sortedIndex--;
 
 		}
 

@@ -252,39 +252,39 @@ public class MenuTable : MenuBase
     }
 
     // Scroll the table.
-    Vector3[] items = ScrollView.panel.worldCorners;    // left bottom, left top, right top, right bottom
-    Vector3 center = (items[0] + items[2]) * 0.5f;
+    Vector3[] corners = ScrollView.panel.worldCorners;    // left bottom, left top, right top, right bottom
+    Vector3 center = (corners[0] + corners[2]) * 0.5f;
     // A full 6-row table has its lowest row pinned near the bottom edge of the view.
     if (oppArry.Count == 6) {
-      center.y = items[0].y + Declaration.RECORD_H * 0.52f;
+      center.y = corners[0].y + Declaration.RECORD_H * 0.52f;
       CenterOnChild.CenterOnPos(oppArry[0].transform, center);
     }
     else {
-      int _n = 0;
-      Transform _t = null;
+      int playerRowIndex = 0;
+      Transform playerRow = null;
       for (int i = 0; i < oppArry.Count; i++) {
         // The marker is matched to a row by world y within 0.05, so marker and rows must line up
         // in world space. If no row matches, the view does not scroll.
         if (Mathf.Abs(this.Player.transform.position.y - oppArry[i].transform.position.y) < 0.05f) {
-          _t = oppArry[i].transform;
-          _n = i;
+          playerRow = oppArry[i].transform;
+          playerRowIndex = i;
           break;
         }
       }
-      if (_t != null) {
+      if (playerRow != null) {
         // If the marker is on one of the first 3 rows, the lowest row is pinned to the bottom
         // edge. If it is on one of the last 3, the cup is pinned to the top edge. Otherwise the
         // marker's row is centred.
-        if (_n < 3) {
-          center.y = items[0].y + Declaration.RECORD_H * 0.52f;
+        if (playerRowIndex < 3) {
+          center.y = corners[0].y + Declaration.RECORD_H * 0.52f;
           CenterOnChild.CenterOnPos(oppArry[0].transform, center);
         }
-        else if (_n >= oppArry.Count - 3) {
-          center.y = items[2].y - Declaration.RECORD_H * 0.52f;
+        else if (playerRowIndex >= oppArry.Count - 3) {
+          center.y = corners[2].y - Declaration.RECORD_H * 0.52f;
           CenterOnChild.CenterOnPos(Cup.transform, center);
         }
         else {
-          CenterOnChild.CenterOnPos(_t, center);
+          CenterOnChild.CenterOnPos(playerRow, center);
         }
       }
     }
@@ -468,12 +468,12 @@ public class MenuTable : MenuBase
   {
     Debug.Log("&&& SAVE SINGLE");
     if (tournament != null) {
-      string fix = "S1_";
+      string seasonPrefix = "S1_";
       if (WeatherManager.GetSeasonNum(tournament.Id) == 2) {
-        fix = "S2_";
+        seasonPrefix = "S2_";
       }
       else if (WeatherManager.GetSeasonNum(tournament.Id) == 3) {
-        fix = "S3_";
+        seasonPrefix = "S3_";
       }
     }
     OnTournamentSave();

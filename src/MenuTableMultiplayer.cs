@@ -261,35 +261,35 @@ public class MenuTableMultiplayer : MenuBase
     }
 
     // Scroll the table.
-    Vector3[] items = ScrollView.panel.worldCorners;    // left bottom, left top, right top, right bottom
-    Vector3 center = (items[0] + items[2]) * 0.5f;
+    Vector3[] corners = ScrollView.panel.worldCorners;    // left bottom, left top, right top, right bottom
+    Vector3 center = (corners[0] + corners[2]) * 0.5f;
     // Since oppArry always holds 6 rows, this branch always runs and the lowest row is pinned near
     // the bottom edge.
     if (oppArry.Count == 6) {
-      center.y = items[0].y + Declaration.RECORD_H * 0.52f;
+      center.y = corners[0].y + Declaration.RECORD_H * 0.52f;
       CenterOnChild.CenterOnPos(oppArry[0].transform, center);
     }
     else {
-      int _n = 0;
-      Transform _t = null;
+      int playerRowIndex = 0;
+      Transform playerRow = null;
       for (int i = 0; i < oppArry.Count; i++) {
         if (Mathf.Abs(this.Player.transform.position.y - oppArry[i].transform.position.y) < 0.05f) {
-          _t = oppArry[i].transform;
-          _n = i;
+          playerRow = oppArry[i].transform;
+          playerRowIndex = i;
           break;
         }
       }
-      if (_t != null) {
-        if (_n < 3) {
-          center.y = items[0].y + Declaration.RECORD_H * 0.52f;
+      if (playerRow != null) {
+        if (playerRowIndex < 3) {
+          center.y = corners[0].y + Declaration.RECORD_H * 0.52f;
           CenterOnChild.CenterOnPos(oppArry[0].transform, center);
         }
-        else if (_n >= oppArry.Count - 3) {
-          center.y = items[2].y - Declaration.RECORD_H * 0.52f;
+        else if (playerRowIndex >= oppArry.Count - 3) {
+          center.y = corners[2].y - Declaration.RECORD_H * 0.52f;
           CenterOnChild.CenterOnPos(Cup.transform, center);
         }
         else {
-          CenterOnChild.CenterOnPos(_t, center);
+          CenterOnChild.CenterOnPos(playerRow, center);
         }
       }
     }

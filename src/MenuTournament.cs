@@ -554,11 +554,11 @@ public class MenuTournament : MenuBase
     }
 
     /// <summary>
-    /// Clamps to the row range; up == true moves down the list, toward higher indices.
+    /// Clamps to the row range; down == true moves down the list, toward higher indices.
     /// </summary>
-    private void changeIndex(bool up)
+    private void changeIndex(bool down)
     {
-        if (up == false)
+        if (down == false)
         {
             activeIndex = Mathf.Max(0, this.activeIndex - 1);
         }
@@ -580,17 +580,17 @@ public class MenuTournament : MenuBase
         }
 
         Vector3[] screenEdge = ScrollView.panel.worldCorners;
-        Vector3 downPos = (screenEdge[0] + screenEdge[2]) * 0.5f;
+        Vector3 targetPos = (screenEdge[0] + screenEdge[2]) * 0.5f;
 
         if(screenEdge[2].y < itemPos.y)
         {
-            downPos.y = screenEdge[2].y - (Declaration.RECORD_H * 0.6f);
-            CenterOnChild.CenterOnPos(btnsTourArr[activeIndex].transform, downPos);
+            targetPos.y = screenEdge[2].y - (Declaration.RECORD_H * 0.6f);
+            CenterOnChild.CenterOnPos(btnsTourArr[activeIndex].transform, targetPos);
         }
         else if(screenEdge[0].y > itemPos.y)
         {
-            downPos.y = screenEdge[0].y + (Declaration.RECORD_H * 0.6f);
-            CenterOnChild.CenterOnPos(btnsTourArr[activeIndex].transform, downPos);
+            targetPos.y = screenEdge[0].y + (Declaration.RECORD_H * 0.6f);
+            CenterOnChild.CenterOnPos(btnsTourArr[activeIndex].transform, targetPos);
         }
     }
 

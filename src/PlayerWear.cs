@@ -110,90 +110,90 @@ public class PlayerWear : MonoBehaviour
 
 		// Every name below must match a child of this transform exactly. Find returns null for a
 		// renamed or missing child, and GetComponent then throws, so the rest of Start is skipped.
-		Transform find = transform.GetChild(0);
+		Transform root = transform.GetChild(0);
 
 		//*****************************************
 		//******            BODY 	          *****
 		//*****************************************
 
-		Spr_BackArm = find.Find("player_back_arm_4").GetComponent<SpriteRenderer>();
-		Spr_FrontArmF = find.Find("player_front_armf_8").GetComponent<SpriteRenderer>();
-		Spr_FrontArm = find.Find("player_front_arm_11").GetComponent<SpriteRenderer>();
-		Spr_BackArmF = find.Find("player_back_armf_15").GetComponent<SpriteRenderer>();
-		Spr_BackArm2 = find.Find("player_back_arm_18").GetComponent<SpriteRenderer>();
-		Spr_SideArm = find.Find("player_side_arm_21").GetComponent<SpriteRenderer>();
-		Spr_SideArm2 = find.Find("player_side_arm_30").GetComponent<SpriteRenderer>();
-		Spr_FrontArmF2 = find.Find("player_front_armf_33").GetComponent<SpriteRenderer>();
-		Spr_FrontArm2 = find.Find("player_front_arm_36").GetComponent<SpriteRenderer>();
+		Spr_BackArm = root.Find("player_back_arm_4").GetComponent<SpriteRenderer>();
+		Spr_FrontArmF = root.Find("player_front_armf_8").GetComponent<SpriteRenderer>();
+		Spr_FrontArm = root.Find("player_front_arm_11").GetComponent<SpriteRenderer>();
+		Spr_BackArmF = root.Find("player_back_armf_15").GetComponent<SpriteRenderer>();
+		Spr_BackArm2 = root.Find("player_back_arm_18").GetComponent<SpriteRenderer>();
+		Spr_SideArm = root.Find("player_side_arm_21").GetComponent<SpriteRenderer>();
+		Spr_SideArm2 = root.Find("player_side_arm_30").GetComponent<SpriteRenderer>();
+		Spr_FrontArmF2 = root.Find("player_front_armf_33").GetComponent<SpriteRenderer>();
+		Spr_FrontArm2 = root.Find("player_front_arm_36").GetComponent<SpriteRenderer>();
 
-		Spr_BackBody = find.Find("player_back_body_8").GetComponent<SpriteRenderer>();
-		Spr_ServeBody = find.Find("player_serve_body_8").GetComponent<SpriteRenderer>();
-		Spr_FrontBody = find.Find("player_front_body_8").GetComponent<SpriteRenderer>();
-		Spr_ServeBody2 = find.Find("player_serve_body02_8").GetComponent<SpriteRenderer>();
-		Spr_FrontBody2 = find.Find("player_front_body_14").GetComponent<SpriteRenderer>();
-		Spr_SideBody = find.Find("player_side_body_24").GetComponent<SpriteRenderer>();
-		Spr_FrontBody3 = find.Find("player_front_body_39").GetComponent<SpriteRenderer>();
+		Spr_BackBody = root.Find("player_back_body_8").GetComponent<SpriteRenderer>();
+		Spr_ServeBody = root.Find("player_serve_body_8").GetComponent<SpriteRenderer>();
+		Spr_FrontBody = root.Find("player_front_body_8").GetComponent<SpriteRenderer>();
+		Spr_ServeBody2 = root.Find("player_serve_body02_8").GetComponent<SpriteRenderer>();
+		Spr_FrontBody2 = root.Find("player_front_body_14").GetComponent<SpriteRenderer>();
+		Spr_SideBody = root.Find("player_side_body_24").GetComponent<SpriteRenderer>();
+		Spr_FrontBody3 = root.Find("player_front_body_39").GetComponent<SpriteRenderer>();
 
 		//*****************************************
 		//******            SKIN              *****
 		//*****************************************
-		Spr_SkinBackForearm = find.Find("player_back_forearm_2").GetComponent<SpriteRenderer>();
-		Spr_SkinBackForearm2 = find.Find("player_back_forearm_5").GetComponent<SpriteRenderer>();
-		Spr_SkinHead = find.Find("player_front_head_7").GetComponent<SpriteRenderer>();
-		Spr_SkinFrontForearmF = find.Find("player_front_forearmf_9").GetComponent<SpriteRenderer>();
-		Spr_SkinFrontForearm = find.Find("player_front_forearm_12").GetComponent<SpriteRenderer>();
-		Spr_SkinBackLegF = find.Find("player_back_leg02f_12").GetComponent<SpriteRenderer>();
-		Spr_SkinServeLeg = find.Find("player_serve_leg01_12").GetComponent<SpriteRenderer>();
-		Spr_SkinServeLegB = find.Find("player_serve_leg01_14").GetComponent<SpriteRenderer>();
-		Spr_SkinFrontLegF = find.Find("player_front_leg02f_12").GetComponent<SpriteRenderer>();
-		Spr_SkinServeLeg2 = find.Find("player_serve_leg02_12").GetComponent<SpriteRenderer>();
-		Spr_SkinFrontHead = find.Find("player_front_head_13").GetComponent<SpriteRenderer>();
-		Spr_SkinFrontLeg2 = find.Find("player_front_leg02_14").GetComponent<SpriteRenderer>();
-		Spr_SkinServeLeg2B = find.Find("player_serve_leg02_14").GetComponent<SpriteRenderer>();
-		Spr_SkinBackLeg2 = find.Find("player_back_leg02_14").GetComponent<SpriteRenderer>();
-		Spr_SkinHeadBack = find.Find("player_back_head_16").GetComponent<SpriteRenderer>();
-		Spr_SkinServeHead = find.Find("player_serve_head_16").GetComponent<SpriteRenderer>();
-		Spr_SkinSideHead = find.Find("player_side_head_16").GetComponent<SpriteRenderer>();
-		Spr_SkinFrontLeg2F = find.Find("player_front_leg02f_17").GetComponent<SpriteRenderer>();
-		Spr_SkinBackForearmF = find.Find("player_back_forearmf_17").GetComponent<SpriteRenderer>();
-		Spr_SkinFrontLeg2B = find.Find("player_front_leg02_19").GetComponent<SpriteRenderer>();
-		Spr_SkinBackForearmB = find.Find("player_back_forearm_19").GetComponent<SpriteRenderer>();
-		Spr_SkinFrontLeg2FB = find.Find("player_front_leg02f_19").GetComponent<SpriteRenderer>();
+		Spr_SkinBackForearm = root.Find("player_back_forearm_2").GetComponent<SpriteRenderer>();
+		Spr_SkinBackForearm2 = root.Find("player_back_forearm_5").GetComponent<SpriteRenderer>();
+		Spr_SkinHead = root.Find("player_front_head_7").GetComponent<SpriteRenderer>();
+		Spr_SkinFrontForearmF = root.Find("player_front_forearmf_9").GetComponent<SpriteRenderer>();
+		Spr_SkinFrontForearm = root.Find("player_front_forearm_12").GetComponent<SpriteRenderer>();
+		Spr_SkinBackLegF = root.Find("player_back_leg02f_12").GetComponent<SpriteRenderer>();
+		Spr_SkinServeLeg = root.Find("player_serve_leg01_12").GetComponent<SpriteRenderer>();
+		Spr_SkinServeLegB = root.Find("player_serve_leg01_14").GetComponent<SpriteRenderer>();
+		Spr_SkinFrontLegF = root.Find("player_front_leg02f_12").GetComponent<SpriteRenderer>();
+		Spr_SkinServeLeg2 = root.Find("player_serve_leg02_12").GetComponent<SpriteRenderer>();
+		Spr_SkinFrontHead = root.Find("player_front_head_13").GetComponent<SpriteRenderer>();
+		Spr_SkinFrontLeg2 = root.Find("player_front_leg02_14").GetComponent<SpriteRenderer>();
+		Spr_SkinServeLeg2B = root.Find("player_serve_leg02_14").GetComponent<SpriteRenderer>();
+		Spr_SkinBackLeg2 = root.Find("player_back_leg02_14").GetComponent<SpriteRenderer>();
+		Spr_SkinHeadBack = root.Find("player_back_head_16").GetComponent<SpriteRenderer>();
+		Spr_SkinServeHead = root.Find("player_serve_head_16").GetComponent<SpriteRenderer>();
+		Spr_SkinSideHead = root.Find("player_side_head_16").GetComponent<SpriteRenderer>();
+		Spr_SkinFrontLeg2F = root.Find("player_front_leg02f_17").GetComponent<SpriteRenderer>();
+		Spr_SkinBackForearmF = root.Find("player_back_forearmf_17").GetComponent<SpriteRenderer>();
+		Spr_SkinFrontLeg2B = root.Find("player_front_leg02_19").GetComponent<SpriteRenderer>();
+		Spr_SkinBackForearmB = root.Find("player_back_forearm_19").GetComponent<SpriteRenderer>();
+		Spr_SkinFrontLeg2FB = root.Find("player_front_leg02f_19").GetComponent<SpriteRenderer>();
 
-		Spr_SkinSideForearm = find.Find("player_side_forearm_22").GetComponent<SpriteRenderer>();
-		Spr_SkinSideHeadB = find.Find("player_side_head_23").GetComponent<SpriteRenderer>();
-		Spr_SkinSideLeg2 = find.Find("player_side_leg02_27").GetComponent<SpriteRenderer>();
-		Spr_SkinSideLeg2B = find.Find("player_side_leg02_29").GetComponent<SpriteRenderer>();
-		Spr_SkinSideForearmB = find.Find("player_side_forearm_31").GetComponent<SpriteRenderer>();
+		Spr_SkinSideForearm = root.Find("player_side_forearm_22").GetComponent<SpriteRenderer>();
+		Spr_SkinSideHeadB = root.Find("player_side_head_23").GetComponent<SpriteRenderer>();
+		Spr_SkinSideLeg2 = root.Find("player_side_leg02_27").GetComponent<SpriteRenderer>();
+		Spr_SkinSideLeg2B = root.Find("player_side_leg02_29").GetComponent<SpriteRenderer>();
+		Spr_SkinSideForearmB = root.Find("player_side_forearm_31").GetComponent<SpriteRenderer>();
 
-		Spr_SkinFrontForearmFB = find.Find("player_front_forearmf_34").GetComponent<SpriteRenderer>();
-		Spr_SkinFrontForearmB = find.Find("player_front_forearm_37").GetComponent<SpriteRenderer>();
+		Spr_SkinFrontForearmFB = root.Find("player_front_forearmf_34").GetComponent<SpriteRenderer>();
+		Spr_SkinFrontForearmB = root.Find("player_front_forearm_37").GetComponent<SpriteRenderer>();
 
-		Spr_SkinFrontHeadB = find.Find("player_front_head_38").GetComponent<SpriteRenderer>();
+		Spr_SkinFrontHeadB = root.Find("player_front_head_38").GetComponent<SpriteRenderer>();
 
-		Spr_SkinFrontLeg2FC = find.Find("player_front_leg02f_42").GetComponent<SpriteRenderer>();
-		Spr_SkinFrontLeg2C = find.Find("player_front_leg02_44").GetComponent<SpriteRenderer>();
+		Spr_SkinFrontLeg2FC = root.Find("player_front_leg02f_42").GetComponent<SpriteRenderer>();
+		Spr_SkinFrontLeg2C = root.Find("player_front_leg02_44").GetComponent<SpriteRenderer>();
 
-		Spr_SkinFrontHeadC = find.Find("player_front_head_16").GetComponent<SpriteRenderer>();
+		Spr_SkinFrontHeadC = root.Find("player_front_head_16").GetComponent<SpriteRenderer>();
 
 		//*****************************************
 		//******            SHORTS              *****
 		//*****************************************
 
-		Spr_Shorts_Back_Bottom = find.Find("player_back_bottom_9").GetComponent<SpriteRenderer>();
-		Spr_Shorts_Serve_Bottom = find.Find("player_serve_bottom_9").GetComponent<SpriteRenderer>();
-		Spr_Shorts_Front_Bottom = find.Find("player_front_bottom_9").GetComponent<SpriteRenderer>();
-		Spr_Shorts_Back_Leg01F = find.Find("player_back_leg01f_11").GetComponent<SpriteRenderer>();
-		Spr_Shorts_Back_Leg01 = find.Find("player_back_leg01_13").GetComponent<SpriteRenderer>();
-		Spr_Shorts_Front_Leg01F = find.Find("player_front_leg01f_16").GetComponent<SpriteRenderer>();
-		Spr_Shorts_Front_BottomB = find.Find("player_front_bottom_15").GetComponent<SpriteRenderer>();
-		Spr_Shorts_Front_Leg01 = find.Find("player_front_leg01_18").GetComponent<SpriteRenderer>();
-		Spr_Shorts_Side_Bottom = find.Find("player_side_bottom_25").GetComponent<SpriteRenderer>();
-		Spr_Shorts_Side_Leg01 = find.Find("player_side_leg01_26").GetComponent<SpriteRenderer>();
-		Spr_Shorts_Side_Leg01B = find.Find("player_side_leg01_28").GetComponent<SpriteRenderer>();
-		Spr_Shorts_Front_BottomC = find.Find("player_front_bottom_40").GetComponent<SpriteRenderer>();
-		Spr_Shorts_Front_Leg01FB = find.Find("player_front_leg01f_41").GetComponent<SpriteRenderer>();
-		Spr_Shorts_Front_Leg01B = find.Find("player_front_leg01_43").GetComponent<SpriteRenderer>();
+		Spr_Shorts_Back_Bottom = root.Find("player_back_bottom_9").GetComponent<SpriteRenderer>();
+		Spr_Shorts_Serve_Bottom = root.Find("player_serve_bottom_9").GetComponent<SpriteRenderer>();
+		Spr_Shorts_Front_Bottom = root.Find("player_front_bottom_9").GetComponent<SpriteRenderer>();
+		Spr_Shorts_Back_Leg01F = root.Find("player_back_leg01f_11").GetComponent<SpriteRenderer>();
+		Spr_Shorts_Back_Leg01 = root.Find("player_back_leg01_13").GetComponent<SpriteRenderer>();
+		Spr_Shorts_Front_Leg01F = root.Find("player_front_leg01f_16").GetComponent<SpriteRenderer>();
+		Spr_Shorts_Front_BottomB = root.Find("player_front_bottom_15").GetComponent<SpriteRenderer>();
+		Spr_Shorts_Front_Leg01 = root.Find("player_front_leg01_18").GetComponent<SpriteRenderer>();
+		Spr_Shorts_Side_Bottom = root.Find("player_side_bottom_25").GetComponent<SpriteRenderer>();
+		Spr_Shorts_Side_Leg01 = root.Find("player_side_leg01_26").GetComponent<SpriteRenderer>();
+		Spr_Shorts_Side_Leg01B = root.Find("player_side_leg01_28").GetComponent<SpriteRenderer>();
+		Spr_Shorts_Front_BottomC = root.Find("player_front_bottom_40").GetComponent<SpriteRenderer>();
+		Spr_Shorts_Front_Leg01FB = root.Find("player_front_leg01f_41").GetComponent<SpriteRenderer>();
+		Spr_Shorts_Front_Leg01B = root.Find("player_front_leg01_43").GetComponent<SpriteRenderer>();
 	}
 
 	/// <summary>

@@ -16,9 +16,9 @@ public class Pool : MonoBehaviour {
 
 		//instantiate instances
 		for(int i=0; i<Size-1; i++) {
-			GameObject o = (GameObject) Instantiate(prefab);
-			o.name = prefab.name;
-			o.transform.parent = transform;
+			GameObject copy = (GameObject) Instantiate(prefab);
+			copy.name = prefab.name;
+			copy.transform.parent = transform;
 		}
 
 		Reset();
@@ -46,9 +46,9 @@ public class Pool : MonoBehaviour {
 		// Parks every child at the trash position and deactivates it, including any in use.
 		for(int i=0; i < transform.childCount; i++)
 		{
-			Transform obj = transform.GetChild (i);
-			obj.position = Declaration.TRASH;
-			obj.gameObject.SetActive (false);
+			Transform child = transform.GetChild (i);
+			child.position = Declaration.TRASH;
+			child.gameObject.SetActive (false);
 		}
 	}
 }

@@ -17,8 +17,8 @@ public class PopupQuestion2Season : MonoBehaviour {
 	/// Expects 2 or 3. That season's question is recorded as asked, both locally and in the cloud,
 	/// before the popup appears. It therefore counts as shown even if dismissed.
 	/// </summary>
-	public void Show(int num) {
-		seasonNum = num;
+	public void Show(int season) {
+		seasonNum = season;
 
 		if (seasonNum == 2) {
 			PersistenceData.Instance.SaveData.QuestionS2 = true;

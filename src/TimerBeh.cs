@@ -33,13 +33,13 @@ public class TimerBeh : MonoBehaviour
     /// Shows seconds as h:m:s under a day and as d:h:m from 24 hours on. In day mode, seconds are
     /// dropped.
     /// </summary>
-    public void UpdateTimer (double tTF)
+    public void UpdateTimer (double secondsLeft)
     {
         // Negative remaining time is shown as zero.
-        if (tTF < 0)
-            tTF = 0;
+        if (secondsLeft < 0)
+            secondsLeft = 0;
 
-        TimeSpan time = System.TimeSpan.FromSeconds(tTF);
+        TimeSpan time = System.TimeSpan.FromSeconds(secondsLeft);
 
         int hours = (int)time.TotalHours;
         // Example: 3725 s gives 01h 02m 05s. 90061 s gives 01d 01h 01m.
