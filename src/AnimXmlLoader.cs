@@ -271,29 +271,29 @@ public class AnimXmlLoader : MonoBehaviour
 
         for (int j = 0; j < flashData.animData.Count; j++)
         {
-            AnimationData tab = flashData.animData[j];
+            AnimationData sequence = flashData.animData[j];
             
-            int start = tab.index;
+            int start = sequence.index;
             // Inclusive keyframe range: index 10 with duration 5 covers keyframes 10 through 14; a
             // duration of 0 matches nothing.
-            int end = tab.index + tab.duration - 1;
+            int end = sequence.index + sequence.duration - 1;
 
             for (int i = 0; i < elements.Count; i++)
             {
                 Element elem = elements[i];
 
-                List<Parameters> p = new List<Parameters>();
+                List<Parameters> keyframesInRange = new List<Parameters>();
 
                 for (int k = 0; k < elem.parameters.Count; k++)
                 {
                     if (start <= elem.parameters[k].keyframe && elem.parameters[k].keyframe <= end)
                     {
-                        p.Add(elem.parameters[k]);
+                        keyframesInRange.Add(elem.parameters[k]);
                     }
                 }
 
                 // Elements with no keyframes in a sequence are left out of that sequence.
-                if (p.Count > 0)
+                if (keyframesInRange.Count > 0)
                 {
                     Element e = new Element();
                     e.name = elem.name;
@@ -303,9 +303,9 @@ public class AnimXmlLoader : MonoBehaviour
                     e.depth = elem.depth;
                     e.id = elem.id;
 
-                    e.parameters = p;
+                    e.parameters = keyframesInRange;
 
-                    tab.Elements.Add(e);
+                    sequence.Elements.Add(e);
                 }
             }
         }

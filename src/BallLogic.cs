@@ -206,9 +206,9 @@ public class BallLogic : MonoBehaviour
 				go = FxPool.GetItem();
 				if(go != null)
 				{
-					Item a = go.transform.GetComponent<Item>();
-					a.transform.position = this.transform.position;
-					a.LunchAnim();
+					Item fxItem = go.transform.GetComponent<Item>();
+					fxItem.transform.position = this.transform.position;
+					fxItem.LunchAnim();
 				}
 
 				MonoBehaviourSingleton<SndManager>.Instance.PlayBallShootCourt();
@@ -251,7 +251,7 @@ public class BallLogic : MonoBehaviour
 	public Vector3 GetIntersectPoint(bool back, float strikePointY, ref float len)
 	{
 		float epsilon = 0.025f;
-		float lenn = (this.transform.position - path[0]).magnitude;
+		float distToPathStart = (this.transform.position - path[0]).magnitude;
 
 		// Fixed point indexes assume a path of at least 16 points when back is true; the first
 		// search covers the segments from 7 to 15.
@@ -270,25 +270,25 @@ public class BallLogic : MonoBehaviour
 			Vector3 p1 = path[start];
 			Vector3 p2 = path[start + 1];
 
-			Vector3 p3dir = (p2 - p1).normalized;
+			Vector3 segmentDir = (p2 - p1).normalized;
 
 			if((p1.y <= strikePointY && strikePointY <= p2.y) || (p2.y <= strikePointY && strikePointY <= p1.y))
 			{	
-				float fl = (p2  - p1).magnitude;
+				float segmentLength = (p2  - p1).magnitude;
 
 				// Each candidate segment is sampled at 20 steps; a steep segment can step past the
 				// 0.025 band and miss.
 				float cnt = 20f;
-				float pow = fl / cnt;
+				float stepLength = segmentLength / cnt;
 
 				for(int i = 0; i < cnt; i++)
 				{
-					Vector3 testpoint = p1 + p3dir * (float)(i + 1) * pow;
+					Vector3 testpoint = p1 + segmentDir * (float)(i + 1) * stepLength;
 					if(strikePointY - epsilon <= testpoint.y && testpoint.y <= strikePointY + epsilon)
 					{
 						// Returned length covers ball to path[0], path[0] to the segment start,
 						// then into the segment.
-						len = (p1 - testpoint).magnitude + getLength(start) + lenn;
+						len = (p1 - testpoint).magnitude + getLength(start) + distToPathStart;
 						return testpoint;
 					}
 				}

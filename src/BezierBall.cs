@@ -108,35 +108,35 @@ public class BezierBall : MonoBehaviourSingleton<BezierBall>
 		CurneIn.points[3].y = 0f;
 
 		//INIT_OUT
-		float groupOff = -0f;
+		float groundOffset = -0f;
 
 		// The outgoing curve starts at the bounce and mirrors the incoming control points forward,
 		// so the bounce keeps the same direction and rough shape.
 		CurneOut.points[0] = CurneIn.points[3];
 		CurneOut.points[1] = CurneOut.points[0] + (CurneIn.points[3] - CurneIn.points[2]);
-		// Abs keeps mirrored heights non-negative; with groupOff at zero this just flips any point
+		// Abs keeps mirrored heights non-negative; with groundOffset at zero this just flips any point
 		// below ground.
-		CurneOut.points[1].y = Mathf.Abs(CurneOut.points[1].y - groupOff);
+		CurneOut.points[1].y = Mathf.Abs(CurneOut.points[1].y - groundOffset);
 		CurneOut.points[2] = CurneOut.points[0] + (CurneIn.points[3] - CurneIn.points[1]);
-		CurneOut.points[2].y = Mathf.Abs(CurneOut.points[2].y - groupOff);
+		CurneOut.points[2].y = Mathf.Abs(CurneOut.points[2].y - groundOffset);
 		CurneOut.points[3] = CurneOut.points[0] + (CurneIn.points[3] - CurneIn.points[0]);
-		CurneOut.points[3].y = Mathf.Abs(CurneOut.points[3].y - groupOff);
+		CurneOut.points[3].y = Mathf.Abs(CurneOut.points[3].y - groundOffset);
 
 		//. CALC PATH
 		Vector3[] path = new Vector3[30];
-		int i_incr = 15;
+		int samplesPerCurve = 15;
 
 		// u starts above zero, so the first sample is one step past the start and the last reaches
 		// t = 1; the ball's own position is not in the path.
 		float u = 0;
-		float incr = 1f / i_incr;
-		for (int i = 0; i < i_incr; i++)
+		float incr = 1f / samplesPerCurve;
+		for (int i = 0; i < samplesPerCurve; i++)
 		{
 			u += incr;
 			path[i] = CurneIn.GetPoint(u);
 		}
 		u = 0;
-		for (int i = i_incr; i < path.Length; i++)
+		for (int i = samplesPerCurve; i < path.Length; i++)
 		{
 			u += incr;
 			path[i] = CurneOut.GetPoint(u);

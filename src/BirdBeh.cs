@@ -1,7 +1,7 @@
 using UnityEngine;
 
 public class BirdBeh : MonoBehaviour {
-	private Vector3 toFallow;
+	private Vector3 target;
 	private float distance;
 	private Vector3 dir;
 
@@ -42,12 +42,12 @@ public class BirdBeh : MonoBehaviour {
 			animator = GetComponent<Animator>();
 		}
 
-		toFallow = toPosition;
-		transform.position = new Vector3(toFallow.x, toFallow.y, toFallow.z);
+		target = toPosition;
+		transform.position = new Vector3(target.x, target.y, target.z);
 
 		// The target equals the position here, so dir is a zero vector until a ball scares the
 		// bird.
-		dir = (toFallow - transform.position).normalized;
+		dir = (target - transform.position).normalized;
 
 		animator.Play("Anim_BirdSit", 0, 0f);
 	}
@@ -92,9 +92,9 @@ public class BirdBeh : MonoBehaviour {
 				{
 					x = -10;
 				}
-				toFallow = new Vector3(x, y, z);
-				dir = (toFallow - transform.position).normalized;
-				distance = (transform.position - toFallow).magnitude;
+				target = new Vector3(x, y, z);
+				dir = (target - transform.position).normalized;
+				distance = (transform.position - target).magnitude;
 			}
 		}
 	}

@@ -27,9 +27,9 @@ public class BirdManager : MonoBehaviourSingleton<BirdManager>
 			bird.Clear();
 		}
 
-		BirdBeh bird2 = BirdPrefab.GetComponent<BirdBeh>();
-		arryBird.Add(bird2);
-		bird2.Clear();
+		BirdBeh prefabBird = BirdPrefab.GetComponent<BirdBeh>();
+		arryBird.Add(prefabBird);
+		prefabBird.Clear();
 	}
 
 	private void placeBird()
@@ -73,16 +73,16 @@ public class BirdManager : MonoBehaviourSingleton<BirdManager>
 		}
 
 		// Chances per match: 50% none, 45% one bird, 5% two.
-		int num = 0;
+		int birdCount = 0;
 		if (Random.value < 0.5f)
 		{
-			num = 1;
+			birdCount = 1;
 			if (Random.value < 0.1f)
 			{
-				num = 2;
+				birdCount = 2;
 			}
 		}
-		for (int i = 0; i < num; i++)
+		for (int i = 0; i < birdCount; i++)
 		{
 			placeBird();
 		}

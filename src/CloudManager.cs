@@ -65,7 +65,7 @@ public class CloudManager : MonoBehaviourSingleton<CloudManager>
 	private Vector3 drawPosition(bool up)
 	{
 		float xrand = 0f;
-		float yrand = 0f;
+		float y = 0f;
 		float zrand = 0f;
 		if(up)
 		{
@@ -78,7 +78,7 @@ public class CloudManager : MonoBehaviourSingleton<CloudManager>
 			zrand = Random.Range(D_Left.position.z, D_Right.position.z);
 		}
 
-		return new Vector3(xrand, yrand, zrand);
+		return new Vector3(xrand, y, zrand);
 	}
 
 	#endregion

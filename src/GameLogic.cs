@@ -40,24 +40,24 @@ public class GameLogic : MonoBehaviour
 
         // Finds the stands with the largest and smallest x; both stop spawning people, and their
         // names are set to "left" and "right" in swapped order.
-        Tribune finaRight = tribuneTab[0];
-        Tribune finaLeft = tribuneTab[0];
+        Tribune rightmostTribune = tribuneTab[0];
+        Tribune leftmostTribune = tribuneTab[0];
 
         for (int i = 0; i < tribuneTab.Length; i++)
         {
-            if (finaRight.transform.position.x < tribuneTab[i].transform.position.x)
+            if (rightmostTribune.transform.position.x < tribuneTab[i].transform.position.x)
             {
-                finaRight = tribuneTab[i];
+                rightmostTribune = tribuneTab[i];
             }
-            if (finaLeft.transform.position.x > tribuneTab[i].transform.position.x)
+            if (leftmostTribune.transform.position.x > tribuneTab[i].transform.position.x)
             {
-                finaLeft = tribuneTab[i];
+                leftmostTribune = tribuneTab[i];
             }
         }
-        finaRight.CanMakePeople = false;
-        finaLeft.CanMakePeople = false;
-        finaRight.name = "left";
-        finaLeft.name = "right";
+        rightmostTribune.CanMakePeople = false;
+        leftmostTribune.CanMakePeople = false;
+        rightmostTribune.name = "left";
+        leftmostTribune.name = "right";
 
 
         PlayerUp.Sleep();
@@ -118,11 +118,11 @@ public class GameLogic : MonoBehaviour
         // full field sprite without them.
         if (WeatherManager.GetSeasonNum(tour.Id) == 1 || WeatherManager.GetSeasonNum(tour.Id) == 2)      // NO NOT USA (USA = 3)
         {
-            Sprite finaBg = MonoBehaviourSingleton<SpriteKeeper>.Instance.SprBg[tour.IdBg];
+            Sprite bgSprite = MonoBehaviourSingleton<SpriteKeeper>.Instance.SprBg[tour.IdBg];
 
             for (int i = 0; i < BgSpr.Length; i++)
             {
-                BgSpr[i].sprite = finaBg;
+                BgSpr[i].sprite = bgSprite;
                 BgSpr[i].gameObject.SetActive(true);
             }
 
@@ -218,11 +218,11 @@ public class GameLogic : MonoBehaviour
 
         if (!MonoBehaviourSingleton<ServerMultiLogic>.Instance.IsFieldUSA)
         {
-            Sprite finaBg = MonoBehaviourSingleton<SpriteKeeper>.Instance.SprBg[tour.IdBg];
+            Sprite bgSprite = MonoBehaviourSingleton<SpriteKeeper>.Instance.SprBg[tour.IdBg];
 
             for (int i = 0; i < BgSpr.Length; i++)
             {
-                BgSpr[i].sprite = finaBg;
+                BgSpr[i].sprite = bgSprite;
                 BgSpr[i].gameObject.SetActive(true);
             }
 

@@ -644,30 +644,30 @@ public class MindBeh : MonoBehaviourSingleton<MindBeh> {
     private void confirmOpponent(Player player, BallLogic ball,
         Vector3 ballDir, float ballSpd)
     {
-        float a = 0f;
+        float strikePointY = 0f;
         if ( ball.StrikeType == Player.STRIKE_TYPE.FLAT || ball.StrikeType == Player.STRIKE_TYPE.LOB )
         {
-            a = Declaration.STRIKE_FLAT_POINT_Y;
+            strikePointY = Declaration.STRIKE_FLAT_POINT_Y;
         }
         else
         if ( ball.StrikeType == Player.STRIKE_TYPE.SERVE )
         {
-            a = Declaration.STRIKE_SERVE_POINT_Y;
+            strikePointY = Declaration.STRIKE_SERVE_POINT_Y;
         }
         else
         if ( ball.StrikeType == Player.STRIKE_TYPE.SERVE_DOWN )
         {
-            a = Declaration.STRIKE_SERVE_POINT_Y;
+            strikePointY = Declaration.STRIKE_SERVE_POINT_Y;
         }
         else
         if ( ball.StrikeType == Player.STRIKE_TYPE.LOB_SMASH )
         {
-            a = Declaration.STRIKE_LOB_SMASH_POINT_Y;
+            strikePointY = Declaration.STRIKE_LOB_SMASH_POINT_Y;
         }
         else
         if ( ball.StrikeType == Player.STRIKE_TYPE.SMASH )
         {
-            a = Declaration.STRIKE_SMASH_POINT_Y;
+            strikePointY = Declaration.STRIKE_SMASH_POINT_Y;
         }
         else
         {
@@ -687,10 +687,10 @@ public class MindBeh : MonoBehaviourSingleton<MindBeh> {
         float ttIntersect = 0f;
         float ttIntersectOp = 0f;
         float distanceToIntersectOp = 0f;
-        intersectBack = ball.GetIntersectPoint(true, a + pointHigher, ref ttIntersect);
+        intersectBack = ball.GetIntersectPoint(true, strikePointY + pointHigher, ref ttIntersect);
         // The front intersect's out value is a distance, not a time, even though it is written
         // into the same kind of ref slot; it is divided by ballSpd below.
-        intersectFront= ball.GetIntersectPoint(false, a + pointHigher, ref distanceToIntersectOp);
+        intersectFront= ball.GetIntersectPoint(false, strikePointY + pointHigher, ref distanceToIntersectOp);
         ttIntersectOp = distanceToIntersectOp;
 
         player.intersectPoint = intersectFront;
@@ -1531,7 +1531,7 @@ public class MindBeh : MonoBehaviourSingleton<MindBeh> {
                             serverMulti.StrikeDataToSend.BallSpeed);
         }
 
-        int fromIndex = 0;
+        int trimCount = 0;
         Vector3 point = playerTo.intersectPoint;
         for(int i=0; i<fullPath.Length-1; i++)
         {
@@ -1542,15 +1542,15 @@ public class MindBeh : MonoBehaviourSingleton<MindBeh> {
             // not match.
             if(a.z <= point.z && point.z <= b.z && i > 0)
             {
-                // The cut counts from the end, so fromIndex points at the mirrored segment, not
-                // the found one. With 20 points and a match at i = 3, fromIndex = 16 and only the
+                // The cut counts from the end, so trimCount points at the mirrored segment, not
+                // the found one. With 20 points and a match at i = 3, trimCount = 16 and only the
                 // first 4 points are kept.
-                fromIndex = fullPath.Length -i -1;
+                trimCount = fullPath.Length -i -1;
                 break;
             }
         }
-        // If no segment matches, fromIndex stays 0 and the full path is used.
-        path= new Vector3[fullPath.Length-fromIndex];
+        // If no segment matches, trimCount stays 0 and the full path is used.
+        path= new Vector3[fullPath.Length-trimCount];
         for(int i=0; i<path.Length;i++)
         {
             path[i] = fullPath[i];

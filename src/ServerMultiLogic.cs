@@ -49,7 +49,7 @@ public class ServerMultiLogic : MonoBehaviourSingleton<ServerMultiLogic> {
 	public GameObject ScrWaitInvitation, ScrWaitSearching;
 	List<GP_Participant> Participants = new List<GP_Participant>();
 	[NonSerialized] public string InviteId;
-	string InviteId2;
+	string receivedInviteId;
 
 	public SA_FriendUI[] Friends;
 	
@@ -296,9 +296,9 @@ public class ServerMultiLogic : MonoBehaviourSingleton<ServerMultiLogic> {
 				MonoBehaviourSingleton<MenuLogic>.Instance.PopupInfo.Show("MENU_MULTIPLAYER_CONNECTION_LOST");
 			} else if (prepareSendTime >= 1.5f && this.IsServer) {
 				prepareSendTime = 0f;
-				string iinvite = "0";
+				string isInvite = "0";
 				if (MatchInvite == MATCH_TYPE.MM_INVITE) {
-					iinvite = "1";
+					isInvite = "1";
 				}
 				string isFirst = "0";
 				if (IsFirstBall) {
@@ -310,7 +310,7 @@ public class ServerMultiLogic : MonoBehaviourSingleton<ServerMultiLogic> {
 					PersistenceData.Instance.SaveData.SkinIndex + ";" +
 					PersistenceData.Instance.SaveData.ShirtIndex + ";" +
 					PersistenceData.Instance.SaveData.ShortsIndex + ";" +
-					iinvite + ";" + isFirst + ";" +
+					isInvite + ";" + isFirst + ";" +
 					MonoBehaviourSingleton<GCManager>.Instance.MyName + ";" +
 					MonoBehaviourSingleton<GCManager>.Instance.MyFlagId + ";" +
 					PersistenceData.Instance.SaveData.SkinIndex);
@@ -448,9 +448,9 @@ public class ServerMultiLogic : MonoBehaviourSingleton<ServerMultiLogic> {
 		OpponentInfo.Flag = UnityEngine.Random.Range(0, 40);
 		// The simulated face comes from the locked costumes only when more than 5 exist. Otherwise
 		// any of 0 to 79 is used. The same id is applied to skin, shirt and shorts.
-		List<int> cost = PersistenceData.Instance.SaveData.GetLockCostume();
-		if (cost.Count > 5) {
-			OpponentInfo.FaceId = cost[UnityEngine.Random.Range(0, cost.Count)];
+		List<int> lockedCostumes = PersistenceData.Instance.SaveData.GetLockCostume();
+		if (lockedCostumes.Count > 5) {
+			OpponentInfo.FaceId = lockedCostumes[UnityEngine.Random.Range(0, lockedCostumes.Count)];
 		} else {
 			OpponentInfo.FaceId = UnityEngine.Random.Range(0, 80);
 		}
@@ -465,7 +465,7 @@ public class ServerMultiLogic : MonoBehaviourSingleton<ServerMultiLogic> {
 		ghostStrikeWait = UnityEngine.Random.Range(GHOST_STRIKE_DELAY.x, GHOST_STRIKE_DELAY.y);
 	}
 
-	void HandleActionPlayerAcceptedInvitation(GK_MatchType math, GK_Invite invite)  {
+	void HandleActionPlayerAcceptedInvitation(GK_MatchType matchType, GK_Invite invite)  {
 		if (!PersistenceData.Instance.SaveData.Terms) {
 			Disconnect();
 			return;
@@ -672,18 +672,18 @@ public class ServerMultiLogic : MonoBehaviourSingleton<ServerMultiLogic> {
 				!bool.TryParse(data[5], out isPerfection)) {
 				return;
 			}
-			ServerMultiLogic data1 = MonoBehaviourSingleton<ServerMultiLogic>.Instance;
-			data1.StrikeDataToSend.BallPosition = ballPos;
-			data1.StrikeDataToSend.EndCourt = endCourt;
-			data1.StrikeDataToSend.Dir = dir;
+			ServerMultiLogic instance = MonoBehaviourSingleton<ServerMultiLogic>.Instance;
+			instance.StrikeDataToSend.BallPosition = ballPos;
+			instance.StrikeDataToSend.EndCourt = endCourt;
+			instance.StrikeDataToSend.Dir = dir;
 			// The integer is cast straight to the enum. A value outside the enum's range is kept
 			// as it is.
-			data1.StrikeDataToSend.StrikeType = (Player.STRIKE_TYPE)strikeType;
-			data1.StrikeDataToSend.IsPerfect = isPerfection;
-			data1.StrikeDataToSend.BallSpeed = (float)ballSpeed;
+			instance.StrikeDataToSend.StrikeType = (Player.STRIKE_TYPE)strikeType;
+			instance.StrikeDataToSend.IsPerfect = isPerfection;
+			instance.StrikeDataToSend.BallSpeed = (float)ballSpeed;
 			// A received serve ends the wait-serve phase, so the state becomes playing only here.
 			// Other strike types keep the current state.
-			if (data1.StrikeDataToSend.StrikeType == Player.STRIKE_TYPE.SERVE_DOWN) {
+			if (instance.StrikeDataToSend.StrikeType == Player.STRIKE_TYPE.SERVE_DOWN) {
 				MonoBehaviourSingleton<MindBeh>.Instance.PlayerUp.PrepareToServe();
 				MonoBehaviourSingleton<MindBeh>.Instance.TxtNetInfo.gameObject.SetActive(false);
 				State = M_STATE.M_PLAYING;
@@ -839,7 +839,7 @@ public class ServerMultiLogic : MonoBehaviourSingleton<ServerMultiLogic> {
 		State = M_STATE.M_DISCONNECTED;
 		GooglePlayRTM.Instance.LeaveRoom();
 		Screen.sleepTimeout = SleepTimeout.SystemSetting;
-		InviteId = InviteId2 = null;
+		InviteId = receivedInviteId = null;
 		CancelButton.SetState(UIButtonColor.State.Normal, true);
 		Close();
 	}
@@ -944,14 +944,14 @@ public class ServerMultiLogic : MonoBehaviourSingleton<ServerMultiLogic> {
 			return;
 		}
 		
-		InviteId2 = invitation.Id;
+		receivedInviteId = invitation.Id;
 		// Invites are shown only after terms acceptance. Otherwise they are declined at once.
 		if (PersistenceData.Instance.SaveData.Terms) {
 			inviteDialog = AndroidDialog.Create(Localization.Get("MULTIPLAYER_INVITE_LABEL"), Localization.Get("MULTIPLAYER_INVITE_TEXT").Replace("[x]", invitation.Participant.DisplayName),
 				Localization.Get("POPUP_RATEUS_BTN_YES"), Localization.Get("POPUP_RATEUS_BTN_NO"));
 			inviteDialog.ActionComplete += OnInvManageDialogComplete;
 		} else {
-			GooglePlayRTM.Instance.DeclineInvitation(InviteId2);
+			GooglePlayRTM.Instance.DeclineInvitation(receivedInviteId);
 		}
     }
     
@@ -959,12 +959,12 @@ public class ServerMultiLogic : MonoBehaviourSingleton<ServerMultiLogic> {
 		switch(result) {
 		case AndroidDialogResult.YES:
 			MatchInvite = MATCH_TYPE.MM_INVITE;
-			GooglePlayRTM.Instance.AcceptInvitation(InviteId2);
+			GooglePlayRTM.Instance.AcceptInvitation(receivedInviteId);
 			showWaitingSreen(true, true);
 			break;
 			
 		case AndroidDialogResult.NO:
-			GooglePlayRTM.Instance.DeclineInvitation(InviteId2);
+			GooglePlayRTM.Instance.DeclineInvitation(receivedInviteId);
 			break;
 		}
 	}
@@ -1091,53 +1091,53 @@ public class ServerMultiLogic : MonoBehaviourSingleton<ServerMultiLogic> {
 		} else {
 			MonoBehaviourSingleton<MenuLogic>.Instance.MenuTableMultiplayer.OpponentReady(false);
 		}
-		InviteId = InviteId2 = null;
+		InviteId = receivedInviteId = null;
 		CancelButton.SetState(UIButtonColor.State.Normal, true);
 	}
 	
     void OnLeftRoom(GP_RTM_Result result) {
 		Debug.Log("RTM Android: OnLeftRoom with result: " + result);
-		InviteId = InviteId2 = null;
+		InviteId = receivedInviteId = null;
 		CancelButton.SetState(UIButtonColor.State.Normal, true);
 	}
 	
-	void OnMessageDelivered(GP_RTM_ReliableMessageDeliveredResult obj) {
-		Debug.Log("RTM Android: Message Delivered status: " + obj.status.ToString());
-		Debug.Log("RTM Android: Message Delivered data: " + Convert.ToString(obj.Data));
+	void OnMessageDelivered(GP_RTM_ReliableMessageDeliveredResult result) {
+		Debug.Log("RTM Android: Message Delivered status: " + result.status.ToString());
+		Debug.Log("RTM Android: Message Delivered data: " + Convert.ToString(result.Data));
 	}
 	
-	void OnMessageSent(GP_RTM_ReliableMessageSentResult obj) {
-		Debug.Log("RTM Android: Message Sent status: " + obj.status.ToString());
-		Debug.Log("RTM Android: Message Sent data: " + obj.Data);
+	void OnMessageSent(GP_RTM_ReliableMessageSentResult result) {
+		Debug.Log("RTM Android: Message Sent status: " + result.status.ToString());
+		Debug.Log("RTM Android: Message Sent data: " + result.Data);
 	}
 	
-	void OnPeerJoined(string[] obj) {
+	void OnPeerJoined(string[] participantIds) {
 		Debug.Log("RTM Android: OnPeerJoined");
-		for(int i = 0; i < obj.Length; i++) {
-			Debug.Log("RTM Android: " + obj[i]);
+		for(int i = 0; i < participantIds.Length; i++) {
+			Debug.Log("RTM Android: " + participantIds[i]);
 		}
 	}
 	
-	void OnRoomUpdated(GP_RTM_Room obj) {
-		Debug.Log("RTM Android: OnRoomUpdated: " + obj.status.ToString());
+	void OnRoomUpdated(GP_RTM_Room room) {
+		Debug.Log("RTM Android: OnRoomUpdated: " + room.status.ToString());
 	}
 	
-	void OnPeersDisconnected(string[] obj) {
+	void OnPeersDisconnected(string[] participantIds) {
 		Debug.Log("RTM Android: OnPeersDisconnected");
-		for(int i = 0; i < obj.Length; i++) {
-			Debug.Log("RTM Android: " + obj[i]);
+		for(int i = 0; i < participantIds.Length; i++) {
+			Debug.Log("RTM Android: " + participantIds[i]);
 		}
 	}
 	
-	void OnPeersConnected(string[] obj) {
+	void OnPeersConnected(string[] participantIds) {
 		Debug.Log("RTM Android: OnPeersConnected");
-		for(int i = 0; i < obj.Length; i++) {
-			Debug.Log("RTM Android: " + obj[i]);
+		for(int i = 0; i < participantIds.Length; i++) {
+			Debug.Log("RTM Android: " + participantIds[i]);
 		}
 	}
 	
-	void OnActionInvitationInboxClosed(AN_InvitationInboxCloseResult obj) {
-		Debug.Log("RTM Android: OnActionInvitationInboxClosed with result: " + obj.ResultCode.ToString());
+	void OnActionInvitationInboxClosed(AN_InvitationInboxCloseResult result) {
+		Debug.Log("RTM Android: OnActionInvitationInboxClosed with result: " + result.ResultCode.ToString());
 	}
 
 	void OnApplicationPause(bool pause) {

@@ -143,22 +143,22 @@ public class SndManager : MonoBehaviourSingleton<SndManager> {
 
 		// Season 1 leaves the last two clips out of the pick; season 2 and any other value use the
 		// whole array.
-		int reducedArray	= 0;
+		int excludedClipCount	= 0;
 		if( seasonNum == 1){
-			reducedArray = 2;
+			excludedClipCount = 2;
 		}else if( seasonNum == 2){
-			reducedArray = 0;
+			excludedClipCount = 0;
 		}
 		//tournament var
-		List<int> tab = new List<int>(10);
+		List<int> candidates = new List<int>(10);
 		// Skipping the last played index stops the same line playing twice in a row, unless it is
 		// the only usable clip.
-		for (int i = 0; i < VoiceEnding.Length - reducedArray; i++) {
+		for (int i = 0; i < VoiceEnding.Length - excludedClipCount; i++) {
 			if(V_Last_Ending == i) continue;
-			tab.Add(i); 
+			candidates.Add(i); 
 		}
-		if (tab.Count == 0) tab.Add(V_Last_Ending);
-		V_Last_Ending = tab[Random.Range(0, tab.Count)];
+		if (candidates.Count == 0) candidates.Add(V_Last_Ending);
+		V_Last_Ending = candidates[Random.Range(0, candidates.Count)];
 		playSfx(VoiceEnding[V_Last_Ending], V_S_Ending);
 	}
 	public void PlayVoiceOpening(int seasonNum)
@@ -167,26 +167,26 @@ public class SndManager : MonoBehaviourSingleton<SndManager> {
 
 		if(isVoicePlaying()) return;
 
-		int reducedArray 	= 0;
+		int excludedClipCount 	= 0;
 		// Season 1 drops the last four clips, season 2 the last two, season 3 none.
 		if( seasonNum == 1){
-			reducedArray = 4;
+			excludedClipCount = 4;
 		}else if( seasonNum == 2){
-			reducedArray = 2;
+			excludedClipCount = 2;
 		}else if( seasonNum == 3){
-			reducedArray = 0;
+			excludedClipCount = 0;
 		}
 		//tournament var
-		List<int> tab = new List<int>(10);
-		for(int i=0; i<VoiceOpening.Length - reducedArray; i++){
+		List<int> candidates = new List<int>(10);
+		for(int i=0; i<VoiceOpening.Length - excludedClipCount; i++){
 			if(V_Last_Opening == i)  continue;
 			// In season 3, indices 6 and 7 are never picked.
 			if(seasonNum == 3 && (i == 6 || i == 7  ) ) continue; //skip for season USA
-			tab.Add(i);
+			candidates.Add(i);
 		}
 
-		if (tab.Count == 0) tab.Add(V_Last_Opening);
-		V_Last_Opening = tab[Random.Range(0, tab.Count)];
+		if (candidates.Count == 0) candidates.Add(V_Last_Opening);
+		V_Last_Opening = candidates[Random.Range(0, candidates.Count)];
 		playSfx(VoiceOpening[V_Last_Opening], V_S_Opening);
 	}
 	public void PlayVoiceNeutral(int seasonNum)
@@ -195,20 +195,20 @@ public class SndManager : MonoBehaviourSingleton<SndManager> {
 
 		if(isVoicePlaying()) return;
 
-		int reducedArray 	= 0;
+		int excludedClipCount 	= 0;
 		if( seasonNum == 1){
-			reducedArray = 2;
+			excludedClipCount = 2;
 		}else if( seasonNum == 2){
-			reducedArray = 0;
+			excludedClipCount = 0;
 		}
 		//tournament var
-		List<int> tab = new List<int>(15);
-		for(int i=0; i<VoicenNeutral.Length - reducedArray; i++){
+		List<int> candidates = new List<int>(15);
+		for(int i=0; i<VoicenNeutral.Length - excludedClipCount; i++){
 			if(V_Last_Neutral == i) continue;
-			tab.Add(i);
+			candidates.Add(i);
 		}
-		if (tab.Count == 0) tab.Add(V_Last_Neutral);
-		V_Last_Neutral = tab[Random.Range(0, tab.Count)];
+		if (candidates.Count == 0) candidates.Add(V_Last_Neutral);
+		V_Last_Neutral = candidates[Random.Range(0, candidates.Count)];
 		playSfx(VoicenNeutral[V_Last_Neutral], V_S_Neutral);
 	}
 	public void PlayVoicePositive(int seasonNum)
@@ -217,20 +217,20 @@ public class SndManager : MonoBehaviourSingleton<SndManager> {
 
 		if(isVoicePlaying()) return;
 
-		int reducedArray 	= 0;
+		int excludedClipCount 	= 0;
 		if( seasonNum == 1){
-			reducedArray = 2;
+			excludedClipCount = 2;
 		}else if( seasonNum == 2){
-			reducedArray = 0;
+			excludedClipCount = 0;
 		}
 		//tournament var
-		List<int> tab = new List<int>(20);
-		for(int i=0; i<VoicePositive.Length - reducedArray; i++){
+		List<int> candidates = new List<int>(20);
+		for(int i=0; i<VoicePositive.Length - excludedClipCount; i++){
 			if(V_Last_Positive == i) continue;
-			tab.Add(i);
+			candidates.Add(i);
 		}
-		if (tab.Count == 0) tab.Add(V_Last_Positive);
-		V_Last_Positive = tab[Random.Range(0, tab.Count)];
+		if (candidates.Count == 0) candidates.Add(V_Last_Positive);
+		V_Last_Positive = candidates[Random.Range(0, candidates.Count)];
 		playSfx(VoicePositive[V_Last_Positive], V_S_Positive);
 	}
 	public void PlayVoiceNegative(int seasonNum)
@@ -239,20 +239,20 @@ public class SndManager : MonoBehaviourSingleton<SndManager> {
 
 		if(isVoicePlaying()) return;
 
-		int reducedArray 	= 0;
+		int excludedClipCount 	= 0;
 		if( seasonNum == 1){
-			reducedArray = 2;
+			excludedClipCount = 2;
 		}else if( seasonNum == 2){
-			reducedArray = 0;
+			excludedClipCount = 0;
 		}
 		//tournament var
-		List<int> tab = new List<int>(15);
-		for(int i=0; i<VoiceNegative.Length - reducedArray; i++){
+		List<int> candidates = new List<int>(15);
+		for(int i=0; i<VoiceNegative.Length - excludedClipCount; i++){
 			if(V_Last_Negative == i) continue;
-			tab.Add(i);
+			candidates.Add(i);
 		}
-		if (tab.Count == 0) tab.Add(V_Last_Negative);
-		V_Last_Negative = tab[Random.Range(0, tab.Count)];
+		if (candidates.Count == 0) candidates.Add(V_Last_Negative);
+		V_Last_Negative = candidates[Random.Range(0, candidates.Count)];
 		playSfx(VoiceNegative[V_Last_Negative], V_S_Negative);
 	}
 	public void PlayVoiceTournament()
@@ -262,13 +262,13 @@ public class SndManager : MonoBehaviourSingleton<SndManager> {
 		if(isVoicePlaying()) return;
 
 		//tournament var
-		List<int> tab = new List<int>(10);
+		List<int> candidates = new List<int>(10);
 		for(int i=0; i<VoiceTournament.Length; i++){
 			if(V_Last_Tournament == i) continue;
-			tab.Add(i);
+			candidates.Add(i);
 		}
-		if (tab.Count == 0) tab.Add(V_Last_Tournament);
-		V_Last_Tournament = tab[Random.Range(0, tab.Count)];
+		if (candidates.Count == 0) candidates.Add(V_Last_Tournament);
+		V_Last_Tournament = candidates[Random.Range(0, candidates.Count)];
 		playSfx(VoiceTournament[V_Last_Tournament], V_S_Tournament);
 	}
 
@@ -294,19 +294,19 @@ public class SndManager : MonoBehaviourSingleton<SndManager> {
 	{
 		if(!data.SaveData.Sfx) return;
 
-		string playClip = "flash";
+		string flashSfxName = "flash";
 		bool notPlay 	= false;
 
 		// Only one flash sound at a time; a new one is skipped while an object named "flash" still
 		// exists.
 		for(int i=0; i<allSfxObj.Count; i++ ){
-			if(allSfxObj[i].name.Equals(playClip))
+			if(allSfxObj[i].name.Equals(flashSfxName))
 			{
 				notPlay = true; break;
 			}
 		}
 		if(!notPlay){
-			playSfx(SfxFlash[Random.Range(0, SfxFlash.Length)], playClip); 
+			playSfx(SfxFlash[Random.Range(0, SfxFlash.Length)], flashSfxName); 
 		}		
 	}
 

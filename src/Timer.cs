@@ -14,7 +14,7 @@ public class Timer : MonoBehaviour
     public Transform TransRect;
     public Transform TransLine;
     private bool move = false;
-    private float spd = 0f;
+    private float lineSpeed = 0f;
     private bool invertAlpha;
     private float alpha = 0f;
     private float toAlpha = 0;
@@ -24,7 +24,7 @@ public class Timer : MonoBehaviour
     public SpriteRenderer[] sprites;
     public Animator AnimBlur;
 
-    private float speed = 10;
+    private float fadeSpeed = 10;
     private float heightStart = 1;
     private float height;
     private bool inputFirst;
@@ -49,11 +49,11 @@ public class Timer : MonoBehaviour
     {
         if (updateAlpha)
         {
-            // toAlpha of 0 fades out, any other value fades in, at speed units of alpha per
+            // toAlpha of 0 fades out, any other value fades in, at fadeSpeed units of alpha per
             // second.
             if (this.toAlpha == 0f)
             {
-                this.alpha -= Time.deltaTime * this.speed;
+                this.alpha -= Time.deltaTime * this.fadeSpeed;
                 if (this.alpha <= 0f)
                 {
                     this.alpha = 0f;
@@ -66,7 +66,7 @@ public class Timer : MonoBehaviour
             }
             else
             {
-                this.alpha += Time.deltaTime * this.speed;
+                this.alpha += Time.deltaTime * this.fadeSpeed;
                 if (this.alpha >= 1f)
                 {
                     this.alpha = 1f;
@@ -79,7 +79,7 @@ public class Timer : MonoBehaviour
         if (this.move)
         {
             Vector3 p = this.TransLine.position;
-            p.z -= Time.deltaTime * this.spd;
+            p.z -= Time.deltaTime * this.lineSpeed;
             this.TransLine.position = p;
 
             if (MonoBehaviourSingleton<MindBeh>.Instance.TutState == MindBeh.TUT_STATE.T_LINE_STOP)
@@ -150,7 +150,7 @@ public class Timer : MonoBehaviour
 
         this.alpha = 0f;
         this.toAlpha = 1f;
-        this.speed = 10f;
+        this.fadeSpeed = 10f;
         this.invertAlpha = false;
         this.AnimBlur.gameObject.SetActive(false);
 
@@ -159,9 +159,9 @@ public class Timer : MonoBehaviour
         // visible.
         if (MonoBehaviourSingleton<WeatherManager>.Instance.Type == WeatherManager.TYPE.RAIN)
         {
-            // For example, tTIntersect 1.0 gives speed (1.0 + 0.5) * 1.1 = 1.65, a full fade in
+            // For example, tTIntersect 1.0 gives fadeSpeed (1.0 + 0.5) * 1.1 = 1.65, a full fade in
             // about 0.6 s.
-            this.speed = (tTIntersect + 0.5f) * 1.1f;
+            this.fadeSpeed = (tTIntersect + 0.5f) * 1.1f;
             this.alpha = 1f;
             this.toAlpha = 0f;
             this.invertAlpha = true;
@@ -181,8 +181,8 @@ public class Timer : MonoBehaviour
         this.TransLine.position = pL;
 
         // The line starts at z = 4 and reaches the rectangle at zPos after tTIntersect seconds;
-        // e.g. zPos 1, tTIntersect 1.5 gives spd 2.
-        this.spd = (pL.z - zPos) / tTIntersect;
+        // e.g. zPos 1, tTIntersect 1.5 gives lineSpeed 2.
+        this.lineSpeed = (pL.z - zPos) / tTIntersect;
         this.TxtPerfect.SetActive(false);
     }
 
@@ -199,7 +199,7 @@ public class Timer : MonoBehaviour
         this.toAlpha = 0f;
         this.updateAlpha = true;
         this.invertAlpha = false;
-        this.speed = 10f;
+        this.fadeSpeed = 10f;
     }
 
     private void colorAlpha(float alpha)

@@ -58,18 +58,18 @@ public class Tribune : MonoBehaviour
 		sprChair.Add(base.transform.Find("ChairE").GetComponent<SpriteRenderer>());
 		// Stands lying more than 5 world units outside the screen's horizontal edges are destroyed
 		// at once, so they never get filled.
-		float x = Camera2D.ScreenToWorldPoint(new Vector3(0f, 0f, 0f)).x;
-		float x2 = Camera2D.ScreenToWorldPoint(new Vector3(Screen.width, 0f, 0f)).x;
-		bool flag = false;
-		if (base.transform.position.x + 5f < x)
+		float screenLeftX = Camera2D.ScreenToWorldPoint(new Vector3(0f, 0f, 0f)).x;
+		float screenRightX = Camera2D.ScreenToWorldPoint(new Vector3(Screen.width, 0f, 0f)).x;
+		bool offScreen = false;
+		if (base.transform.position.x + 5f < screenLeftX)
 		{
-			flag = true;
+			offScreen = true;
 		}
-		if (base.transform.position.x - 5f > x2)
+		if (base.transform.position.x - 5f > screenRightX)
 		{
-			flag = true;
+			offScreen = true;
 		}
-		if (flag)
+		if (offScreen)
 		{
 			// DestroyImmediate here means Init and Update must not run on a stand removed in
 			// Awake.
@@ -107,8 +107,8 @@ public class Tribune : MonoBehaviour
 		{
 			seatArr.Add(i);
 		}
-		int num = (int)((float)NUM_ALL_SEATS * percent);
-		for (int j = 0; j < num; j++)
+		int peopleCount = (int)((float)NUM_ALL_SEATS * percent);
+		for (int j = 0; j < peopleCount; j++)
 		{
 			// Drawing and removing from seatArr picks seats without repeats, so no seat gets two
 			// people.
@@ -129,43 +129,43 @@ public class Tribune : MonoBehaviour
 	/// </summary>
 	private SpriteRenderer getSeat(int number)
 	{
-		int num = number / 7;
-		int num2 = number % 7;
-		Transform transform = null;
-		switch (num)
+		int rowIndex = number / 7;
+		int seatIndex = number % 7;
+		Transform row = null;
+		switch (rowIndex)
 		{
 		case 0:
-			transform = rowA;
+			row = rowA;
 			break;
 		case 1:
-			transform = rowB;
+			row = rowB;
 			break;
 		case 2:
-			transform = rowC;
+			row = rowC;
 			break;
 		case 3:
-			transform = rowD;
+			row = rowD;
 			break;
 		case 4:
-			transform = rowE;
+			row = rowE;
 			break;
 		}
-		switch (num2)
+		switch (seatIndex)
 		{
 		case 0:
-			return transform.Find("0").GetComponent<SpriteRenderer>();
+			return row.Find("0").GetComponent<SpriteRenderer>();
 		case 1:
-			return transform.Find("1").GetComponent<SpriteRenderer>();
+			return row.Find("1").GetComponent<SpriteRenderer>();
 		case 2:
-			return transform.Find("2").GetComponent<SpriteRenderer>();
+			return row.Find("2").GetComponent<SpriteRenderer>();
 		case 3:
-			return transform.Find("3").GetComponent<SpriteRenderer>();
+			return row.Find("3").GetComponent<SpriteRenderer>();
 		case 4:
-			return transform.Find("4").GetComponent<SpriteRenderer>();
+			return row.Find("4").GetComponent<SpriteRenderer>();
 		case 5:
-			return transform.Find("5").GetComponent<SpriteRenderer>();
+			return row.Find("5").GetComponent<SpriteRenderer>();
 		case 6:
-			return transform.Find("6").GetComponent<SpriteRenderer>();
+			return row.Find("6").GetComponent<SpriteRenderer>();
 		default:
 			return null;
 		}

@@ -33,33 +33,33 @@ public class View : MonoBehaviourSingleton<View>
 	/// </summary>
 	public void Change()
 	{
-		float num = 0f;
+		float tiltAngle = 0f;
 		switch (ViewType)
 		{
 		case VIEW_TYPE.VIEW_3D:
 		{
-			num = 45f;
+			tiltAngle = 45f;
 			Cam3D.transform.position = Trans3D.position;
-			Vector3 eulerAngles2 = Cam3D.transform.eulerAngles;
-			eulerAngles2.x = num;
-			Cam3D.transform.eulerAngles = eulerAngles2;
+			Vector3 cam3DAngles = Cam3D.transform.eulerAngles;
+			cam3DAngles.x = tiltAngle;
+			Cam3D.transform.eulerAngles = cam3DAngles;
 			break;
 		}
 		case VIEW_TYPE.VIEW_3D_TV:
 		{
-			num = 45f;
+			tiltAngle = 45f;
 			Cam3D.transform.position = Trans3DTV.position;
 			Vector3 eulerAngles = Cam2D.transform.eulerAngles;
-			eulerAngles.x = num;
+			eulerAngles.x = tiltAngle;
 			Cam2D.transform.eulerAngles = eulerAngles;
 			break;
 		}
 		}
 		for (int i = 0; i < AngleTab.Length; i++)
 		{
-			Vector3 eulerAngles3 = AngleTab[i].eulerAngles;
-			eulerAngles3.x = num;
-			AngleTab[i].eulerAngles = eulerAngles3;
+			Vector3 angles = AngleTab[i].eulerAngles;
+			angles.x = tiltAngle;
+			AngleTab[i].eulerAngles = angles;
 		}
 		// The ball camera copies the main 3D camera's position and rotation after every change.
 		Cam3DBall.transform.position = Cam3D.transform.position;

@@ -7,7 +7,7 @@ public class VolumeChange : MonoBehaviour {
 
 	private AudioSource myAudio;
 
-	private float cnt	= 0;
+	private float progress	= 0;
 	private float from  = 0;
 	private float to	= 0;
 	private bool up		= false;
@@ -15,7 +15,7 @@ public class VolumeChange : MonoBehaviour {
 	public void Lunch (bool upV) {
 		myAudio 		= this.GetComponent<AudioSource>();
 		from 			= myAudio.volume;
-		cnt				= 0;
+		progress				= 0;
 		up				= upV;		
 		if( up ){
 			to = 0.5f;
@@ -26,8 +26,8 @@ public class VolumeChange : MonoBehaviour {
 
 	void Update () {
 		// Lerp progress grows by twice the frame time, so a fade takes about half a second.
-		cnt += Time.deltaTime*2;
-		myAudio.volume = Mathf.Lerp(from, to, cnt);
+		progress += Time.deltaTime*2;
+		myAudio.volume = Mathf.Lerp(from, to, progress);
 
 		//done
 		if( Mathf.Abs(myAudio.volume - to) < 0.005f ){

@@ -87,9 +87,9 @@ public class WeatherManager : MonoBehaviourSingleton<WeatherManager>
 			SkyRain.SetActive(value: false);
 			SkyStorm.SetActive(value: false);
 			SkyNormal.SetActive(value: true);
-			Animator component = EffectFog.GetComponent<Animator>();
-			component.gameObject.SetActive(value: true);
-			component.Play(0, 0);
+			Animator fogAnimator = EffectFog.GetComponent<Animator>();
+			fogAnimator.gameObject.SetActive(value: true);
+			fogAnimator.Play(0, 0);
 			// The lens droplet effect is skipped on weak devices to save performance.
 			if (!Helper.IsWeakDevice())
 			{
@@ -184,13 +184,13 @@ public class WeatherManager : MonoBehaviourSingleton<WeatherManager>
 
 	private void randomRain()
 	{
-		ParticleSystem component = EffectRain.transform.GetChild(0).GetComponent<ParticleSystem>();
+		ParticleSystem rainParticles = EffectRain.transform.GetChild(0).GetComponent<ParticleSystem>();
 		// Rain slants either way with equal chance: about 0.279 radians (16 degrees) with a
 		// matching sideways drift of 4 units.
 		if (Random.value < 0.5f)
 		{
-			component.startRotation = 0.27925268f;
-			ParticleSystem.VelocityOverLifetimeModule velocityOverLifetime = component.velocityOverLifetime;
+			rainParticles.startRotation = 0.27925268f;
+			ParticleSystem.VelocityOverLifetimeModule velocityOverLifetime = rainParticles.velocityOverLifetime;
 			velocityOverLifetime.x = new ParticleSystem.MinMaxCurve
 			{
 				constantMax = -4f
@@ -198,9 +198,9 @@ public class WeatherManager : MonoBehaviourSingleton<WeatherManager>
 		}
 		else
 		{
-			component.startRotation = -0.27925268f;
-			ParticleSystem.VelocityOverLifetimeModule velocityOverLifetime2 = component.velocityOverLifetime;
-			velocityOverLifetime2.x = new ParticleSystem.MinMaxCurve
+			rainParticles.startRotation = -0.27925268f;
+			ParticleSystem.VelocityOverLifetimeModule velocityOverLifetime = rainParticles.velocityOverLifetime;
+			velocityOverLifetime.x = new ParticleSystem.MinMaxCurve
 			{
 				constantMax = 4f
 			};
