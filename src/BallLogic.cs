@@ -283,7 +283,7 @@ public class BallLogic : MonoBehaviour
 
 				for(int i = 0; i < cnt; i++)
 				{
-					Vector3 testpoint = p1 + segmentDir * (float)(i + 1) * stepLength;
+					Vector3 testpoint = p1 + segmentDir * (i + 1) * stepLength;
 					if(strikePointY - epsilon <= testpoint.y && testpoint.y <= strikePointY + epsilon)
 					{
 						// Returned length covers ball to path[0], path[0] to the segment start,

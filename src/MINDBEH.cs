@@ -905,7 +905,7 @@ public class MindBeh : MonoBehaviourSingleton<MindBeh> {
         MachineBallCnt--;
         // The machine bar shows the fraction of balls cleared: 1 - remaining/total. With 12 of 40
         // left, it shows 0.7. A total of 0 gives NaN or infinity.
-        Hud.RefreshBar(Mathf.Min(1f - (float)MachineBallCnt / (float)MachineBallAllAmount, 1f), false);
+        Hud.RefreshBar(Mathf.Min(1f - (float)MachineBallCnt / MachineBallAllAmount, 1f), false);
     }
 
     /// <summary>

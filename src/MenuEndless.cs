@@ -111,7 +111,7 @@ public class MenuEndless : MenuBase
 		playersArry.Add(PlayerPrefab.GetComponent<PlayerEndless>());
 		for (int i = 0; i < 30; i++)
 		{
-			GameObject go = (GameObject)Instantiate(PlayerPrefab);
+			GameObject go = Instantiate(PlayerPrefab);
 			PlayerEndless pe = go.GetComponent<PlayerEndless>();
 			playersArry.Add(pe);
 			go.transform.parent = Grid.transform;

@@ -49,7 +49,7 @@ public class MenuTable : MenuBase
     // pre-create storage
     const int MAX_OPPONENT = 20;
     for (int i = 0; i < MAX_OPPONENT; i++) {
-      GameObject oppObj = (GameObject) GameObject.Instantiate(PrefabOpponent);
+      GameObject oppObj = GameObject.Instantiate(PrefabOpponent);
       OpponentData opp = oppObj.GetComponent<OpponentData>();
       opp.transform.parent = TourAnchor;
       oppStorage.Add(opp);
@@ -255,7 +255,7 @@ public class MenuTable : MenuBase
     Vector3[] corners = ScrollView.panel.worldCorners;    // left bottom, left top, right top, right bottom
     Vector3 center = (corners[0] + corners[2]) * 0.5f;
     // A full 6-row table has its lowest row pinned near the bottom edge of the view.
-    if (oppArry.Count == 6) {
+    if (oppArry.Count == TOTAL_CNT) {
       center.y = corners[0].y + Declaration.RECORD_H * 0.52f;
       CenterOnChild.CenterOnPos(oppArry[0].transform, center);
     }

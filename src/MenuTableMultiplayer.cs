@@ -73,7 +73,7 @@ public class MenuTableMultiplayer : MenuBase
     // pre-create storage
     const int MAX_OPPONENT = 20;
     for (int i = 0; i < MAX_OPPONENT; i++) {
-      GameObject oppObj = (GameObject) GameObject.Instantiate(PrefabOpponent);
+      GameObject oppObj = GameObject.Instantiate(PrefabOpponent);
       OpponentData opp = oppObj.GetComponent<OpponentData>();
       opp.transform.parent = TourAnchor;
       oppStorage.Add(opp);
@@ -498,7 +498,7 @@ public class MultiOpponent
     List<MultiOpponent> opponents = new List<MultiOpponent>();
     // Reads exactly the first 6 slots. A shorter array throws, and extra slots are ignored.
     // Non-null entries are the same objects as in arr, not copies.
-    for (int i = 0; i < 6; i++) {   // 6 is the original
+    for (int i = 0; i < 6; i++) {
       MultiOpponent mo = arr[i];
       if (mo == null) {
         opponents.Add(new MultiOpponent(true));

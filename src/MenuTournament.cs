@@ -84,7 +84,7 @@ public class MenuTournament : MenuBase
 
         for (int i = 0; i < toursArr.Count; ++i)
         {
-            GameObject container = Instantiate(this.PrefabRow) as GameObject;
+            GameObject container = Instantiate(this.PrefabRow);
             BtnTournament btn = container.GetComponent<BtnTournament>();
             btn.Init(toursArr[i], TourAnchor, new Vector3(0, 64, 0), toursArr[i].Id);
             btnsTourArr.Add(btn);
@@ -299,7 +299,7 @@ public class MenuTournament : MenuBase
     	{
     		// Each tournament step is 0.1255 of slider travel, offset by one: activeTour 0 gives
     		// -0.1255, activeTour 3 gives 0.251.
-    		this.TourSlider.value = 0.1255f * (((float)activeTour) - 1f);
+    		this.TourSlider.value = 0.1255f * (activeTour - 1f);
     	}
     }
 

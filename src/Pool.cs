@@ -16,7 +16,7 @@ public class Pool : MonoBehaviour {
 
 		//instantiate instances
 		for(int i=0; i<Size-1; i++) {
-			GameObject copy = (GameObject) Instantiate(prefab);
+			GameObject copy = Instantiate(prefab);
 			copy.name = prefab.name;
 			copy.transform.parent = transform;
 		}

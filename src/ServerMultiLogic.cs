@@ -224,8 +224,8 @@ public class ServerMultiLogic : MonoBehaviourSingleton<ServerMultiLogic> {
 
 				// The integer Range excludes its upper bound, so the background is 0 to 2 and the
 				// field is 0 to 10.
-				enviroBgNum = (int)UnityEngine.Random.Range(0, 3);
-				enviroFieldNum = (int)UnityEngine.Random.Range(0, 11);
+				enviroBgNum = UnityEngine.Random.Range(0, 3);
+				enviroFieldNum = UnityEngine.Random.Range(0, 11);
 				PersistenceData.Instance.SaveData.TournamentsData.T_Multi.MakeMulti(enviroBgNum, enviroFieldNum, false);
 				
 				string isInvite = "0";
@@ -322,8 +322,8 @@ public class ServerMultiLogic : MonoBehaviourSingleton<ServerMultiLogic> {
 			State = M_STATE.M_PREPARE_MATCH;
 			RematchStarted = true;
 			receivePrepare = false;
-			enviroBgNum = (int)UnityEngine.Random.Range(0, 3);
-			enviroFieldNum = (int)UnityEngine.Random.Range(0, 11);
+			enviroBgNum = UnityEngine.Random.Range(0, 3);
+			enviroFieldNum = UnityEngine.Random.Range(0, 11);
 			PersistenceData.Instance.SaveData.TournamentsData.T_Multi.MakeMulti(enviroBgNum, enviroFieldNum, false);
 			
 			// The first serve alternates between rematches. The flag sent describes the peer, so
@@ -434,7 +434,7 @@ public class ServerMultiLogic : MonoBehaviourSingleton<ServerMultiLogic> {
 		// The integer Range excludes its upper bound, so the budget is 4 to 14 strikes.
 		ghostStrikeCnt = UnityEngine.Random.Range((int)GHOST_STRIKE_V.x, (int)GHOST_STRIKE_V.y);
 		MatchInvite = MATCH_TYPE.MM_GHOST;
-		enviroFieldNum = (int)UnityEngine.Random.Range(0, 11);
+		enviroFieldNum = UnityEngine.Random.Range(0, 11);
 		// The simulated side always behaves as host and always serves first, so no peer setup
 		// exchange is needed.
 		IsServer = true;		//----for prepare match

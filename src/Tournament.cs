@@ -129,7 +129,7 @@ public class Tournament
     /// </summary>
     public float GetValidity()
     {
-        float val = (float)(this.CurrPlayerNum + 1) / (float)this.PlayerArr.Count;
+        float val = (float)(this.CurrPlayerNum + 1) / this.PlayerArr.Count;
         val = UnityEngine.Random.Range(val - 0.1f, val + 0.1f);
         return val;
     }

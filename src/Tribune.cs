@@ -107,7 +107,7 @@ public class Tribune : MonoBehaviour
 		{
 			seatArr.Add(i);
 		}
-		int peopleCount = (int)((float)NUM_ALL_SEATS * percent);
+		int peopleCount = (int)(NUM_ALL_SEATS * percent);
 		for (int j = 0; j < peopleCount; j++)
 		{
 			// Drawing and removing from seatArr picks seats without repeats, so no seat gets two
