@@ -29,16 +29,16 @@ public class BtnTournament : MonoBehaviour
         bool isActive = true;
         // -1 is locked and disabled, 0 shows the cup shadow, 1 shows the cup; any other value
         // shows none and stays enabled.
-        if (t.Status == -1)
+        if (t.Status == (int)ETournStatus.NoAvailable)
         {
             isActive = false;
             SprLock.gameObject.SetActive(true);
         }
-        else if (t.Status == 0)
+        else if (t.Status == (int)ETournStatus.Started)
         {
             SprCupShadow.gameObject.SetActive(true);
         }
-        else if (t.Status == 1)
+        else if (t.Status == (int)ETournStatus.Won)
         {
             SprCup.gameObject.SetActive(true); 
         }

@@ -16,7 +16,7 @@ public class CupTabel : MonoBehaviour
         }
         else if (t.IdPrize > 0)
         {
-            if (t.Status == 1)
+            if (t.Status == (int)ETournStatus.Won)
             {
                 SprGift.enabled = false;
             }

@@ -178,7 +178,7 @@ public class MenuChallenge : MenuBase
         isChallenge = PersistenceData.Instance.SaveData.ChallengeData.IsChallenge;
         // A challenge whose tournament already has status 1 counts as not running.
         if (PersistenceData.Instance.SaveData.ChallengeData.challengeId > -1 &&
-            PersistenceData.Instance.SaveData.TournamentsData.TourMachineArr[PersistenceData.Instance.SaveData.ChallengeData.challengeId].Status == 1)
+            PersistenceData.Instance.SaveData.TournamentsData.TourMachineArr[PersistenceData.Instance.SaveData.ChallengeData.challengeId].Status == (int)ETournStatus.Won)
         {
             isChallenge = false;
         }
@@ -574,7 +574,7 @@ public class MenuChallenge : MenuBase
 			{
 				challengeId = 0;
 			}
-			if(PersistenceData.Instance.SaveData.TournamentsData.TourMachineArr[challengeId].Status == 0)
+			if(PersistenceData.Instance.SaveData.TournamentsData.TourMachineArr[challengeId].Status == (int)ETournStatus.Started)
 			{
 				return challengeId;
 			}
@@ -584,7 +584,7 @@ public class MenuChallenge : MenuBase
 			{
 				challengeId = 0;
 			}
-			if(PersistenceData.Instance.SaveData.TournamentsData.TourMachineArr[challengeId].Status != 1)
+			if(PersistenceData.Instance.SaveData.TournamentsData.TourMachineArr[challengeId].Status != (int)ETournStatus.Won)
 			{
 				return challengeId;
 			}

@@ -66,7 +66,7 @@ public class MenuDebug : MonoBehaviour
 		// it. If no entry has Status 0, nothing changes except the save.
 		for (int i = 0; i < MonoBehaviourSingleton<TournamentLogic>.Instance.Data.TourArr.Count; i++)
 		{
-			if (MonoBehaviourSingleton<TournamentLogic>.Instance.Data.TourArr[i].Status==0)
+			if (MonoBehaviourSingleton<TournamentLogic>.Instance.Data.TourArr[i].Status==(int)ETournStatus.Started)
 			{
 				MonoBehaviourSingleton<TournamentLogic>.Instance.Data.TourArr[i].ForceUnLocked();
 				if (i+1<MonoBehaviourSingleton<TournamentLogic>.Instance.Data.TourArr.Count)
@@ -82,7 +82,7 @@ public class MenuDebug : MonoBehaviour
 	{
 		for (int i = 0; i < MonoBehaviourSingleton<TournamentLogic>.Instance.Data.TourWeatherArr.Count; i++)
 		{
-			if (MonoBehaviourSingleton<TournamentLogic>.Instance.Data.TourWeatherArr[i].Status==0)
+			if (MonoBehaviourSingleton<TournamentLogic>.Instance.Data.TourWeatherArr[i].Status==(int)ETournStatus.Started)
 			{
 				MonoBehaviourSingleton<TournamentLogic>.Instance.Data.TourWeatherArr[i].ForceUnLocked();
 				if (i+1<MonoBehaviourSingleton<TournamentLogic>.Instance.Data.TourWeatherArr.Count)
@@ -98,7 +98,7 @@ public class MenuDebug : MonoBehaviour
 	{
 		for (int i = 0; i < MonoBehaviourSingleton<TournamentLogic>.Instance.Data.TourUSAArr.Count; i++)
 		{
-			if (MonoBehaviourSingleton<TournamentLogic>.Instance.Data.TourUSAArr[i].Status==0)
+			if (MonoBehaviourSingleton<TournamentLogic>.Instance.Data.TourUSAArr[i].Status==(int)ETournStatus.Started)
 			{
 				MonoBehaviourSingleton<TournamentLogic>.Instance.Data.TourUSAArr[i].ForceUnLocked();
 				if (i+1<MonoBehaviourSingleton<TournamentLogic>.Instance.Data.TourUSAArr.Count)

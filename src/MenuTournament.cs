@@ -288,14 +288,14 @@ public class MenuTournament : MenuBase
 
         for(int i = 0; i < toursArr.Count; ++i)
     	{
-    		if(toursArr[i].Status == 0)
+    		if(toursArr[i].Status == (int)ETournStatus.Started)
     		{
     			activeTour = i;
     			break;
     		}
     	}
 
-    	if(toursArr[toursArr.Count - 1].Status != 1)
+    	if(toursArr[toursArr.Count - 1].Status != (int)ETournStatus.Won)
     	{
     		// Each tournament step is 0.1255 of slider travel, offset by one: activeTour 0 gives
     		// -0.1255, activeTour 3 gives 0.251.

@@ -43,7 +43,7 @@ public class PopupWon : MonoBehaviour
 			MonoBehaviourSingleton<LocalPushNotify>.Instance.SchedulChallengeTour (
 			    (int)PersistenceData.Instance.SaveData.ChallengeData.GetTimeToNext ());
 			MonoBehaviourSingleton<Cloud>.Instance.WriteData (Cloud.CLOUD_KEY.C_CHALLENGE);
-		} else if (tournament.Status == 1 && tournament.TakePrize == false &&
+		} else if (tournament.Status == (int)ETournStatus.Won && tournament.TakePrize == false &&
 		           tournament.IdPrize != -1 && !PersistenceData.Instance.SaveData.IsUnlocked (tournament.IdPrize)) {
 			// Setting TakePrize stops a second Show for the same tournament from granting the
 			// prize again.

@@ -433,7 +433,7 @@ public class SaveData : ISerializable
         for (; index < statuses.Length; ++index, ++indexSmall)
         {
             int status;
-            if (int.TryParse(statuses[index], out status) && status != -1)
+            if (int.TryParse(statuses[index], out status) && status != (int)ETournStatus.NoAvailable)
             {
                 // TierLeague
                 if (index <= 11)
@@ -584,7 +584,7 @@ public class SaveData : ISerializable
         for (int i = 0; i < statuses.Length && i < TournamentsData.TourMachineArr.Count; i++)
         {
             int status;
-            if (int.TryParse(statuses[i], out status) && status != -1)
+            if (int.TryParse(statuses[i], out status) && status != (int)ETournStatus.NoAvailable)
             {
                 TournamentsData.TourMachineArr[i].Status = status;
 

@@ -88,7 +88,7 @@ public class Tournament
         {
             this.SavePlayerNum = 0;
             this.CurrPlayerNum = 0;
-            this.Status = 1;
+            this.Status = (int)ETournStatus.Won;
             return true;
         }
         return false;
@@ -136,7 +136,7 @@ public class Tournament
 
     public void MakeEndless()
     {
-        this.Status = 0;
+        this.Status = (int)ETournStatus.Started;
         this.CurrPlayerNum = 0;
         this.SavePlayerNum = 0;
         // Field and tribune share one random index in 0..10; the background is 0..2.
@@ -164,13 +164,13 @@ public class Tournament
     /// </summary>
     public void ForceUnLocked()
     {
-        this.Status = 1;
+        this.Status = (int)ETournStatus.Won;
         PersistenceData.Instance.SaveData.SkinTab[this.IdPrize] = 1;
     }
 
     public void ForceHalfUnLocked()
     {
-        this.Status = 0;
+        this.Status = (int)ETournStatus.Started;
     }
 
     /// <summary>
@@ -196,7 +196,7 @@ public class Tournament
 
     public void MakeMulti(int bg, int field, bool resetProgress = false)
     {
-        this.Status = 0;
+        this.Status = (int)ETournStatus.Started;
         if (resetProgress)
         {
             this.CurrPlayerNum = 0;

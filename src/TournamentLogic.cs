@@ -69,9 +69,9 @@ public class TournamentLogic : MonoBehaviourSingleton<TournamentLogic>
             int index = tourCurr.Id - 200;
             if (this.Data.TourWeatherArr.Count - 1 > index)
             {
-                if (this.Data.TourWeatherArr[index + 1].Status == -1)
+                if (this.Data.TourWeatherArr[index + 1].Status == (int)ETournStatus.NoAvailable)
                 {
-                    this.Data.TourWeatherArr[index + 1].Status = 0;
+                    this.Data.TourWeatherArr[index + 1].Status = (int)ETournStatus.Started;
                 }
             }
         }
@@ -80,9 +80,9 @@ public class TournamentLogic : MonoBehaviourSingleton<TournamentLogic>
             int index = tourCurr.Id - 300;
             if (this.Data.TourUSAArr.Count - 1 > index)
             {
-                if (this.Data.TourUSAArr[index + 1].Status == -1)
+                if (this.Data.TourUSAArr[index + 1].Status == (int)ETournStatus.NoAvailable)
                 {
-                    this.Data.TourUSAArr[index + 1].Status = 0;
+                    this.Data.TourUSAArr[index + 1].Status = (int)ETournStatus.Started;
                 }
             }
         }
@@ -90,9 +90,9 @@ public class TournamentLogic : MonoBehaviourSingleton<TournamentLogic>
         {
             if (this.Data.TourArr.Count - 1 > tourCurr.Id)
             {
-                if (this.Data.TourArr[tourCurr.Id + 1].Status == -1)
+                if (this.Data.TourArr[tourCurr.Id + 1].Status == (int)ETournStatus.NoAvailable)
                 {
-                    this.Data.TourArr[tourCurr.Id + 1].Status = 0;
+                    this.Data.TourArr[tourCurr.Id + 1].Status = (int)ETournStatus.Started;
                 }
             }
         }
@@ -107,7 +107,7 @@ public class TournamentLogic : MonoBehaviourSingleton<TournamentLogic>
         int countToChallange = 0;
         for (int i = 0; i != this.Data.TourArr.Count; ++i)
         {
-            if (this.Data.TourArr[i].Status != -1)
+            if (this.Data.TourArr[i].Status != (int)ETournStatus.NoAvailable)
             {
                 countToChallange++;
             }
@@ -120,7 +120,7 @@ public class TournamentLogic : MonoBehaviourSingleton<TournamentLogic>
         int countToChallangeWeather = 0;
         for (int i = 0; i != this.Data.TourWeatherArr.Count; ++i)
         {
-            if (this.Data.TourWeatherArr[i].Status != -1)
+            if (this.Data.TourWeatherArr[i].Status != (int)ETournStatus.NoAvailable)
             {
                 countToChallangeWeather++;
             }
@@ -133,7 +133,7 @@ public class TournamentLogic : MonoBehaviourSingleton<TournamentLogic>
         int countToChallangeUSA = 0;
         for (int i = 0; i != this.Data.TourUSAArr.Count; ++i)
         {
-            if (this.Data.TourUSAArr[i].Status != -1)
+            if (this.Data.TourUSAArr[i].Status != (int)ETournStatus.NoAvailable)
             {
                 countToChallangeUSA++;
             }
@@ -154,7 +154,7 @@ public class TournamentLogic : MonoBehaviourSingleton<TournamentLogic>
         int count = 0;
         for (int i = 0; i != this.Data.TourArr.Count; ++i)
         {
-            if (this.Data.TourArr[i].Status != -1)
+            if (this.Data.TourArr[i].Status != (int)ETournStatus.NoAvailable)
             {
                 count++;
             }
@@ -165,7 +165,7 @@ public class TournamentLogic : MonoBehaviourSingleton<TournamentLogic>
 
         for (int i = 0; i != this.Data.TourWeatherArr.Count; ++i)
         {
-            if (this.Data.TourWeatherArr[i].Status != -1)
+            if (this.Data.TourWeatherArr[i].Status != (int)ETournStatus.NoAvailable)
             {
                 count++;
             }
@@ -176,7 +176,7 @@ public class TournamentLogic : MonoBehaviourSingleton<TournamentLogic>
 
         for (int i = 0; i != this.Data.TourUSAArr.Count; ++i)
         {
-            if (this.Data.TourUSAArr[i].Status != -1)
+            if (this.Data.TourUSAArr[i].Status != (int)ETournStatus.NoAvailable)
             {
                 count++;
             }
@@ -194,7 +194,7 @@ public class TournamentLogic : MonoBehaviourSingleton<TournamentLogic>
         int count = 0;
         for (int i = 0; i != this.Data.TourArr.Count; ++i)
         {
-            if (this.Data.TourArr[i].Status == 1)
+            if (this.Data.TourArr[i].Status == (int)ETournStatus.Won)
             {
                 count++;
             }
@@ -202,7 +202,7 @@ public class TournamentLogic : MonoBehaviourSingleton<TournamentLogic>
 
         for (int i = 0; i != this.Data.TourWeatherArr.Count; ++i)
         {
-            if (this.Data.TourWeatherArr[i].Status == 1)
+            if (this.Data.TourWeatherArr[i].Status == (int)ETournStatus.Won)
             {
                 count++;
             }
@@ -210,7 +210,7 @@ public class TournamentLogic : MonoBehaviourSingleton<TournamentLogic>
 
         for (int i = 0; i != this.Data.TourUSAArr.Count; ++i)
         {
-            if (this.Data.TourUSAArr[i].Status == 1)
+            if (this.Data.TourUSAArr[i].Status == (int)ETournStatus.Won)
             {
                 count++;
             }
