@@ -18,15 +18,13 @@ public class PlayerEndless : MonoBehaviour
     /// </summary>
     public void Init(string id, int num, string name, int best, bool isPlayer, bool isGC)
     {
-        bool display = true;
-
         // An empty name shows as "Player".
         if (name.Length == 0 || name.Equals(string.Empty))
         {
             name = "Player";
         }
 
-        this.gameObject.SetActive(display);
+        this.gameObject.SetActive(true);
         TxtNum.text = num.ToString() + ".";
         TxtName.text = name;
         TxtScore.text = best.ToString();

@@ -119,8 +119,7 @@ public class Tournament
 
     public void SaveByAdMulti()
     {
-        int tempPlayerNum = this.CurrPlayerNum - 1;
-        this.SavePlayerNum = tempPlayerNum;
+        this.SavePlayerNum = this.CurrPlayerNum - 1;
     }
 
     /// <summary>

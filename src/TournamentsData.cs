@@ -666,8 +666,7 @@ public class TournamentsData
 
             for (int i = 0; i < idString.Length; i++)
             {
-                int tid = Convert.ToInt32(idString[i]);
-                pfi.PlayerArr.Add(tid);
+                pfi.PlayerArr.Add(Convert.ToInt32(idString[i]));
             }
 
             pArr.Add(pfi);
@@ -682,8 +681,7 @@ public class TournamentsData
 
             for (int i = 0; i < idString.Length; i++)
             {
-                int tid = Convert.ToInt32(idString[i]);
-                pfi.PlayerArr.Add(tid);
+                pfi.PlayerArr.Add(Convert.ToInt32(idString[i]));
             }
 
             pArr.Add(pfi);
@@ -698,8 +696,7 @@ public class TournamentsData
 
             for (int i = 0; i < idString.Length; i++)
             {
-                int tid = Convert.ToInt32(idString[i]);
-                pfi.PlayerArr.Add(tid);
+                pfi.PlayerArr.Add(Convert.ToInt32(idString[i]));
             }
 
             pArr.Add(pfi);
@@ -746,8 +743,7 @@ public class TournamentsData
 
             for (int i = 0; i < idString.Length; i++)
             {
-                int tid = Convert.ToInt32(idString[i]);
-                pfi.PlayerArr.Add(tid);
+                pfi.PlayerArr.Add(Convert.ToInt32(idString[i]));
             }
 
             pArr.Add(pfi);

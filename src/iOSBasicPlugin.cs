@@ -5,8 +5,7 @@ public class iOSBasicPlugin {
 	public static bool IsInternet ()
 	{
 		//true if internet is reachable
-		bool result = (Application.internetReachability != NetworkReachability.NotReachable);
-		return result;
+		return (Application.internetReachability != NetworkReachability.NotReachable);
 	}
 
 	/// <summary>
